@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using PDF_Builder.element;
-using PDF_Builder.dokspets;
 using System.Drawing.Drawing2D;
 
 namespace PDF_Builder.dokboks

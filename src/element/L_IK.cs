@@ -79,7 +79,7 @@ namespace PDF_Builder.element
             // loendi suurus
             m_LOEND.ArvutaSuurus(nSuum);
             int nLoendiLaius = 0;
-            if (m_LOEND.m_TÜÜP != PARLOEND.TÜÜP.PUUDUB)
+            if (m_LOEND.m_TÜÜP != PARLOEND.TÜÜP.POLE)
             {
                 nLoendiLaius = m_LOEND.m_lSuurus.m_cSuurus100.Width;
             }
@@ -217,7 +217,7 @@ namespace PDF_Builder.element
         private void JoondaRida(int e1, int e2, List<PARRIDA> arrUUSRIDA, bool bViimaneRida, int nLaius, bool bEsimeneRida, int nSuum)
         {
             int nLoendiLaius = 0;
-            if (m_LOEND.m_TÜÜP != PARLOEND.TÜÜP.PUUDUB)
+            if (m_LOEND.m_TÜÜP != PARLOEND.TÜÜP.POLE)
             {
                 nLoendiLaius = m_LOEND.m_lSuurus.m_cSuurus.Width;
             }

@@ -1,4 +1,3 @@
-using PDF_Builder.core;
 using System;
 using System.Xml.Serialization;
 

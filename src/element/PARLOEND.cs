@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Drawing.Text;
-using PDF_Builder.core;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using PDF_Builder.core;
 
 namespace PDF_Builder.element
 {

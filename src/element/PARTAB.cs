@@ -1,4 +1,3 @@
-using PDF_Builder.core;
 
 namespace PDF_Builder.element
 {

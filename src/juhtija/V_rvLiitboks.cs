@@ -145,6 +145,4 @@ namespace PDF_Builder.juhtija
         }
     }
 
-    public delegate void VärvKlikkida(int nVärv);
-    public delegate void MuutusVärvSündmus(int nVärv);
 }
