@@ -1,0 +1,56 @@
+// Test helpers: start the program as Main does, and drive its window as a user would.
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using PDF_Builder;
+using PDF_Builder.dokboks;
+using PDF_Builder.element;
+
+namespace PDF_Builder.Tests
+{
+    static class Abi
+    {
+        public static RaamAken Ava()
+        {
+            Programm.Valmista();
+            RaamAken raam = new RaamAken();
+            raam.Show();
+            Application.DoEvents();
+            return raam;
+        }
+
+        static void Kutsu(Control c, string strMeetod, object oArg)
+        {
+            typeof(Control).GetMethod(strMeetod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new[] { oArg });
+        }
+
+        public static void Kirjuta(Control c, string strTekst)
+        {
+            foreach (char märk in strTekst)
+                Kutsu(c, "OnKeyPress", new KeyPressEventArgs(märk));
+        }
+
+        public static void Klahv(Control c, Keys klahv)
+        {
+            Kutsu(c, "OnKeyDown", new KeyEventArgs(klahv));
+        }
+
+        public static ToolStripItem Menüü(RaamAken raam, string strMenüü, string strÜksus)
+        {
+            ToolStripMenuItem menüü = raam.MainMenuStrip.Items.Cast<ToolStripMenuItem>().First(m => m.Text == strMenüü);
+            return menüü.DropDownItems.Cast<ToolStripItem>().First(m => m.Text == strÜksus);
+        }
+
+        public static ToolStripItem Nupp(RaamAken raam, string strVihje)
+        {
+            return raam.VormingRiba.Items.Cast<ToolStripItem>().First(m => m.ToolTipText == strVihje);
+        }
+
+        public static string Tekst(DokÜmbris dok)
+        {
+            // Paragraphs end in '\n', spaces and tabs are elements of their own
+            return string.Concat(dok.m_arrLÕIK.SelectMany(l => l.m_arrELEMENT).Select(e =>
+                e is ELMÄRK ? (e as ELMÄRK).m_sMärk.ToString() : e is ELTÜHIK ? " " : e is ELTAB ? "\t" : e is ELENTER ? "\n" : "[" + e.GetType().Name + "]"));
+        }
+    }
+}
