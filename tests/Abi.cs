@@ -35,6 +35,12 @@ namespace PDF_Builder.Tests
             Kutsu(c, "OnKeyDown", new KeyEventArgs(klahv));
         }
 
+        // What Insert > Picture does once its file dialog has given the bitmap
+        public static void LisaPilt(DokÜmbris dok, System.Drawing.Bitmap bm)
+        {
+            typeof(DokÜmbris).GetMethod("LisaPilt", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dok, new object[] { bm });
+        }
+
         public static ToolStripItem Menüü(RaamAken raam, string strMenüü, string strÜksus)
         {
             ToolStripMenuItem menüü = raam.MainMenuStrip.Items.Cast<ToolStripMenuItem>().First(m => m.Text == strMenüü);

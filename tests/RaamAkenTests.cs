@@ -1,0 +1,141 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using PDF_Builder.dokboks;
+using PDF_Builder.element;
+using Xunit;
+
+namespace PDF_Builder.Tests
+{
+    // The main window's menus, format toolbar and status bar, driven as a user drives them.
+    public class RaamAkenTests
+    {
+        [Fact]
+        public void BoldOnASelectionSetsTheCharactersAndTheToolbarShowsIt()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.Kirjuta(dok, "ab");
+            Abi.Klahv(dok, Keys.Home | Keys.Shift);
+            ToolStripButton paks = (ToolStripButton)Abi.Nupp(raam, "Bold");
+            paks.PerformClick();
+            Assert.All(dok.m_arrLÕIK[0].m_arrELEMENT.OfType<ELMÄRK>(), m => Assert.True(m.m_KIRI.m_bPaks));
+            Assert.True(paks.Checked);
+            // A second click sends the opposite of what is shown
+            paks.PerformClick();
+            Assert.False(dok.m_arrLÕIK[0].m_arrELEMENT[0].m_KIRI.m_bPaks);
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void FontSizeTypedInTheToolbarIsSentAsAFloat()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.Kirjuta(dok, "ab");
+            Abi.Klahv(dok, Keys.Home | Keys.Shift);
+            ToolStripComboBox suurus = (ToolStripComboBox)Abi.Nupp(raam, "Size");
+            suurus.Text = "20";
+            Abi.Klahv(suurus.ComboBox, Keys.Return);
+            Assert.Equal(20f, dok.m_arrLÕIK[0].m_arrELEMENT[0].m_KIRI.m_fKirjasuurus);
+            // Out of range is refused
+            suurus.Text = "2000";
+            Abi.Klahv(suurus.ComboBox, Keys.Return);
+            Assert.Equal(20f, dok.m_arrLÕIK[0].m_arrELEMENT[0].m_KIRI.m_fKirjasuurus);
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void AlignmentAndListButtonsFormatTheParagraph()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.Kirjuta(dok, "ab");
+            Abi.Nupp(raam, "Center").PerformClick();
+            Assert.Equal(PARLÕIK.JOONDUS.KESKEL, dok.m_arrLÕIK[0].m_LÕIK.m_JOONDUS);
+            Assert.True(((ToolStripButton)Abi.Nupp(raam, "Center")).Checked);
+            Abi.Nupp(raam, "Bullets").PerformClick();
+            Assert.Equal(PARLOEND.TÜÜP.TÄPP, dok.m_arrLÕIK[0].m_LOEND.m_TÜÜP);
+            Abi.Nupp(raam, "Numbering").PerformClick();
+            Assert.Equal(PARLOEND.TÜÜP.NUMBER, dok.m_arrLÕIK[0].m_LOEND.m_TÜÜP);
+            // Pressing the shown list type again removes the list
+            Abi.Nupp(raam, "Numbering").PerformClick();
+            Assert.Equal(PARLOEND.TÜÜP.POLE, dok.m_arrLÕIK[0].m_LOEND.m_TÜÜP);
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void ViewAndUnitMenusSwitchTheDocument()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            ToolStripMenuItem mustand = (ToolStripMenuItem)Abi.Menüü(raam, "View", "Draft");
+            mustand.PerformClick();
+            Assert.Equal(VAADE.MUSTAND, dok.m_VAADE);
+            Assert.True(mustand.Checked);
+            ToolStripMenuItem toll = (ToolStripMenuItem)Abi.Menüü(raam, "View", "Inches");
+            toll.PerformClick();
+            Assert.Equal(MÕÕT.MÕÕTÜHIK.TOLL, dok.m_MÕÕTÜHIK);
+            Assert.True(toll.Checked);
+            Assert.False(((ToolStripMenuItem)Abi.Menüü(raam, "View", "Centimeters")).Checked);
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void CutThenPasteMovesText()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.Kirjuta(dok, "ab cd");
+            Abi.Klahv(dok, Keys.Left | Keys.Shift);
+            Abi.Klahv(dok, Keys.Left | Keys.Shift);
+            Abi.Menüü(raam, "Edit", "Cut").PerformClick();
+            Assert.Equal("ab \n", Abi.Tekst(dok));
+            Abi.Klahv(dok, Keys.Home);
+            Assert.True(Abi.Menüü(raam, "Edit", "Paste").Enabled);
+            Abi.Menüü(raam, "Edit", "Paste").PerformClick();
+            Assert.Equal("cdab \n", Abi.Tekst(dok));
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void FormatPictureIsEnabledOnlyOnAPicture()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.Kirjuta(dok, "a");
+            Assert.False(Abi.Menüü(raam, "Format", "Picture...").Enabled);
+            Abi.LisaPilt(dok, new Bitmap(20, 10));
+            Assert.IsType<ELPILT>(dok.TooValitudElement());
+            Assert.True(Abi.Menüü(raam, "Format", "Picture...").Enabled);
+            Assert.False(Abi.Menüü(raam, "Format", "Object...").Enabled);
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void StatusBarShowsTheCaretLineAndColumn()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.Kirjuta(dok, "ab");
+            Abi.Klahv(dok, Keys.Enter);
+            Abi.Kirjuta(dok, "c");
+            string strOlek = string.Join(" ", raam.Controls.OfType<StatusStrip>().Single().Items.Cast<ToolStripItem>().Select(i => i.Text));
+            Assert.Equal("Page 1 Line 2 Column 2 100%", strOlek);
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void FileNewEmptiesTheDocument()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.Kirjuta(dok, "ab");
+            Abi.Menüü(raam, "File", "New").PerformClick();
+            Assert.Equal("\n", Abi.Tekst(dok));
+            Abi.Kirjuta(dok, "c");
+            Assert.Equal("c\n", Abi.Tekst(dok));
+            raam.Dispose();
+        }
+    }
+}
