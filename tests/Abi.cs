@@ -1,4 +1,5 @@
 // Test helpers: start the program as Main does, and drive its window as a user would.
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -36,9 +37,37 @@ namespace PDF_Builder.Tests
         }
 
         // What Insert > Picture does once its file dialog has given the bitmap
-        public static void LisaPilt(DokÜmbris dok, System.Drawing.Bitmap bm)
+        public static void LisaPilt(DokÜmbris dok, Bitmap bm)
         {
             typeof(DokÜmbris).GetMethod("LisaPilt", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dok, new object[] { bm });
+        }
+
+        // Answers the next modal dialog of type T as a user would, once its loop is running
+        public static void Dialoogis<T>(System.Action<T> vasta) where T : Form
+        {
+            System.EventHandler ootel = null;
+            ootel = delegate
+            {
+                T dlg = Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (dlg != null && dlg.Visible)
+                {
+                    Application.Idle -= ootel;
+                    vasta(dlg);
+                }
+            };
+            Application.Idle += ootel;
+        }
+
+        public static void Vali(Form dlg, string strNimi)
+        {
+            ((RadioButton)dlg.Controls.Find(strNimi, true)[0]).Checked = true;
+        }
+
+        // A double-click in the middle of the n-th element on the page
+        public static void TopeltKlõps(DokÜmbris dok, int n)
+        {
+            Rectangle r = dok.m_arrEPOSITSIOON[n].m_rElementKogu;
+            dok.HiirTopeltAlla(new MouseEventArgs(MouseButtons.Left, 2, r.X + r.Width / 2, r.Y + r.Height / 2, 0));
         }
 
         public static ToolStripItem Menüü(RaamAken raam, string strMenüü, string strÜksus)

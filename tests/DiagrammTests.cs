@@ -1,0 +1,100 @@
+using System.Linq;
+using System.Windows.Forms;
+using PDF_Builder.diagramm;
+using PDF_Builder.dialoog;
+using PDF_Builder.dokboks;
+using PDF_Builder.element;
+using Xunit;
+
+namespace PDF_Builder.Tests
+{
+    // Insert > Chart with the type dialog, and the data sheet window
+    public class DiagrammTests
+    {
+        static ELDIAGRAMM LisaDiagramm(RaamAken raam, string strValik)
+        {
+            Abi.Dialoogis<DiagrammDlg>(dlg => { Abi.Vali(dlg, strValik); dlg.DialogResult = DialogResult.OK; });
+            Abi.Menüü(raam, "Insert", "Chart...").PerformClick();
+            return raam.m_cDokÜmbris.m_arrLÕIK[0].m_arrELEMENT.OfType<ELDIAGRAMM>().First();
+        }
+
+        [Theory]
+        [InlineData("SektorValik", ELDIAGRAMM.TÜÜP.SEKTORDIAGRAMM, 1)]
+        [InlineData("TulpValik", ELDIAGRAMM.TÜÜP.TULPDIAGRAMM, 3)]
+        [InlineData("JoonValik", ELDIAGRAMM.TÜÜP.JOONDIAGRAMM, 3)]
+        [InlineData("LintValik", ELDIAGRAMM.TÜÜP.LINTDIAGRAMM, 3)]
+        public void InsertingAChartPutsItsTypeWithTheDemoSeriesIntoTheParagraph(string strValik, ELDIAGRAMM.TÜÜP tüüp, int nSarju)
+        {
+            RaamAken raam = Abi.Ava();
+            ELDIAGRAMM diagramm = LisaDiagramm(raam, strValik);
+            Assert.Equal(tüüp, diagramm.m_TÜÜP);
+            Assert.Equal(nSarju, diagramm.m_arrSARI.Count);
+            Assert.Equal(new[] { 6.44, 4.00, 5.32, 2.41 }, diagramm.m_arrSARI[0].m_arrVäärtus);
+            Assert.Equal(4, diagramm.m_arrSILDID.Count);
+            Assert.True(raam.m_cDokÜmbris.m_cDiagrammRaam.Visible);
+            raam.m_cDokÜmbris.m_cDiagrammRaam.Close();
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void CancelInsertsNoChart()
+        {
+            RaamAken raam = Abi.Ava();
+            Abi.Dialoogis<DiagrammDlg>(dlg => dlg.DialogResult = DialogResult.Cancel);
+            Abi.Menüü(raam, "Insert", "Chart...").PerformClick();
+            Assert.Empty(raam.m_cDokÜmbris.m_arrLÕIK[0].m_arrELEMENT.OfType<ELDIAGRAMM>());
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void ANumberTypedIntoACellChangesTheChartWhenTheWindowCloses()
+        {
+            RaamAken raam = Abi.Ava();
+            ELDIAGRAMM diagramm = LisaDiagramm(raam, "TulpValik");
+            DiagrammRaam leht = raam.m_cDokÜmbris.m_cDiagrammRaam;
+            leht.m_cÜmbris.m_nVeerg = 1;
+            leht.m_cÜmbris.m_nRida = 1;
+            Abi.Kirjuta(leht.m_cÜmbris, "9");
+            leht.Close();
+            Assert.False(leht.Visible);
+            Assert.Equal(9.0, diagramm.m_arrSARI[0].m_arrVäärtus[0]);
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void CopiedCellsPastedElsewhereChangeTheChart()
+        {
+            RaamAken raam = Abi.Ava();
+            ELDIAGRAMM diagramm = LisaDiagramm(raam, "TulpValik");
+            DiagrammÜmbris ümbris = raam.m_cDokÜmbris.m_cDiagrammRaam.m_cÜmbris;
+            // B2:B3 onto C2:C3
+            ümbris.m_nVeerg = ümbris.m_nShiftVeerg = 1;
+            ümbris.m_nShiftRida = 1;
+            ümbris.m_nRida = 2;
+            Abi.Klahv(raam.m_cDokÜmbris.m_cDiagrammRaam, Keys.Control | Keys.C);
+            ümbris.m_nVeerg = ümbris.m_nShiftVeerg = 2;
+            ümbris.m_nRida = ümbris.m_nShiftRida = 1;
+            Abi.Klahv(raam.m_cDokÜmbris.m_cDiagrammRaam, Keys.Control | Keys.V);
+            Assert.Equal(new[] { 6.44, 4.00, 3.18, 1.44 }, diagramm.m_arrSARI[1].m_arrVäärtus);
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void ReEditingAChartFillsTheSheetWithItsOwnData()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            ELDIAGRAMM sektor = LisaDiagramm(raam, "SektorValik");
+            LisaDiagramm(raam, "LintValik");
+            dok.m_cDiagrammRaam.Close();
+            int n = dok.m_arrEPOSITSIOON.FindIndex(p => p.m_ELEMENT == sektor);
+            Abi.TopeltKlõps(dok, n);
+            DiagrammÜmbris ümbris = dok.m_cDiagrammRaam.m_cÜmbris;
+            Assert.True(dok.m_cDiagrammRaam.Visible);
+            Assert.Same(sektor, ümbris.m_DIAGRAMM);
+            Assert.Equal("Sale", ümbris.TooVäärtus(1, 0));
+            Assert.Equal("", ümbris.TooVäärtus(2, 0));
+            raam.Dispose();
+        }
+    }
+}
