@@ -70,6 +70,20 @@ namespace PDF_Builder.Tests
             dok.HiirTopeltAlla(new MouseEventArgs(MouseButtons.Left, 2, r.X + r.Width / 2, r.Y + r.Height / 2, 0));
         }
 
+        // A click on the page far from everything, which closes an open editor
+        public static void KlõpsLehel(DokÜmbris dok)
+        {
+            dok.HiirAlla(new MouseEventArgs(MouseButtons.Left, 1, 600, 600, 0));
+            dok.HiirÜles(new MouseEventArgs(MouseButtons.Left, 1, 600, 600, 0));
+        }
+
+        // A toolbar button of one of the editors' tool windows
+        public static ToolStripItem RaamiNupp<T>(string strTekst) where T : Form
+        {
+            T raam = Application.OpenForms.OfType<T>().First();
+            return raam.Controls.OfType<ToolStrip>().First().Items.Cast<ToolStripItem>().First(m => m.Text == strTekst);
+        }
+
         public static ToolStripItem Menüü(RaamAken raam, string strMenüü, string strÜksus)
         {
             ToolStripMenuItem menüü = raam.MainMenuStrip.Items.Cast<ToolStripMenuItem>().First(m => m.Text == strMenüü);
