@@ -32,7 +32,7 @@ namespace PDF_Builder
             Thread.CurrentThread.CurrentCulture = cKultuur;
 
             if (RaamAken.g_FontMatKogumik.Families.Length == 0)
-                RaamAken.g_FontMatKogumik.AddFontFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, MAT_FONT));
+                RaamAken.g_FontMatKogumik.AddFontFile(Path.Combine(Path.GetDirectoryName(typeof(Programm).Assembly.Location), MAT_FONT));
         }
     }
 }

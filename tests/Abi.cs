@@ -80,7 +80,7 @@ namespace PDF_Builder.Tests
         // A toolbar button of one of the editors' tool windows
         public static ToolStripItem RaamiNupp<T>(string strTekst) where T : Form
         {
-            T raam = Application.OpenForms.OfType<T>().First();
+            T raam = Application.OpenForms.OfType<T>().Last();
             return raam.Controls.OfType<ToolStrip>().First().Items.Cast<ToolStripItem>().First(m => m.Text == strTekst);
         }
 

@@ -7,9 +7,9 @@ dotnet build PDF_Builder.Tests.csproj -nologo -v q -clp:ErrorsOnly || exit 1
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 xml=$(mktemp)
 if [ -n "${DISPLAY:-}" ]; then
-  mono "$runner" bin/Debug/net48/PDF_Builder.Tests.dll -parallel none -noshadow -xml "$xml"
+  mono "$runner" bin/Debug/net48/PDF_Builder.Tests.dll -parallel none -noshadow -noappdomain -xml "$xml"
 else
-  xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/Debug/net48/PDF_Builder.Tests.dll -parallel none -noshadow -xml "$xml"
+  xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/Debug/net48/PDF_Builder.Tests.dll -parallel none -noshadow -noappdomain -xml "$xml"
 fi
 code=$?
 passed=$(grep -o 'result="Pass"' "$xml" | wc -l)

@@ -430,6 +430,7 @@ namespace PDF_Builder.valem
             int nMin = m_nKursor < m_nShiftKursor ? m_nKursor : m_nShiftKursor;
             int nMax = m_nKursor > m_nShiftKursor ? m_nKursor : m_nShiftKursor;
             bool bMärk = false;
+            int nKokku = m_arrINDEKSELEMENT.Count;
             for (int i = nMin; i < nMax; i++)
             {
                 int nElemendiLoendur = 0;
@@ -438,6 +439,10 @@ namespace PDF_Builder.valem
                 if (nKursor == -1)
                 {
                     bMärk = true;
+                    // Murd, sulg jms viis kaasa ka oma osad
+                    ValmistaEtteValem(false);
+                    i += nKokku - m_arrINDEKSELEMENT.Count - 1;
+                    nKokku = m_arrINDEKSELEMENT.Count;
                 }
             }
             if (bMärk)
