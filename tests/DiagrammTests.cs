@@ -1,9 +1,12 @@
+using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using PDF_Builder.diagramm;
 using PDF_Builder.dialoog;
 using PDF_Builder.dokboks;
 using PDF_Builder.element;
+using PDF_Builder.objekt;
 using Xunit;
 
 namespace PDF_Builder.Tests
@@ -34,6 +37,27 @@ namespace PDF_Builder.Tests
             Assert.True(raam.m_cDokÜmbris.m_cDiagrammRaam.Visible);
             raam.m_cDokÜmbris.m_cDiagrammRaam.Close();
             raam.Dispose();
+        }
+
+        [Fact]
+        public void ColumnChartLabelIsCentredUnderItsColumn()
+        {
+            Programm.Valmista();
+            SARI sari = new SARI("S");
+            sari.m_arrVäärtus.AddRange(new[] { 5.0, 5.0, 5.0 });
+            ELDIAGRAMM diagramm = new ELDIAGRAMM();
+            diagramm.Loo(ELDIAGRAMM.TÜÜP.TULPDIAGRAMM, new List<SARI> { sari }, new List<SILDID> { new SILDID("B"), new SILDID("A long label"), new SILDID("C") }, "");
+            diagramm.ArvutaSuurus(100);
+            Bitmap bm = new Bitmap(500, 300);
+            Graphics g = Graphics.FromImage(bm);
+            diagramm.Joonista(new Point(0, 0), g, 300, false, 100, false);
+            // Only the columns and the legend square are pure black; a column is tall
+            System.Func<int, int, bool> must = (x, y) => bm.GetPixel(x, y).ToArgb() == Color.Black.ToArgb();
+            int nJalg = Enumerable.Range(20, 280).Last(y => Enumerable.Range(0, 500).Any(x => must(x, y) && must(x, y - 20)));
+            // The middle category
+            int[] arrTulp = Enumerable.Range(150, 200).Where(x => must(x, nJalg - 5)).ToArray();
+            int[] arrSilt = Enumerable.Range(150, 200).Where(x => Enumerable.Range(nJalg + 2, 16).Any(y => bm.GetPixel(x, y).R < 200)).ToArray();
+            Assert.InRange((arrSilt.Min() + arrSilt.Max()) / 2 - (arrTulp.Min() + arrTulp.Max()) / 2, -3, 3);
         }
 
         [Fact]

@@ -65,6 +65,25 @@ namespace PDF_Builder.Tests
         }
 
         [Fact]
+        public void LineSpacingFromTheToolbarAndMultipleMeansThreeLines()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.Kirjuta(dok, "ab");
+            ToolStripComboBox reavahe = (ToolStripComboBox)Abi.Nupp(raam, "Line spacing");
+            reavahe.Focus();
+            reavahe.SelectedIndex = 2;
+            Assert.Equal(PARLÕIK.REAVAHE.KAKSIK, dok.m_arrLÕIK[0].m_LÕIK.m_REAVAHE);
+            Assert.Equal(20, dok.m_arrLÕIK[0].TooReavahe(20));
+            reavahe.Focus();
+            reavahe.SelectedIndex = 3;
+            Assert.Equal(PARLÕIK.REAVAHE.MITMEKORDNE, dok.m_arrLÕIK[0].m_LÕIK.m_REAVAHE);
+            // Three lines: two more below each line
+            Assert.Equal(40, dok.m_arrLÕIK[0].TooReavahe(20));
+            raam.Dispose();
+        }
+
+        [Fact]
         public void ViewAndUnitMenusSwitchTheDocument()
         {
             RaamAken raam = Abi.Ava();

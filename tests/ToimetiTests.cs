@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using PDF_Builder.dokboks;
@@ -77,6 +78,51 @@ namespace PDF_Builder.Tests
             Assert.Equal(new[] { typeof(VELMÄRK), typeof(VELMÄRK), typeof(VELENTER) }, boks.m_arrELEMENT1.Select(e => e.GetType()));
             Assert.Equal('b', ((VELMÄRK)boks.m_arrELEMENT1[1]).m_sMärk);
             raam.Dispose();
+        }
+
+        [Fact]
+        public void APastedFormulaKeepsItsFont()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.Menüü(raam, "Insert", "Formula").PerformClick();
+            Abi.Kirjuta(dok.m_cValemiBoks, "a+");
+            Abi.Klahv(dok.m_cValemiBoks, Keys.Left | Keys.Shift);
+            Abi.Klahv(dok.m_cValemiBoks, Keys.Left | Keys.Shift);
+            Abi.RaamiNupp<ValemRaam>("Bold").PerformClick();
+            Abi.KlõpsLehel(dok);
+            Assert.True(dok.m_arrLÕIK[0].m_arrELEMENT.OfType<ELVALEM>().Single().m_arrELEMENT1[1].m_KIRI.m_bPaks);
+            Abi.Klahv(dok, Keys.Control | Keys.Home);
+            Abi.Klahv(dok, Keys.Right | Keys.Shift);
+            Abi.Menüü(raam, "Edit", "Copy").PerformClick();
+            Abi.Klahv(dok, Keys.End);
+            Abi.Menüü(raam, "Edit", "Paste").PerformClick();
+            ELVALEM kleebitud = dok.m_arrLÕIK[0].m_arrELEMENT.OfType<ELVALEM>().Last();
+            Assert.Equal(2, dok.m_arrLÕIK[0].m_arrELEMENT.OfType<ELVALEM>().Count());
+            Assert.True(kleebitud.m_arrELEMENT1[0].m_KIRI.m_bPaks);
+            Assert.True(kleebitud.m_arrELEMENT1[1].m_KIRI.m_bPaks);
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void FractionBarAndRootSignsAreDrawnAtTwentyPercent()
+        {
+            Programm.Valmista();
+            foreach (VELEMENT osa in new VELEMENT[] { new VelMURD(20), new VelJUUR(20), new VelRUUTJUUR(20) })
+            {
+                ELVALEM valem = new ELVALEM(20);
+                osa.m_KIRI = new VKIRI();
+                valem.m_arrELEMENT1.Insert(0, osa);
+                valem.ArvutaSuurus(20);
+                valem.ValmistaEtteValem();
+                Bitmap bm = new Bitmap(200, 100);
+                valem.Joonista(new Point(0, 0), Graphics.FromImage(bm), 100, false, 20, false);
+                bool bSinine = false;
+                for (int x = 0; x < bm.Width; x++)
+                    for (int y = 0; y < bm.Height; y++)
+                        bSinine |= bm.GetPixel(x, y).ToArgb() == Color.Blue.ToArgb();
+                Assert.True(bSinine, osa.GetType().Name);
+            }
         }
 
         [Fact]

@@ -329,7 +329,7 @@ namespace PDF_Builder.element
 
                             // Silt alla
 
-                            SizeF sSizeV = g.MeasureString(nJärg.ToString(), fontL);
+                            SizeF sSizeV = g.MeasureString(m_arrSILDID[i].m_strSilt, fontL);
                             g.DrawString(m_arrSILDID[i].m_strSilt, fontL, new SolidBrush(colTekst), new Point(nSiltX + (nTulpadeKoguLaius - (int)sSizeV.Width) / 2, nY0 + nZoom1));
 
                             // Liigutame järegmisele annusele

@@ -404,7 +404,7 @@ namespace PDF_Builder.element
                 case PARLÕIK.REAVAHE.KAKSIK:
                     return nReavahe;
                 case PARLÕIK.REAVAHE.MITMEKORDNE:
-                    return (int)(m_LÕIK.m_dMitmekordne * nReavahe);
+                    return (int)((m_LÕIK.m_dMitmekordne - 1) * nReavahe);
             }
             return 0;
         }

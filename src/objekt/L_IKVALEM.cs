@@ -18,17 +18,20 @@ namespace PDF_Builder.objekt
                 if (vELEMENT.GetType() == typeof(PDF_Builder.valem.VELENTER))
                 {
                     PDF_Builder.valem.VELENTER vELENTER = new PDF_Builder.valem.VELENTER();
+                    vELENTER.m_KIRI = vELEMENT.m_KIRI.Klooni();
                     arrELEMENT.Add(vELENTER);
                 }
                 else if (vELEMENT.GetType() == typeof(PDF_Builder.valem.VELMÄRK))
                 {
                     PDF_Builder.valem.VELMÄRK vELMÄRK = new PDF_Builder.valem.VELMÄRK();
+                    vELMÄRK.m_KIRI = vELEMENT.m_KIRI.Klooni();
                     vELMÄRK.m_sMärk = (vELEMENT as PDF_Builder.valem.VELMÄRK).m_sMärk;
                     arrELEMENT.Add(vELMÄRK);
                 }
                 else if (vELEMENT.GetType() == typeof(PDF_Builder.valem.VELTEHTEMÄRK))
                 {
                     PDF_Builder.valem.VELTEHTEMÄRK vELTEHTEMÄRK = new PDF_Builder.valem.VELTEHTEMÄRK();
+                    vELTEHTEMÄRK.m_KIRI = vELEMENT.m_KIRI.Klooni();
                     vELTEHTEMÄRK.m_Tüüp = (vELEMENT as PDF_Builder.valem.VELTEHTEMÄRK).m_Tüüp;
                     arrELEMENT.Add(vELTEHTEMÄRK);
                 }

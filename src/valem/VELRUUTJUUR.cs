@@ -242,7 +242,7 @@ namespace PDF_Builder.valem
             Point objPoint = m_ptPos;
             objPoint.Offset(ptNihe);
 
-            for (int i = 0; i < 2 * nSuum / 100; i++)
+            for (int i = 0; i < Math.Max(1, 2 * nSuum / 100); i++)
             {
                 Point[] arrPoints = {
                     new Point(objPoint.X, i + objPoint.Y + this.m_cSuurus.Height / 2),

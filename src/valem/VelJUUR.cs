@@ -309,7 +309,7 @@ namespace PDF_Builder.valem
             Point ptPos = m_ptPos;
             ptPos.Offset(ptNihe);
 
-            for (int i = 0; i < 2 * nSuum / 100; i++)
+            for (int i = 0; i < Math.Max(1, 2 * nSuum / 100); i++)
             {
                 Point[] ptTipud = {new Point(ptPos.X, ptPos.Y + m_ptRist.Y + 6 * nSuum / 100 + i),
                                new Point(ptPos.X + m_ptRist.X + i, ptPos.Y + m_ptRist.Y + 6 * nSuum / 100 + i),

@@ -284,7 +284,7 @@ namespace PDF_Builder.valem
             System.Drawing.Point ptPaigutus = m_ptPos;
             ptPaigutus.Offset(ptNihe);
 
-            for (int i = 0; i < ((2 * nSuum) / 100); i++)
+            for (int i = 0; i < Math.Max(1, (2 * nSuum) / 100); i++)
             {
                 g.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Blue),
                     new System.Drawing.Point(ptPaigutus.X, ptPaigutus.Y + m_nMurruJoon + i),
