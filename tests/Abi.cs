@@ -31,6 +31,11 @@ namespace PDF_Builder.Tests
                 Kutsu(c, "OnKeyPress", new KeyPressEventArgs(märk));
         }
 
+        public static void Hiir(Control c, string strSündmus, int x, int y)
+        {
+            Kutsu(c, "OnMouse" + strSündmus, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+        }
+
         public static void Klahv(Control c, Keys klahv)
         {
             Kutsu(c, "OnKeyDown", new KeyEventArgs(klahv));

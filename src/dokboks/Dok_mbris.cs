@@ -2693,7 +2693,6 @@ namespace PDF_Builder.dokboks
                 vPar[i].m_arrTAB[nIndeks].m_mVÄÄRTUS.m_nMõõt = nUusVäärtus;
             }
 
-            this.KorrastaTabulaatorid(vPar);
             this.ReastaElemendid();
             this.Värskenda(true, true, false, true);
         }

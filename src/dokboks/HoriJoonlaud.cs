@@ -105,7 +105,7 @@ namespace PDF_Builder.dokboks
 				}
 				m_nNupp1 = nTaand1;
 				m_nNupp2 = nTaand2;
-				m_nNupp3 = nTaand3;
+				m_nNupp3 = nVasak;
 				m_nNupp4 = nPParem;
 				nTaand1 += nXAlgus;
 				nTaand2 += nXAlgus;
@@ -188,6 +188,10 @@ namespace PDF_Builder.dokboks
 						cVal1.m_TÜÜP = PVORMINDA.TÜÜP.TAANDRIDA;
 						cVal1.m_oVäärtus = PARLÕIK.TAANE.ESIREATAANE;
 						m_cÜmbris.VormindaParagraaf(cVal1);
+						PVORMINDA cVal3 = new PVORMINDA();
+						cVal3.m_TÜÜP = PVORMINDA.TÜÜP.TAANEVASAK;
+						cVal3.m_oVäärtus = m_nNupp2 * 100 / m_nSuum;
+						m_cÜmbris.VormindaParagraaf(cVal3);
 						PVORMINDA cVal2 = new PVORMINDA();
 						cVal2.m_TÜÜP = PVORMINDA.TÜÜP.TAANETAANDRIDA;
 						cVal2.m_oVäärtus = ((nTaand1 - m_nNupp2) * 100) / m_nSuum;
@@ -278,6 +282,10 @@ namespace PDF_Builder.dokboks
 						cVal1.m_TÜÜP = PVORMINDA.TÜÜP.TAANDRIDA;
 						cVal1.m_oVäärtus = PARLÕIK.TAANE.ESIREATAANE;
 						m_cÜmbris.VormindaParagraaf(cVal1);
+						PVORMINDA cVal3 = new PVORMINDA();
+						cVal3.m_TÜÜP = PVORMINDA.TÜÜP.TAANEVASAK;
+						cVal3.m_oVäärtus = m_nNupp2 * 100 / m_nSuum;
+						m_cÜmbris.VormindaParagraaf(cVal3);
 						PVORMINDA cVal2 = new PVORMINDA();
 						cVal2.m_TÜÜP = PVORMINDA.TÜÜP.TAANETAANDRIDA;
 						cVal2.m_oVäärtus = ((nTaand1 - m_nNupp2) * 100) / m_nSuum;
