@@ -63,6 +63,11 @@ namespace PDF_Builder.Tests
             Application.Idle += ootel;
         }
 
+        public static Control Leia(Form dlg, string strNimi)
+        {
+            return dlg.Controls.Find(strNimi, true)[0];
+        }
+
         public static void Vali(Form dlg, string strNimi)
         {
             ((RadioButton)dlg.Controls.Find(strNimi, true)[0]).Checked = true;
@@ -76,6 +81,13 @@ namespace PDF_Builder.Tests
         }
 
         // A click on the page far from everything, which closes an open editor
+        // The middle of the n-th element on the page, in the page view's coordinates
+        public static Point Keskel(DokÜmbris dok, int n)
+        {
+            Rectangle r = dok.m_arrEPOSITSIOON[n].m_rElementKogu;
+            return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+        }
+
         public static void KlõpsLehel(DokÜmbris dok)
         {
             dok.HiirAlla(new MouseEventArgs(MouseButtons.Left, 1, 600, 600, 0));

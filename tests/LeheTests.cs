@@ -1,5 +1,7 @@
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using PDF_Builder.dialoog;
 using PDF_Builder.dokboks;
 using PDF_Builder.element;
 using Xunit;
@@ -68,6 +70,143 @@ namespace PDF_Builder.Tests
             Assert.Equal(PARLÕIK.TAANE.ESIREATAANE, parlõik().m_TAANE);
             Assert.Equal(70, parlõik().m_mVasak.m_nMõõt);
             Assert.Equal(30, parlõik().m_mTaandrida.m_nMõõt);
+            raam.Dispose();
+        }
+    
+        [Fact]
+        public void KeysEditTheTextAndMoveTheCaret()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.Kirjuta(dok, "abc");
+            Abi.Klahv(dok, Keys.Enter);
+            Abi.Kirjuta(dok, "de");
+            Abi.Klahv(dok, Keys.Tab);
+            Assert.Equal("abc\nde\t\n", Abi.Tekst(dok));
+            Assert.Equal(2, dok.m_arrLÕIK.Count);
+            Abi.Klahv(dok, Keys.Back);
+            Abi.Klahv(dok, Keys.Control | Keys.Home);
+            Abi.Klahv(dok, Keys.Delete);
+            Assert.Equal("bc\nde\n", Abi.Tekst(dok));
+            // Overwrite
+            Abi.Klahv(dok, Keys.Insert);
+            Abi.Kirjuta(dok, "X");
+            Assert.Equal("Xc\nde\n", Abi.Tekst(dok));
+            Abi.Klahv(dok, Keys.Insert);
+            // Down to the second line, Shift+Home selects back to its start, typing replaces it
+            Abi.Klahv(dok, Keys.Down);
+            Abi.Klahv(dok, Keys.End);
+            Abi.Klahv(dok, Keys.Home | Keys.Shift);
+            Abi.Kirjuta(dok, "Y");
+            Assert.Equal("Xc\nY\n", Abi.Tekst(dok));
+            // Esc drops a selection, Ctrl+End goes to the last place, PgUp back to the top
+            Abi.Klahv(dok, Keys.Home | Keys.Shift);
+            Abi.Klahv(dok, Keys.Escape);
+            Assert.False(dok.OnKopeeri());
+            Abi.Klahv(dok, Keys.PageUp);
+            Abi.Kirjuta(dok, "1");
+            Abi.Klahv(dok, Keys.Control | Keys.End);
+            Abi.Kirjuta(dok, "2");
+            Assert.Equal("1Xc\nY2\n", Abi.Tekst(dok));
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void MouseClickDragAndDoubleClickPlaceAndSelect()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.Kirjuta(dok, "tere maailm");
+            Point pt = Abi.Keskel(dok, 2);
+            dok.HiirAlla(new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0));
+            dok.HiirÜles(new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0));
+            Assert.Same(dok.m_arrEPOSITSIOON[2].m_ELEMENT, dok.TooValitudElement());
+            Assert.False(dok.OnKopeeri());
+            // Dragging from 'r' over 'e' selects "re"
+            Point pt2 = Abi.Keskel(dok, 4);
+            dok.HiirAlla(new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0));
+            dok.HiirLiiguta(new MouseEventArgs(MouseButtons.Left, 1, pt2.X, pt2.Y, 0));
+            dok.HiirÜles(new MouseEventArgs(MouseButtons.Left, 1, pt2.X, pt2.Y, 0));
+            dok.KopeeriLõikelauda();
+            Assert.Equal("re", Clipboard.GetText());
+            // A double-click in a word selects the word
+            Point pt3 = Abi.Keskel(dok, 7);
+            dok.HiirAlla(new MouseEventArgs(MouseButtons.Left, 1, pt3.X, pt3.Y, 0));
+            dok.HiirÜles(new MouseEventArgs(MouseButtons.Left, 1, pt3.X, pt3.Y, 0));
+            dok.HiirTopeltAlla(new MouseEventArgs(MouseButtons.Left, 2, pt3.X, pt3.Y, 0));
+            dok.KopeeriLõikelauda();
+            Assert.Equal("maailm", Clipboard.GetText().Trim());
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void PictureHandleDragAndFormatPictureResizeIt()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.LisaPilt(dok, new Bitmap(100, 50));
+            ELPILT pilt = (ELPILT)dok.TooValitudElement();
+            Rectangle r = dok.m_arrEPOSITSIOON[0].m_rElementKogu;
+            // The south-east handle, 40 px to the right
+            dok.HiirAlla(new MouseEventArgs(MouseButtons.Left, 1, r.Right + 4, r.Bottom + 4, 0));
+            dok.HiirLiiguta(new MouseEventArgs(MouseButtons.Left, 1, r.Right + 44, r.Bottom + 4, 0));
+            dok.HiirÜles(new MouseEventArgs(MouseButtons.Left, 1, r.Right + 44, r.Bottom + 4, 0));
+            Assert.True(pilt.m_cOrginaalSuurus.Width > 100);
+            double dSuhe = (double)pilt.m_cOrginaalSuurus.Width / pilt.m_cOrginaalSuurus.Height;
+            // Format > Picture with the ratio locked: a new width brings its height
+            Abi.Dialoogis<PiltDlg>(dlg =>
+            {
+                Abi.Leia(dlg, "LaiusBoks").Text = "5 cm";
+                ((Button)Abi.Leia(dlg, "OKNupp")).PerformClick();
+            });
+            Abi.Menüü(raam, "Format", "Picture...").PerformClick();
+            Assert.Equal(dSuhe, (double)pilt.m_cOrginaalSuurus.Width / pilt.m_cOrginaalSuurus.Height, 1);
+            Assert.Equal(new MÕÕT().TooPikselCM(5), pilt.m_cOrginaalSuurus.Width);
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void ObjectsGoThroughTheProgramsOwnClipboardFormatAndPlainTextComesIn()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.Kirjuta(dok, "a");
+            Abi.LisaPilt(dok, new Bitmap(30, 20));
+            Abi.Klahv(dok, Keys.Control | Keys.Home);
+            Abi.Klahv(dok, Keys.End | Keys.Shift);
+            Abi.Menüü(raam, "Edit", "Copy").PerformClick();
+            Assert.True(Clipboard.ContainsData("PDFBUILDER"));
+            Abi.Klahv(dok, Keys.End);
+            Abi.Menüü(raam, "Edit", "Paste").PerformClick();
+            Assert.Equal("a[ELPILT]a[ELPILT]\n", Abi.Tekst(dok));
+            // Text from another program, with a tab and a new paragraph
+            Clipboard.SetText("x\ty\nz");
+            Abi.Menüü(raam, "Edit", "Paste").PerformClick();
+            Assert.Equal("a[ELPILT]a[ELPILT]x\ty\nz\n", Abi.Tekst(dok));
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void ZoomDraftAndUnitsKeepTheTextAndScaleIt()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.Kirjuta(dok, "ab");
+            ELEMENT märk = dok.m_arrLÕIK[0].m_arrELEMENT[0];
+            int nLaius = märk.m_cSuurus.Width;
+            Abi.Dialoogis<SuumiDlg>(dlg =>
+            {
+                Abi.Vali(dlg, "Protsent200Valik");
+                ((Button)Abi.Leia(dlg, "button1")).PerformClick();
+            });
+            Abi.Menüü(raam, "View", "Zoom...").PerformClick();
+            Assert.Equal(200, dok.m_nSuum);
+            Assert.InRange(märk.m_cSuurus.Width, 2 * nLaius - 2, 2 * nLaius + 2);
+            Assert.Equal("200%", raam.Controls.OfType<StatusStrip>().Single().Items[3].Text);
+            Abi.Menüü(raam, "View", "Draft").PerformClick();
+            Abi.Kirjuta(dok, "c");
+            Assert.Equal("abc\n", Abi.Tekst(dok));
+            Assert.Equal("Column 4", raam.Controls.OfType<StatusStrip>().Single().Items[2].Text);
             raam.Dispose();
         }
     }
