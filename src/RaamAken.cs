@@ -126,121 +126,6 @@ namespace PDF_Builder
             m_cDokÜmbris.Focus();
         }
 
-        private void VäljuMenüü_Click(object sender, EventArgs e)
-        {
-            this.Close();
-        }
-
-        private void LõikaMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.LõikelaudLõika();
-        }
-
-        private void KopeeriMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.LõikelaudKopeeri();
-        }
-
-        private void KleebiMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.KleebiLõikelauast();
-        }
-
-        private void KustutaMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.Kustuta();
-        }
-
-        private void KüljendivaadeMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.MuudaVaade(VAADE.KÜLJENDIVAADE);
-        }
-
-        private void MustandMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.MuudaVaade(VAADE.MUSTAND);
-        }
-
-        private void CmMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.MuudaMõõtühik(MÕÕT.MÕÕTÜHIK.CM);
-        }
-
-        private void MmMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.MuudaMõõtühik(MÕÕT.MÕÕTÜHIK.MM);
-        }
-
-        private void PunktMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.MuudaMõõtühik(MÕÕT.MÕÕTÜHIK.PUNKT);
-        }
-
-        private void TollMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.MuudaMõõtühik(MÕÕT.MÕÕTÜHIK.TOLL);
-        }
-
-        private void SuumMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.VaadeSuumi();
-        }
-
-        private void LisaPiltMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.LisaPilt();
-        }
-
-        private void LisaTekstiboksMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.LisaTekstiboks();
-        }
-
-        private void LisaValemMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.LisaValem();
-        }
-
-        private void LisaDiagrammMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.LisaDiagramm();
-        }
-
-        private void VormingKiriMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.VormindaKiri();
-        }
-
-        private void VormingLõikMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.VormindaParagraaf();
-        }
-
-        private void VormingLoendMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.VormindaLoendNumber();
-        }
-
-        private void VormingPiltMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.VormindaPilt();
-        }
-
-        private void VormingDiagrammMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.VormindaDiagramm();
-        }
-
-        private void VormingObjektMenüü_Click(object sender, EventArgs e)
-        {
-            m_cDokÜmbris.VormindaObjekt();
-        }
-
-        private void MidagiMenüü_Click(object sender, EventArgs e)
-        {
-            new MidagiDlg().ShowDialog(this);
-        }
-
         #endregion
 
         #region Tööriistariba sündmused
@@ -302,67 +187,6 @@ namespace PDF_Builder
         {
             if (KirjasuurusLiit.Focused)
                 SaadaElement(EVORMINDA.TÜÜP.KIRJASUURUS, float.Parse(KirjasuurusLiit.Text));
-        }
-
-        private void PaksNupp_Click(object sender, EventArgs e)
-        {
-            // The request asks for the opposite of what is shown.
-            SaadaElement(EVORMINDA.TÜÜP.PAKS, !PaksNupp.Checked);
-        }
-
-        private void KaldkiriNupp_Click(object sender, EventArgs e)
-        {
-            SaadaElement(EVORMINDA.TÜÜP.KALDKIRI, !KaldkiriNupp.Checked);
-        }
-
-        private void AllaJoonitudNupp_Click(object sender, EventArgs e)
-        {
-            SaadaElement(EVORMINDA.TÜÜP.ALLAJOONITUD, !AllaJoonitudNupp.Checked);
-        }
-
-        private void LäbiJoonitudNupp_Click(object sender, EventArgs e)
-        {
-            SaadaElement(EVORMINDA.TÜÜP.LÄBIJOONITUD, !LäbiJoonitudNupp.Checked);
-        }
-
-        private void AlaindeksNupp_Click(object sender, EventArgs e)
-        {
-            SaadaElement(EVORMINDA.TÜÜP.ALAINDEKS, !AlaindeksNupp.Checked);
-        }
-
-        private void ÜlaindeksNupp_Click(object sender, EventArgs e)
-        {
-            SaadaElement(EVORMINDA.TÜÜP.ÜLAINDEKS, !ÜlaindeksNupp.Checked);
-        }
-
-        private void JoondusVasakNupp_Click(object sender, EventArgs e)
-        {
-            SaadaParagraaf(PVORMINDA.TÜÜP.JOONDUS, PARLÕIK.JOONDUS.VASAKUL);
-        }
-
-        private void JoondusKeskelNupp_Click(object sender, EventArgs e)
-        {
-            SaadaParagraaf(PVORMINDA.TÜÜP.JOONDUS, PARLÕIK.JOONDUS.KESKEL);
-        }
-
-        private void JoondusParemalNupp_Click(object sender, EventArgs e)
-        {
-            SaadaParagraaf(PVORMINDA.TÜÜP.JOONDUS, PARLÕIK.JOONDUS.PAREMAL);
-        }
-
-        private void JoondusRööbitiNupp_Click(object sender, EventArgs e)
-        {
-            SaadaParagraaf(PVORMINDA.TÜÜP.JOONDUS, PARLÕIK.JOONDUS.RÖÖBITI);
-        }
-
-        private void TäppNupp_Click(object sender, EventArgs e)
-        {
-            SaadaParagraaf(PVORMINDA.TÜÜP.LOENDTÜÜP, TäppNupp.Checked ? PARLOEND.TÜÜP.POLE : PARLOEND.TÜÜP.TÄPP);
-        }
-
-        private void NumberNupp_Click(object sender, EventArgs e)
-        {
-            SaadaParagraaf(PVORMINDA.TÜÜP.LOENDTÜÜP, NumberNupp.Checked ? PARLOEND.TÜÜP.POLE : PARLOEND.TÜÜP.NUMBER);
         }
 
         private void ReavaheLiit_SelectedIndexChanged(object sender, EventArgs e)
@@ -428,53 +252,53 @@ namespace PDF_Builder
             this.FailMenüü.DropDownItems.AddRange(new ToolStripItem[] {
                 LooMenüü("New", UusMenüü_Click),
                 new ToolStripSeparator(),
-                LooMenüü("Exit", VäljuMenüü_Click)});
+                LooMenüü("Exit", delegate { this.Close(); })});
 
             this.RedigeeriMenüü = LooMenüü("Edit", null);
-            this.LõikaMenüü = LooMenüü("Cut", LõikaMenüü_Click);
+            this.LõikaMenüü = LooMenüü("Cut", delegate { m_cDokÜmbris.LõikelaudLõika(); });
             this.LõikaMenüü.ShortcutKeys = Keys.Control | Keys.X;
-            this.KopeeriMenüü = LooMenüü("Copy", KopeeriMenüü_Click);
+            this.KopeeriMenüü = LooMenüü("Copy", delegate { m_cDokÜmbris.LõikelaudKopeeri(); });
             this.KopeeriMenüü.ShortcutKeys = Keys.Control | Keys.C;
-            this.KleebiMenüü = LooMenüü("Paste", KleebiMenüü_Click);
+            this.KleebiMenüü = LooMenüü("Paste", delegate { m_cDokÜmbris.KleebiLõikelauast(); });
             this.KleebiMenüü.ShortcutKeys = Keys.Control | Keys.V;
-            this.KustutaMenüü = LooMenüü("Delete", KustutaMenüü_Click);
+            this.KustutaMenüü = LooMenüü("Delete", delegate { m_cDokÜmbris.Kustuta(); });
             this.RedigeeriMenüü.DropDownItems.AddRange(new ToolStripItem[] {
                 this.LõikaMenüü, this.KopeeriMenüü, this.KleebiMenüü, this.KustutaMenüü});
 
             this.VaadeMenüü = LooMenüü("View", null);
-            this.KüljendivaadeMenüü = LooMenüü("Page layout", KüljendivaadeMenüü_Click);
-            this.MustandMenüü = LooMenüü("Draft", MustandMenüü_Click);
-            this.CmMenüü = LooMenüü("Centimeters", CmMenüü_Click);
-            this.MmMenüü = LooMenüü("Millimeters", MmMenüü_Click);
-            this.PunktMenüü = LooMenüü("Points", PunktMenüü_Click);
-            this.TollMenüü = LooMenüü("Inches", TollMenüü_Click);
+            this.KüljendivaadeMenüü = LooMenüü("Page layout", delegate { m_cDokÜmbris.MuudaVaade(VAADE.KÜLJENDIVAADE); });
+            this.MustandMenüü = LooMenüü("Draft", delegate { m_cDokÜmbris.MuudaVaade(VAADE.MUSTAND); });
+            this.CmMenüü = LooMenüü("Centimeters", delegate { m_cDokÜmbris.MuudaMõõtühik(MÕÕT.MÕÕTÜHIK.CM); });
+            this.MmMenüü = LooMenüü("Millimeters", delegate { m_cDokÜmbris.MuudaMõõtühik(MÕÕT.MÕÕTÜHIK.MM); });
+            this.PunktMenüü = LooMenüü("Points", delegate { m_cDokÜmbris.MuudaMõõtühik(MÕÕT.MÕÕTÜHIK.PUNKT); });
+            this.TollMenüü = LooMenüü("Inches", delegate { m_cDokÜmbris.MuudaMõõtühik(MÕÕT.MÕÕTÜHIK.TOLL); });
             this.VaadeMenüü.DropDownItems.AddRange(new ToolStripItem[] {
                 this.KüljendivaadeMenüü, this.MustandMenüü,
                 new ToolStripSeparator(),
                 this.CmMenüü, this.MmMenüü, this.PunktMenüü, this.TollMenüü,
                 new ToolStripSeparator(),
-                LooMenüü("Zoom...", SuumMenüü_Click)});
+                LooMenüü("Zoom...", delegate { m_cDokÜmbris.VaadeSuumi(); })});
 
             this.LisaMenüü = LooMenüü("Insert", null);
             this.LisaMenüü.DropDownItems.AddRange(new ToolStripItem[] {
-                LooMenüü("Picture...", LisaPiltMenüü_Click),
-                LooMenüü("Text box", LisaTekstiboksMenüü_Click),
-                LooMenüü("Formula", LisaValemMenüü_Click),
-                LooMenüü("Chart...", LisaDiagrammMenüü_Click)});
+                LooMenüü("Picture...", delegate { m_cDokÜmbris.LisaPilt(); }),
+                LooMenüü("Text box", delegate { m_cDokÜmbris.LisaTekstiboks(); }),
+                LooMenüü("Formula", delegate { m_cDokÜmbris.LisaValem(); }),
+                LooMenüü("Chart...", delegate { m_cDokÜmbris.LisaDiagramm(); })});
 
             this.VormingMenüü = LooMenüü("Format", null);
-            this.VormingPiltMenüü = LooMenüü("Picture...", VormingPiltMenüü_Click);
-            this.VormingDiagrammMenüü = LooMenüü("Chart...", VormingDiagrammMenüü_Click);
-            this.VormingObjektMenüü = LooMenüü("Object...", VormingObjektMenüü_Click);
+            this.VormingPiltMenüü = LooMenüü("Picture...", delegate { m_cDokÜmbris.VormindaPilt(); });
+            this.VormingDiagrammMenüü = LooMenüü("Chart...", delegate { m_cDokÜmbris.VormindaDiagramm(); });
+            this.VormingObjektMenüü = LooMenüü("Object...", delegate { m_cDokÜmbris.VormindaObjekt(); });
             this.VormingMenüü.DropDownItems.AddRange(new ToolStripItem[] {
-                LooMenüü("Font...", VormingKiriMenüü_Click),
-                LooMenüü("Paragraph...", VormingLõikMenüü_Click),
-                LooMenüü("Numbering...", VormingLoendMenüü_Click),
+                LooMenüü("Font...", delegate { m_cDokÜmbris.VormindaKiri(); }),
+                LooMenüü("Paragraph...", delegate { m_cDokÜmbris.VormindaParagraaf(); }),
+                LooMenüü("Numbering...", delegate { m_cDokÜmbris.VormindaLoendNumber(); }),
                 new ToolStripSeparator(),
                 this.VormingPiltMenüü, this.VormingDiagrammMenüü, this.VormingObjektMenüü});
 
             this.AbiMenüü = LooMenüü("Help", null);
-            this.AbiMenüü.DropDownItems.Add(LooMenüü("About...", MidagiMenüü_Click));
+            this.AbiMenüü.DropDownItems.Add(LooMenüü("About...", delegate { new MidagiDlg().ShowDialog(this); }));
 
             this.Menüüriba.Items.AddRange(new ToolStripItem[] {
                 this.FailMenüü, this.RedigeeriMenüü, this.VaadeMenüü,
@@ -493,18 +317,19 @@ namespace PDF_Builder
             this.KirjasuurusLiit.ToolTipText = "Size";
             this.KirjasuurusLiit.SelectedIndexChanged += new EventHandler(this.KirjasuurusLiit_SelectedIndexChanged);
             this.KirjasuurusLiit.KeyDown += new KeyEventHandler(this.KirjasuurusLiit_KeyDown);
-            this.PaksNupp = LooNupp("B", "Bold", FontStyle.Bold, PaksNupp_Click);
-            this.KaldkiriNupp = LooNupp("I", "Italic", FontStyle.Italic, KaldkiriNupp_Click);
-            this.AllaJoonitudNupp = LooNupp("U", "Underline", FontStyle.Underline, AllaJoonitudNupp_Click);
-            this.LäbiJoonitudNupp = LooNupp("S", "Strikeout", FontStyle.Strikeout, LäbiJoonitudNupp_Click);
-            this.ÜlaindeksNupp = LooNupp("x²", "Superscript", FontStyle.Regular, ÜlaindeksNupp_Click);
-            this.AlaindeksNupp = LooNupp("x₂", "Subscript", FontStyle.Regular, AlaindeksNupp_Click);
-            this.JoondusVasakNupp = LooNupp("Left", "Align left", FontStyle.Regular, JoondusVasakNupp_Click);
-            this.JoondusKeskelNupp = LooNupp("Center", "Center", FontStyle.Regular, JoondusKeskelNupp_Click);
-            this.JoondusParemalNupp = LooNupp("Right", "Align right", FontStyle.Regular, JoondusParemalNupp_Click);
-            this.JoondusRööbitiNupp = LooNupp("Justify", "Justify", FontStyle.Regular, JoondusRööbitiNupp_Click);
-            this.TäppNupp = LooNupp("•", "Bullets", FontStyle.Regular, TäppNupp_Click);
-            this.NumberNupp = LooNupp("1.", "Numbering", FontStyle.Regular, NumberNupp_Click);
+            // Lülitid küsivad vastupidist sellele, mis on näha
+            this.PaksNupp = LooNupp("B", "Bold", FontStyle.Bold, delegate { SaadaElement(EVORMINDA.TÜÜP.PAKS, !PaksNupp.Checked); });
+            this.KaldkiriNupp = LooNupp("I", "Italic", FontStyle.Italic, delegate { SaadaElement(EVORMINDA.TÜÜP.KALDKIRI, !KaldkiriNupp.Checked); });
+            this.AllaJoonitudNupp = LooNupp("U", "Underline", FontStyle.Underline, delegate { SaadaElement(EVORMINDA.TÜÜP.ALLAJOONITUD, !AllaJoonitudNupp.Checked); });
+            this.LäbiJoonitudNupp = LooNupp("S", "Strikeout", FontStyle.Strikeout, delegate { SaadaElement(EVORMINDA.TÜÜP.LÄBIJOONITUD, !LäbiJoonitudNupp.Checked); });
+            this.ÜlaindeksNupp = LooNupp("x²", "Superscript", FontStyle.Regular, delegate { SaadaElement(EVORMINDA.TÜÜP.ÜLAINDEKS, !ÜlaindeksNupp.Checked); });
+            this.AlaindeksNupp = LooNupp("x₂", "Subscript", FontStyle.Regular, delegate { SaadaElement(EVORMINDA.TÜÜP.ALAINDEKS, !AlaindeksNupp.Checked); });
+            this.JoondusVasakNupp = LooNupp("Left", "Align left", FontStyle.Regular, delegate { SaadaParagraaf(PVORMINDA.TÜÜP.JOONDUS, PARLÕIK.JOONDUS.VASAKUL); });
+            this.JoondusKeskelNupp = LooNupp("Center", "Center", FontStyle.Regular, delegate { SaadaParagraaf(PVORMINDA.TÜÜP.JOONDUS, PARLÕIK.JOONDUS.KESKEL); });
+            this.JoondusParemalNupp = LooNupp("Right", "Align right", FontStyle.Regular, delegate { SaadaParagraaf(PVORMINDA.TÜÜP.JOONDUS, PARLÕIK.JOONDUS.PAREMAL); });
+            this.JoondusRööbitiNupp = LooNupp("Justify", "Justify", FontStyle.Regular, delegate { SaadaParagraaf(PVORMINDA.TÜÜP.JOONDUS, PARLÕIK.JOONDUS.RÖÖBITI); });
+            this.TäppNupp = LooNupp("•", "Bullets", FontStyle.Regular, delegate { SaadaParagraaf(PVORMINDA.TÜÜP.LOENDTÜÜP, TäppNupp.Checked ? PARLOEND.TÜÜP.POLE : PARLOEND.TÜÜP.TÄPP); });
+            this.NumberNupp = LooNupp("1.", "Numbering", FontStyle.Regular, delegate { SaadaParagraaf(PVORMINDA.TÜÜP.LOENDTÜÜP, NumberNupp.Checked ? PARLOEND.TÜÜP.POLE : PARLOEND.TÜÜP.NUMBER); });
             this.ReavaheLiit = new ToolStripComboBox();
             this.ReavaheLiit.DropDownStyle = ComboBoxStyle.DropDownList;
             this.ReavaheLiit.Items.AddRange(new object[] { "1.0", "1.5", "2.0", "Multiple" });
