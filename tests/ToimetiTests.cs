@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using PDF_Builder.dialoog;
 using PDF_Builder.dokboks;
 using PDF_Builder.element;
 using PDF_Builder.tekstiboks;
@@ -31,6 +32,27 @@ namespace PDF_Builder.Tests
             BELMÄRK[] märgid = boks.m_arrPARAGRAAF[0].m_arrELEMENT.OfType<BELMÄRK>().ToArray();
             Assert.Equal("ab", new string(märgid.Select(m => m.m_sMärk).ToArray()));
             Assert.All(märgid, m => Assert.True(m.m_KIRI.m_bPaks));
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void FormatObjectResizesATextBox()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.Menüü(raam, "Insert", "Text box").PerformClick();
+            Abi.KlõpsLehel(dok);
+            Abi.Klahv(dok, Keys.Control | Keys.Home);
+            Assert.True(Abi.Menüü(raam, "Format", "Object...").Enabled);
+            Abi.Dialoogis<ObjektDlg>(dlg =>
+            {
+                Abi.Leia(dlg, "LaiusBoks").Text = "4 cm";
+                Abi.Leia(dlg, "KõrgusBoks").Text = "2 cm";
+                ((Button)Abi.Leia(dlg, "OKNupp")).PerformClick();
+            });
+            Abi.Menüü(raam, "Format", "Object...").PerformClick();
+            ELTEKSTIBOKS boks = dok.m_arrLÕIK[0].m_arrELEMENT.OfType<ELTEKSTIBOKS>().Single();
+            Assert.Equal(new Size(new MÕÕT().TooPikselCM(4), new MÕÕT().TooPikselCM(2)), boks.m_cOrginaalSuurus);
             raam.Dispose();
         }
 
