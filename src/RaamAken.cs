@@ -153,9 +153,11 @@ namespace PDF_Builder
                 String strKirjatüüp = KirjatüüpLiit.Text;
                 try
                 {
-                    // The FontFamily constructor throws for a name that is not installed.
+                    // The FontFamily constructor throws for a name that is not installed, or
+                    // (under Mono) falls back to another family.
                     FontFamily oKirjatüüp = new FontFamily(strKirjatüüp);    // Kontroll
-                    SaadaElement(EVORMINDA.TÜÜP.KIRJATÜÜP, oKirjatüüp.Name);
+                    if (string.Compare(oKirjatüüp.Name, strKirjatüüp, true) == 0)
+                        SaadaElement(EVORMINDA.TÜÜP.KIRJATÜÜP, strKirjatüüp);
                 }
                 catch
                 {

@@ -28,12 +28,19 @@ namespace PDF_Builder.Tests
         }
 
         [Fact]
-        public void FontSizeTypedInTheToolbarIsSentAsAFloat()
+        public void FontNameAndSizeTypedInTheToolbarAreSentOnlyWhenValid()
         {
             RaamAken raam = Abi.Ava();
             DokÜmbris dok = raam.m_cDokÜmbris;
             Abi.Kirjuta(dok, "ab");
             Abi.Klahv(dok, Keys.Home | Keys.Shift);
+            ToolStripComboBox kiri = (ToolStripComboBox)Abi.Nupp(raam, "Font");
+            kiri.Text = "DejaVu Sans";
+            Abi.Klahv(kiri.ComboBox, Keys.Return);
+            Assert.Equal("DejaVu Sans", dok.m_arrLÕIK[0].m_arrELEMENT[0].m_KIRI.m_strKirjatüüp);
+            kiri.Text = "No Such Font";
+            Abi.Klahv(kiri.ComboBox, Keys.Return);
+            Assert.Equal("DejaVu Sans", dok.m_arrLÕIK[0].m_arrELEMENT[0].m_KIRI.m_strKirjatüüp);
             ToolStripComboBox suurus = (ToolStripComboBox)Abi.Nupp(raam, "Size");
             suurus.Text = "20";
             Abi.Klahv(suurus.ComboBox, Keys.Return);
