@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Drawing;
 
@@ -24,6 +25,7 @@ namespace PDF_Builder.juhtija
         private Color m_clKohandatud;
         private int m_nVärv;
         private bool m_bTaustaMärkija;
+        private Control m_cRippmenüü;
         private Bitmap m_bmGraafika;
         private Graphics m_gGraafika;
 
@@ -92,6 +94,24 @@ namespace PDF_Builder.juhtija
         void VärviMärkija_Resize(object sender, EventArgs e)
         {
             this.Küljenda();
+        }
+
+        protected override void OnParentChanged(EventArgs e)
+        {
+            // Rippmenüü, mis märkijat kannab
+            if (this.Parent != null)
+                m_cRippmenüü = this.Parent;
+            base.OnParentChanged(e);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            // Mono jätab suletud rippmenüü klaviatuuri hõivama ja järgmine klahv viib
+            // kõrvaldatud rippmenüüsse: vabastan hõive koos märkijaga
+            PropertyInfo piHõive = typeof(Application).GetProperty("KeyboardCapture", BindingFlags.NonPublic | BindingFlags.Static);
+            if (piHõive != null && piHõive.GetValue(null, null) == m_cRippmenüü)
+                piHõive.SetValue(null, null, null);
+            base.Dispose(disposing);
         }
 
         private void Küljenda() 
