@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using PDF_Builder.dokboks;
 using PDF_Builder.element;
@@ -49,6 +50,26 @@ namespace PDF_Builder.Tests
             suurus.Text = "2000";
             Abi.Klahv(suurus.ComboBox, Keys.Return);
             Assert.Equal(20f, dok.m_arrLÕIK[0].m_arrELEMENT[0].m_KIRI.m_fKirjasuurus);
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void FontColourPickedFromTheToolbarColoursTheSelectionAndFreesTheKeyboard()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.Kirjuta(dok, "ab");
+            Abi.Klahv(dok, Keys.Home | Keys.Shift);
+            Abi.Nupp(raam, "Font color").PerformClick();
+            // Under Mono the shown drop-down holds the keyboard
+            PropertyInfo piHõive = typeof(Application).GetProperty("KeyboardCapture", BindingFlags.NonPublic | BindingFlags.Static);
+            ToolStripDropDown drop = (ToolStripDropDown)piHõive.GetValue(null, null);
+            Control märkija = ((ToolStripControlHost)drop.Items[0]).Control;
+            // The red square: second column of the second row
+            Abi.Hiir(märkija, "Up", 38, 62);
+            Assert.Equal(ColorTranslator.ToWin32(Color.Red), dok.m_arrLÕIK[0].m_arrELEMENT[0].m_KIRI.m_nKirjavärv);
+            Assert.True(drop.IsDisposed);
+            Assert.Null(piHõive.GetValue(null, null));
             raam.Dispose();
         }
 
