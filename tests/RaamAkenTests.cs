@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using PDF_Builder.dialoog;
 using PDF_Builder.dokboks;
 using PDF_Builder.element;
 using Xunit;
@@ -50,6 +51,25 @@ namespace PDF_Builder.Tests
             suurus.Text = "2000";
             Abi.Klahv(suurus.ComboBox, Keys.Return);
             Assert.Equal(20f, dok.m_arrLÕIK[0].m_arrELEMENT[0].m_KIRI.m_fKirjasuurus);
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void SizeAndStyleTypedIntoTheFontDialogAreAppliedAtOK()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.Kirjuta(dok, "ab");
+            Abi.Klahv(dok, Keys.Home | Keys.Shift);
+            Abi.Dialoogis<FontDlg>(dlg =>
+            {
+                Abi.Leia(dlg, "SuurusLiitboks").Text = "26";
+                Abi.Leia(dlg, "KirjalaadLiitboks").Text = "Bold";
+                ((Button)Abi.Leia(dlg, "OKNupp")).PerformClick();
+            });
+            Abi.Menüü(raam, "Format", "Font...").PerformClick();
+            Assert.Equal(26f, dok.m_arrLÕIK[0].m_arrELEMENT[0].m_KIRI.m_fKirjasuurus);
+            Assert.True(dok.m_arrLÕIK[0].m_arrELEMENT[1].m_KIRI.m_bPaks);
             raam.Dispose();
         }
 

@@ -274,6 +274,7 @@ namespace PDF_Builder.dialoog
                     SuurusLiitboks.Focus();
                     return;
                 }
+                m_KIRI.m_fKirjasuurus = nSuurus;
             }
             catch
             {
@@ -292,6 +293,8 @@ namespace PDF_Builder.dialoog
                 KirjalaadLiitboks.Focus();
                 return;
             }
+            m_KIRI.m_bPaks = KirjalaadLiitboks.Text.StartsWith("Bold", StringComparison.OrdinalIgnoreCase);
+            m_KIRI.m_bKaldkiri = KirjalaadLiitboks.Text.EndsWith("Italic", StringComparison.OrdinalIgnoreCase);
 
             // Siiani oli hea
             DialogResult = DialogResult.OK;
