@@ -15,6 +15,14 @@ namespace PDF_Builder.Tests
         {
             Programm.Valmista();
             RaamAken raam = new RaamAken();
+            // The page view's editor tool windows are its own top-level forms: disposed with the window
+            // here, because under Mono one left to the finalizer at exit can end the test run
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            raam.Disposed += delegate
+            {
+                foreach (string strVäli in new[] { "m_cTekstiboksRaam", "m_cValemRaam", "m_cDiagrammRaam" })
+                    ((Form)typeof(DokÜmbris).GetField(strVäli, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(dok)).Dispose();
+            };
             raam.Show();
             Application.DoEvents();
             return raam;
