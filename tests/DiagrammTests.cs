@@ -104,6 +104,41 @@ namespace PDF_Builder.Tests
         }
 
         [Fact]
+        public void PastingPastTheSheetsLastColumnOrRowKeepsTheCellsThatFit()
+        {
+            RaamAken raam = Abi.Ava();
+            ELDIAGRAMM diagramm = LisaDiagramm(raam, "TulpValik");
+            DiagrammÜmbris ümbris = raam.m_cDokÜmbris.m_cDiagrammRaam.m_cÜmbris;
+            ümbris.m_nVeerg = ümbris.m_nShiftVeerg = 254;
+            ümbris.m_nRida = ümbris.m_nShiftRida = 254;
+            Clipboard.SetText("1\t2\t3\r4\t5\t6\r7");
+            Abi.Klahv(raam.m_cDokÜmbris.m_cDiagrammRaam, Keys.Control | Keys.V);
+            Assert.Equal(new[] { "1", "2", "4", "5" }, new[] { ümbris.TooVäärtus(254, 254), ümbris.TooVäärtus(255, 254), ümbris.TooVäärtus(254, 255), ümbris.TooVäärtus(255, 255) });
+            Assert.Null(ümbris.TooLahter(254, 0, false));
+            raam.Dispose();
+        }
+
+        [Fact]
+        public void ACellTypedOnTwoLinesKeepsItsLinesInOrder()
+        {
+            RaamAken raam = Abi.Ava();
+            LisaDiagramm(raam, "TulpValik");
+            DiagrammÜmbris ümbris = raam.m_cDokÜmbris.m_cDiagrammRaam.m_cÜmbris;
+            ümbris.m_nVeerg = ümbris.m_nShiftVeerg = 1;
+            ümbris.m_nRida = ümbris.m_nShiftRida = 1;
+            ümbris.AktiveeriTekstiBoks('a');
+            DiagrammBoks boks = ümbris.Controls.OfType<DiagrammVaade>().Single().m_cBoks;
+            Abi.Klahv(boks, Keys.Control | Keys.Return);
+            Abi.Kirjuta(boks, "b");
+            ümbris.DeaktiveeriTekstiBoks();
+            var arrRIDA = (List<DRIDA>)typeof(DLAHTER).GetField("m_arrRIDA", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(ümbris.TooLahter(1, 1, false));
+            Assert.Equal("ab", string.Concat(arrRIDA.Select(r => ((DELMÄRK)r.m_arrELEMENT[0]).m_sMärk)));
+            // A cell that holds no rows yet draws as an empty cell
+            new DLAHTER().Joonista(Graphics.FromImage(new Bitmap(50, 30)), new Rectangle(0, 0, 50, 30), 100, new Rectangle(0, 0, 50, 30));
+            raam.Dispose();
+        }
+
+        [Fact]
         public void ReEditingAChartFillsTheSheetWithItsOwnData()
         {
             RaamAken raam = Abi.Ava();

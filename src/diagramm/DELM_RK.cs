@@ -19,6 +19,7 @@ namespace PDF_Builder.diagramm
             System.Drawing.SizeF size = graphiC.MeasureString(m_sMärk.ToString(), font, 0, format);
             m_cSuurus = new Size((int)size.Width, (int)size.Height);
             m_nTõus = (int)(RaamAken.TooTõus(graphiC,font));
+            font.Dispose();
             graphiC.Dispose();
             bitmaP.Dispose();
             
@@ -49,7 +50,8 @@ namespace PDF_Builder.diagramm
 
             }
 
-          g.DrawString(m_sMärk.ToString() ,font ,new System.Drawing.SolidBrush(color),ptSuunatud, format);
+          using (SolidBrush bKiri = new System.Drawing.SolidBrush(color))
+              g.DrawString(m_sMärk.ToString() ,font ,bKiri,ptSuunatud, format);
 
 
 

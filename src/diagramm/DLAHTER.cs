@@ -90,7 +90,7 @@ namespace PDF_Builder.diagramm
             // TAUSTA JOONISTAMINE
             g.FillRectangle(SystemBrushes.Window, rKast);
 
-            Font cFont = (m_arrRIDA[0].m_arrELEMENT[0]).TooKiri(nSuum);
+            Font cFont = new DELEMENT().TooKiri(nSuum);
             int iMuutuja = 0, iMuutuja2 = 0;
 
             // POSITSIONEERIN LÕIKE
@@ -138,6 +138,7 @@ namespace PDF_Builder.diagramm
 
             // VABASTAN KAADRI OBJEKTI PIIRID
             g.ResetClip();
+            cFont.Dispose();
         }
 
         public string TooVäärtus()

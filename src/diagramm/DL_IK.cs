@@ -22,7 +22,7 @@ namespace PDF_Builder.diagramm
             // KORDAN LÕIKE ELEMENDID REAS
             // ARVUTAN ELEMENTIDE MÕÕTMED, JA NING ELEMENTIDE POSITSIONEERING REAS
 
-            int iMeid = 0;
+            int iMeid = arrRIDA.Count;
 
             // PUHSTAN KÕIK VANAD ARVUTSED
             while (true)

@@ -353,8 +353,11 @@ namespace PDF_Builder.diagramm
                         if (this.Focused && nIndeks == m_nKursor)
                         {
                             Point ptKursor = new Point(ülElement.m_ptPositsioon.X + ptRiba.X, ülElement.m_ptPositsioon.Y + ptRiba.Y + (ülRida.m_nKõrgus - 1));
-                            g.DrawLine(new Pen(Color.FromArgb(32, 32, 32)), new Point(ptKursor.X, ptKursor.Y), new Point(ptKursor.X, ptKursor.Y - ülRida.m_nKõrgus));
-                            g.DrawLine(new Pen(Color.FromArgb(32, 32, 32)), new Point(ptKursor.X + 1, ptKursor.Y), new Point(ptKursor.X + 1, ptKursor.Y - ülRida.m_nKõrgus));
+                            using (Pen pKursor = new Pen(Color.FromArgb(32, 32, 32)))
+                            {
+                                g.DrawLine(pKursor, new Point(ptKursor.X, ptKursor.Y), new Point(ptKursor.X, ptKursor.Y - ülRida.m_nKõrgus));
+                                g.DrawLine(pKursor, new Point(ptKursor.X + 1, ptKursor.Y), new Point(ptKursor.X + 1, ptKursor.Y - ülRida.m_nKõrgus));
+                            }
                         }
                         nIndeks++;
                     }

@@ -310,7 +310,8 @@ namespace PDF_Builder.diagramm
                     pArray[0] = new Point(rcRect.Left,  rcRect.Bottom);
                     pArray[1] = new Point(rcRect.Right, rcRect.Bottom);
                     pArray[2] = new Point(rcRect.Right, rcRect.Top - 1);
-                    g.DrawLines(new Pen(Color.FromArgb(196, 196, 196)), pArray);
+                    using (Pen pJoon = new Pen(Color.FromArgb(196, 196, 196)))
+                        g.DrawLines(pJoon, pArray);
               
                     if(nX > zSize.Width)
                     {
@@ -393,9 +394,12 @@ namespace PDF_Builder.diagramm
                                              nX2 - (nX1 + 1),
                                              nY2 - (nY1 + 1));
 
-            g.DrawRectangle(new Pen(Color.FromArgb(0, 0, 96)), rcRaam);
-            rcRaam.Inflate(-1, -1);
-            g.DrawRectangle(new Pen(Color.FromArgb(0, 0, 96)), rcRaam);
+            using (Pen pRaam = new Pen(Color.FromArgb(0, 0, 96)))
+            {
+                g.DrawRectangle(pRaam, rcRaam);
+                rcRaam.Inflate(-1, -1);
+                g.DrawRectangle(pRaam, rcRaam);
+            }
         }
     }
 }

@@ -707,7 +707,7 @@ namespace PDF_Builder.diagramm
                         iVeerg = m_nVeerg;
                         iRida++;
                     }
-                    else if (cMärk >= 32)
+                    else if (cMärk >= 32 && iVeerg < m_arrVEERUD.Length && iRida < m_arrREAD.Length)
                     {
                         strVäärtused += cMärk.ToString();
                     }
@@ -802,6 +802,8 @@ namespace PDF_Builder.diagramm
                 {
                     TooLahter(v, r, true).SätiVäärtus("", m_nSuum);
                 }
+
+                ArvutaReaKõrgus(r);
             }
 
             Värskenda(false, true, false);

@@ -161,8 +161,8 @@ namespace PDF_Builder.diagramm
             sf.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
             Font cRead = new Font(SystemFonts.CaptionFont.FontFamily, 12.0f);
 
-            g.FillRectangle(new SolidBrush(Color.FromArgb(222, 222, 222)),
-                this.ClientRectangle);
+            using (SolidBrush bTaust = new SolidBrush(Color.FromArgb(222, 222, 222)))
+                g.FillRectangle(bTaust, this.ClientRectangle);
 
             Size cs = ClientSize;
 
@@ -176,28 +176,35 @@ namespace PDF_Builder.diagramm
                 DREAD rd = cÜmbris.m_arrREAD[n];
                 
                 Rectangle ra = new Rectangle(0, nRido, cs.Width, rd.m_nKõrgus);
-                g.FillRectangle(new SolidBrush(Color.FromArgb(220, 220, 220)), ra);
+                using (SolidBrush bPäis = new SolidBrush(Color.FromArgb(220, 220, 220)))
+                    g.FillRectangle(bPäis, ra);
                 
                 Point[] aPts = new Point[] { new Point(ra.Left, ra.Bottom),
                                                 new Point(ra.Left, ra.Top),
                                                 new Point(ra.Right - 1, ra.Top)};
-                g.DrawLines(new Pen(Color.FromArgb(255, 255, 255)), aPts);
+                using (Pen pHele = new Pen(Color.FromArgb(255, 255, 255)))
+                    g.DrawLines(pHele, aPts);
                 aPts = new Point[] { new Point(ra.Right - 1, ra.Top),
                                         new Point(ra.Right - 1, ra.Bottom),
                                         new Point(ra.Left, ra.Bottom)};
-                g.DrawLines(new Pen(Color.FromArgb(196, 196, 196)), aPts);
+                using (Pen pTume = new Pen(Color.FromArgb(196, 196, 196)))
+                    g.DrawLines(pTume, aPts);
 
                 SizeF sfRDSuurus = g.MeasureString((n + 1).ToString(), cRead, 0, sf);
                 
-                g.DrawString((n + 1).ToString(), cRead,
-                    new SolidBrush(Color.FromArgb(0, 0, 0)),
-                    new Point(ra.Left + (ra.Width - (int)(sfRDSuurus.Width)) / 2,
-                        ra.Top + (ra.Height - (int)(sfRDSuurus.Height)) / 2),
-                        sf);
+                using (SolidBrush bKiri = new SolidBrush(Color.FromArgb(0, 0, 0)))
+                    g.DrawString((n + 1).ToString(), cRead,
+                        bKiri,
+                        new Point(ra.Left + (ra.Width - (int)(sfRDSuurus.Width)) / 2,
+                            ra.Top + (ra.Height - (int)(sfRDSuurus.Height)) / 2),
+                            sf);
 
                 if (nRido > cs.Height) break;
                 nRido += rd.m_nKõrgus + 1;
             }
+
+            cRead.Dispose();
+            sf.Dispose();
         }
 
         public int TooLaius()
@@ -230,6 +237,8 @@ namespace PDF_Builder.diagramm
                 nRido += rd.m_nKõrgus + 1;
             }
 
+            cRead.Dispose();
+            sf.Dispose();
             g.Dispose();
             bm.Dispose();
 

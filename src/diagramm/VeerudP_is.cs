@@ -156,8 +156,8 @@ namespace PDF_Builder.diagramm
             sf.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
             Font cPealkiri = new Font(SystemFonts.CaptionFont.FontFamily, 12.0f);
 
-            g.FillRectangle(new SolidBrush(Color.FromArgb(222, 222, 222)),
-                this.ClientRectangle);
+            using (SolidBrush bTaust = new SolidBrush(Color.FromArgb(222, 222, 222)))
+                g.FillRectangle(bTaust, this.ClientRectangle);
 
             Size cs = ClientSize;
 
@@ -172,27 +172,44 @@ namespace PDF_Builder.diagramm
 
                 Rectangle ra = new Rectangle(nVeerg, 0, vd.m_nLaius, cs.Height);
 
-                g.FillRectangle(new SolidBrush(Color.FromArgb(220, 220, 220)), ra);
+                using (SolidBrush bPäis = new SolidBrush(Color.FromArgb(220, 220, 220)))
+                    g.FillRectangle(bPäis, ra);
                 
                 Point[] aPts = new Point[] { new Point(ra.Left, ra.Bottom),
                                                 new Point(ra.Left, ra.Top),
                                                 new Point(ra.Right, ra.Top)};
-                g.DrawLines(new Pen(Color.FromArgb(255, 255, 255)), aPts);
+                using (Pen pHele = new Pen(Color.FromArgb(255, 255, 255)))
+                    g.DrawLines(pHele, aPts);
                 aPts = new Point[] { new Point(ra.Right, ra.Top),
                                         new Point(ra.Right, ra.Bottom - 1),
                                         new Point(ra.Left - 1, ra.Bottom - 1)};
-                g.DrawLines(new Pen(Color.FromArgb(196, 196, 196)), aPts);
+                using (Pen pTume = new Pen(Color.FromArgb(196, 196, 196)))
+                    g.DrawLines(pTume, aPts);
                 
                 string sPS = TooPealdiseSümbol(n);
                 SizeF sfPSSuurus = g.MeasureString(sPS, cPealkiri, 0, sf);
 
-                g.DrawString(sPS, cPealkiri, new SolidBrush(Color.FromArgb(0, 0, 0)),
-                    new Point(ra.Left + (ra.Width - (int)(sfPSSuurus.Width)) / 2,
-                        ra.Top + (ra.Height - (int)(sfPSSuurus.Height)) / 2), sf);
+                using (SolidBrush bKiri = new SolidBrush(Color.FromArgb(0, 0, 0)))
+                    g.DrawString(sPS, cPealkiri, bKiri,
+                        new Point(ra.Left + (ra.Width - (int)(sfPSSuurus.Width)) / 2,
+                            ra.Top + (ra.Height - (int)(sfPSSuurus.Height)) / 2), sf);
 
                 if (nVeerg > cs.Width) break;
                 nVeerg += vd.m_nLaius + 1;
             }
+
+            cPealkiri.Dispose();
+            sf.Dispose();
+        }
+
+        protected override void Dispose(bool bDisposing)
+        {
+            if (bDisposing)
+            {
+                m_gGraafika.Dispose();
+                m_bmGraafika.Dispose();
+            }
+            base.Dispose(bDisposing);
         }
 
 		public int TooKõrgus()
