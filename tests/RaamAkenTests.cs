@@ -74,6 +74,34 @@ namespace PDF_Builder.Tests
         }
 
         [Fact]
+        public void EnterInTheTabsBoxAddsTheTypedStopAndLeavesTheDialogOpen()
+        {
+            RaamAken raam = Abi.Ava();
+            DialogResult pärastEnterit = DialogResult.Abort;
+            Abi.Dialoogis<LõikDlg>(dlg =>
+            {
+                Abi.Dialoogis<TabelduskohadDlg>(tabDlg =>
+                {
+                    ComboBox kast = (ComboBox)Abi.Leia(tabDlg, "TabelduskohtLiitboks");
+                    kast.Focus();
+                    kast.Text = "3 cm";
+                    // The key goes first through the dialog keys, then to the box
+                    Message m = Message.Create(kast.Handle, 0x100, (System.IntPtr)Keys.Enter, System.IntPtr.Zero);
+                    if (kast.PreProcessControlMessage(ref m) != PreProcessControlState.MessageProcessed)
+                        Abi.Klahv(kast, Keys.Enter);
+                    pärastEnterit = tabDlg.DialogResult;
+                    ((Button)Abi.Leia(tabDlg, "OKNupp")).PerformClick();
+                });
+                ((Button)Abi.Leia(dlg, "TabelduskohadNupp")).PerformClick();
+                ((Button)Abi.Leia(dlg, "OKNupp")).PerformClick();
+            });
+            Abi.Menüü(raam, "Format", "Paragraph...").PerformClick();
+            Assert.Equal(DialogResult.None, pärastEnterit);
+            Assert.Equal(new MÕÕT().TooPikselCM(3), raam.m_cDokÜmbris.m_arrLÕIK[0].m_arrTAB.Single().m_mVÄÄRTUS.m_nMõõt);
+            raam.Dispose();
+        }
+
+        [Fact]
         public void FontColourPickedFromTheToolbarColoursTheSelectionAndFreesTheKeyboard()
         {
             RaamAken raam = Abi.Ava();

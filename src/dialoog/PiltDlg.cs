@@ -80,13 +80,12 @@ namespace PDF_Builder.dialoog
                 MÕÕT mLai = new MÕÕT();
                 if (mLai.SätiMõõt(LaiusBoks.Text, m_VaikeMõõtühik))
                 {
-                    // The width's whole-number percent of the original width scales the original
-                    // height, and the inner division is integer, so it truncates. Example:
-                    // original 300×200 and width 100 give 10000/300 = 33, then 33×200/100 = 66. An
-                    // original width of 0 makes the division throw.
+                    // The width's percent of the original width scales the original height.
+                    // Example: original 300×200 and width 150 give 50 percent, then a height of
+                    // 100.
                     int nLai  = mLai.TooMõõt(100);
                     //Lähtudes laiusest leitakse õige kõrgus
-                    int nKõrg = (int)((float)((100 * nLai) / m_cOrginaalSuurus.Width)
+                    int nKõrg = (int)((float)(100 * nLai) / m_cOrginaalSuurus.Width
                                     * (float)m_cOrginaalSuurus.Height / 100f);
                     MÕÕT mKõrg = new MÕÕT();
                     mKõrg.m_nMõõt = nKõrg;
@@ -107,7 +106,7 @@ namespace PDF_Builder.dialoog
                     // and height 150 give 75 percent and a width of 225.
                     int nKõrg = mKõrg.TooMõõt(100);
                     //Lähtudes kõrgusest leitakse õige laius
-                    int nLai  = (int)((float)((100 * nKõrg) / m_cOrginaalSuurus.Height)
+                    int nLai  = (int)((float)(100 * nKõrg) / m_cOrginaalSuurus.Height
                                     * (float)m_cOrginaalSuurus.Width / 100f);
 
                     MÕÕT mLai = new MÕÕT();

@@ -302,6 +302,8 @@ namespace PDF_Builder.dialoog
             this.TabelduskohtLiitboks.SelectedIndexChanged += new System.EventHandler(this.TabelduskohtLiitboks_SelectedIndexChanged);
             this.TabelduskohtLiitboks.TextChanged += new System.EventHandler(this.TabelduskohtLiitboks_TextChanged);
             this.TabelduskohtLiitboks.KeyDown += new System.Windows.Forms.KeyEventHandler(this.TabelduskohtLiitboks_KeyDown);
+            // Enter in the box adds the typed stop, it does not press the OK button
+            this.TabelduskohtLiitboks.PreviewKeyDown += delegate (object sender, PreviewKeyDownEventArgs e) { e.IsInputKey |= e.KeyCode == Keys.Enter; };
             // 
             // OKNupp
             // 

@@ -84,11 +84,10 @@ namespace PDF_Builder.dialoog
                 if (cMõõt.SätiMõõt(LaiusBoks.Text, m_VaikeMõõtühik))
                 {
                     int nLaius = cMõõt.TooMõõt(100);
-                    // Integer division first makes the width a whole percentage of the original
-                    // width, and that percentage is then applied to the original height. With an
-                    // original of 200 by 150 and a width of 299: 29900 / 200 gives 149, and 149 *
-                    // 150 / 100 = 223.5, which becomes 223.
-                    int nKõrgus = (int)((float)(100 * nLaius / m_cOrginaalSuurus.Width) * (float)m_cOrginaalSuurus.Height / (float)100);
+                    // The width's percentage of the original width is applied to the original
+                    // height. With an original of 200 by 150 and a width of 299: 29900 / 200 gives
+                    // 149,5, and 149,5 * 150 / 100 = 224.25, which becomes 224.
+                    int nKõrgus = (int)((float)(100 * nLaius) / m_cOrginaalSuurus.Width * (float)m_cOrginaalSuurus.Height / (float)100);
 
                     MÕÕT cMõõt2 = new MÕÕT(); cMõõt2.m_nMõõt = nKõrgus;
                     KõrgusBoks.Text = cMõõt2.TooMõõtühik(m_VaikeMõõtühik);
@@ -105,9 +104,9 @@ namespace PDF_Builder.dialoog
                 if (cMõõt.SätiMõõt(KõrgusBoks.Text, m_VaikeMõõtühik))
                 {
                     int nKõrgus = cMõõt.TooMõõt(100);
-                    // Mirrors the width case: the height becomes a whole percentage of the
-                    // original height, which is then applied to the original width.
-                    int nLaius = (int)((float)(100 * nKõrgus / m_cOrginaalSuurus.Height) * (float)m_cOrginaalSuurus.Width / (float)100);
+                    // Mirrors the width case: the height's percentage of the original height is
+                    // applied to the original width.
+                    int nLaius = (int)((float)(100 * nKõrgus) / m_cOrginaalSuurus.Height * (float)m_cOrginaalSuurus.Width / (float)100);
 
                     MÕÕT cMõõt2 = new MÕÕT(); cMõõt2.m_nMõõt = nLaius;
                     LaiusBoks.Text = cMõõt2.TooMõõtühik(m_VaikeMõõtühik);
