@@ -45,6 +45,14 @@ namespace PDF_Builder.Tests
             Assert.Equal(new[] { 200, 260 }, lõik.m_arrTAB.Select(t => t.m_mVÄÄRTUS.m_nMõõt));
             Lohista(joonlaud, 10, x0 + 202, x0 + 100, x0 - 200);
             Assert.Equal(new[] { 260 }, lõik.m_arrTAB.Select(t => t.m_mVÄÄRTUS.m_nMõõt));
+            // Over two paragraphs selected, the caret's paragraph with more tabs loses its second
+            Abi.Klahv(dok, Keys.Enter);
+            Lohista(joonlaud, 10, x0 + 100, x0 + 100);
+            Abi.Klahv(dok, Keys.Control | Keys.Home);
+            Abi.Klahv(dok, Keys.Control | Keys.End | Keys.Shift);
+            Lohista(joonlaud, 10, x0 + 262, x0 + 150, x0 - 200);
+            Assert.Equal(new[] { 260 }, lõik.m_arrTAB.Select(t => t.m_mVÄÄRTUS.m_nMõõt));
+            Assert.Equal(new[] { 100 }, dok.m_arrLÕIK[1].m_arrTAB.Select(t => t.m_mVÄÄRTUS.m_nMõõt));
             raam.Dispose();
         }
 

@@ -337,14 +337,16 @@ namespace PDF_Builder.dokboks
                                     new Point(rLeht.Right, rLeht.Top)
                                 };
 
-            g.DrawLines(new Pen(Color.FromArgb(210, 210, 210)), ptKollane);
+            using (Pen pKollane = new Pen(Color.FromArgb(210, 210, 210)))
+                g.DrawLines(pKollane, ptKollane);
             Point[] ptSinine ={
                                     new Point(rLeht.Right, rLeht.Top),
                                     new Point(rLeht.Right, rLeht.Bottom),
                                     new Point(rLeht.Left - 1, rLeht.Bottom)
                               };
 
-            g.DrawLines(new Pen(Color.FromArgb(160, 160, 160)), ptSinine);
+            using (Pen pSinine = new Pen(Color.FromArgb(160, 160, 160)))
+                g.DrawLines(pSinine, ptSinine);
         }
         private void JoonistaKüljendivaade(Graphics g)
         {
@@ -2667,7 +2669,8 @@ namespace PDF_Builder.dokboks
 
             for (int i = 0; i < vPar.Count; i++)
             {
-                vPar[i].m_arrTAB.RemoveAt(nIndeks);
+                if (nIndeks < vPar[i].m_arrTAB.Count)
+                    vPar[i].m_arrTAB.RemoveAt(nIndeks);
             }
 
             this.KorrastaTabulaatorid(vPar);
@@ -2690,7 +2693,8 @@ namespace PDF_Builder.dokboks
 
             for (int i = 0; i < vPar.Count; i++)
             {
-                vPar[i].m_arrTAB[nIndeks].m_mVÄÄRTUS.m_nMõõt = nUusVäärtus;
+                if (nIndeks < vPar[i].m_arrTAB.Count)
+                    vPar[i].m_arrTAB[nIndeks].m_mVÄÄRTUS.m_nMõõt = nUusVäärtus;
             }
 
             this.ReastaElemendid();

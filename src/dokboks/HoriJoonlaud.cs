@@ -390,7 +390,10 @@ namespace PDF_Builder.dokboks
 			Color cr2 = Color.FromArgb(96, 96, 96);
 			Color cr3 = Color.FromArgb(210, 210, 210);
 			Font fnt1 = new Font("Arial", 8);
-			g.FillRectangle(new SolidBrush(Color.FromArgb(230, 230, 230)), ClientRectangle);
+			Pen p1 = new Pen(cr1), p2 = new Pen(cr2);
+			SolidBrush b1 = new SolidBrush(cr1), b3 = new SolidBrush(cr3);
+			using (SolidBrush bTaust = new SolidBrush(Color.FromArgb(230, 230, 230)))
+				g.FillRectangle(bTaust, ClientRectangle);
 			int nSammuM = 0;
 			int nSammSuurus = 0;
 			switch (m_MÕÕTÜHIK) {
@@ -452,53 +455,56 @@ namespace PDF_Builder.dokboks
 					}
 			}
 			Rectangle rcLaius = new Rectangle(nXAlgus, 7, m_mLAIUS.TooMõõt(m_nSuum), 15);
-			g.FillRectangle(new SolidBrush(Color.FromArgb(255, 255, 255)), rcLaius);
+			using (SolidBrush bLaius = new SolidBrush(Color.FromArgb(255, 255, 255)))
+				g.FillRectangle(bLaius, rcLaius);
 			Rectangle rcPlokk = new Rectangle(nXAlgus + m_mLAIUS.TooMõõt(m_nSuum), 7, m_mPAREM.TooMõõt(m_nSuum), 15);
-			g.FillRectangle(new SolidBrush(Color.FromArgb(164, 164, 164)), rcPlokk);
+			using (SolidBrush bPlokk = new SolidBrush(Color.FromArgb(164, 164, 164)))
+				g.FillRectangle(bPlokk, rcPlokk);
 			int nXLopp = nXAlgus + m_mLAIUS.TooMõõt(m_nSuum) + m_mPAREM.TooMõõt(m_nSuum);
 			int nTähtsus = 0;
 			for (int x = nXAlgus; x < nXLopp; x += nSammuM) {
 				if (nTähtsus != 0) {
 					SizeF szTähis = g.MeasureString(nTähtsus.ToString(), fnt1);
-					g.DrawString(nTähtsus.ToString(), fnt1, new SolidBrush(cr1), new PointF(x - szTähis.Width / 2, ((float)szMeet.Height - szTähis.Height) / (float)2 - 1));
+					g.DrawString(nTähtsus.ToString(), fnt1, b1, new PointF(x - szTähis.Width / 2, ((float)szMeet.Height - szTähis.Height) / (float)2 - 1));
 				}
 				nTähtsus += nSammSuurus;
 			}
 			nTähtsus = 0;
 			for (int x = nXAlgus; x < nXLopp; x += nSammuM) {
 				if (x + nSammuM / 4 < nXLopp) {
-					g.DrawLine(new Pen(cr1), new Point(x + nSammuM / 4, 12), new Point(x + nSammuM / 4, 16));
+					g.DrawLine(p1, new Point(x + nSammuM / 4, 12), new Point(x + nSammuM / 4, 16));
 				}
 				if (x + (nSammuM / 2) < nXLopp) {
-					g.DrawLine(new Pen(cr1), new Point(x + (nSammuM / 2), 10), new Point(x + (nSammuM / 2), 18));
+					g.DrawLine(p1, new Point(x + (nSammuM / 2), 10), new Point(x + (nSammuM / 2), 18));
 				}
 				if (x + nSammuM - (nSammuM / 4) < nXLopp) {
-					g.DrawLine(new Pen(cr1), new Point(x + nSammuM - (nSammuM / 4), 12), new Point(x + nSammuM - (nSammuM / 4), 16));
+					g.DrawLine(p1, new Point(x + nSammuM - (nSammuM / 4), 12), new Point(x + nSammuM - (nSammuM / 4), 16));
 				}
 				nTähtsus += nSammSuurus;
 			}
 			if (m_bKüljendivaade) {
 				rcPlokk = new Rectangle(nXAlgus - m_mVASAK.TooMõõt(m_nSuum), 7, m_mVASAK.TooMõõt(m_nSuum), 15);
-				g.FillRectangle(new SolidBrush(Color.FromArgb(164, 164, 164)), rcPlokk);
+				using (SolidBrush bPlokk = new SolidBrush(Color.FromArgb(164, 164, 164)))
+					g.FillRectangle(bPlokk, rcPlokk);
 				nXLopp = nXAlgus - m_mVASAK.TooMõõt(m_nSuum);
 				nTähtsus = 0;
 				for (int x = nXAlgus; x >= nXLopp; x -= nSammuM) {
 					if (nTähtsus != 0) {
 						SizeF szTähis = g.MeasureString(nTähtsus.ToString(), fnt1);
-						g.DrawString(nTähtsus.ToString(), fnt1, new SolidBrush(cr1), new PointF(x - szTähis.Width / 2, ((float)szMeet.Height - szTähis.Height) / (float)2 - 1));
+						g.DrawString(nTähtsus.ToString(), fnt1, b1, new PointF(x - szTähis.Width / 2, ((float)szMeet.Height - szTähis.Height) / (float)2 - 1));
 					}
 					nTähtsus += nSammSuurus;
 				}
 				nTähtsus = 0;
 				for (int x = nXAlgus; x >= nXLopp - nSammuM; x -= nSammuM) {
 					if (x + nSammuM / 4 > nXLopp) {
-						g.DrawLine(new Pen(cr1), new Point(x + nSammuM / 4, 12), new Point(x + nSammuM / 4, 16));
+						g.DrawLine(p1, new Point(x + nSammuM / 4, 12), new Point(x + nSammuM / 4, 16));
 					}
 					if (x + (nSammuM / 2) > nXLopp) {
-						g.DrawLine(new Pen(cr1), new Point(x + (nSammuM / 2), 10), new Point(x + (nSammuM / 2), 18));
+						g.DrawLine(p1, new Point(x + (nSammuM / 2), 10), new Point(x + (nSammuM / 2), 18));
 					}
 					if (x + nSammuM - (nSammuM / 4) > nXLopp) {
-						g.DrawLine(new Pen(cr1), new Point(x + nSammuM - (nSammuM / 4), 12), new Point(x + nSammuM - (nSammuM / 4), 16));
+						g.DrawLine(p1, new Point(x + nSammuM - (nSammuM / 4), 12), new Point(x + nSammuM - (nSammuM / 4), 16));
 					}
 					nTähtsus += nSammSuurus;
 				}
@@ -506,10 +512,10 @@ namespace PDF_Builder.dokboks
 			for (int nI = 0; nI < m_arrTAB.Count; nI++) {
 				PARTAB cTAB = m_arrTAB[nI];
 				int nTAB = nXAlgus + cTAB.m_mVÄÄRTUS.TooMõõt(m_nSuum);
-				g.DrawLine(new Pen(cr1), new Point(nTAB - 1, 15), new Point(nTAB - 1, 21));
-				g.DrawLine(new Pen(cr1), new Point(nTAB, 15), new Point(nTAB, 21));
-				g.DrawLine(new Pen(cr1), new Point(nTAB, 20), new Point(nTAB + 6, 20));
-				g.DrawLine(new Pen(cr1), new Point(nTAB, 21), new Point(nTAB + 6, 21));
+				g.DrawLine(p1, new Point(nTAB - 1, 15), new Point(nTAB - 1, 21));
+				g.DrawLine(p1, new Point(nTAB, 15), new Point(nTAB, 21));
+				g.DrawLine(p1, new Point(nTAB, 20), new Point(nTAB + 6, 20));
+				g.DrawLine(p1, new Point(nTAB, 21), new Point(nTAB + 6, 21));
 			}
 			int nVasak = m_LÕIK.m_mVasak.TooMõõt(m_nSuum);
 			int nParem = m_mLAIUS.TooMõõt(m_nSuum) - m_LÕIK.m_mParem.TooMõõt(m_nSuum);
@@ -542,28 +548,33 @@ namespace PDF_Builder.dokboks
 				new Point(nTaand1 + 5, 8), new Point(nTaand1, 13), new Point(nTaand1 - 5, 8), new Point(nTaand1 - 5, 4)};
 			GraphicsPath cGP1 = new GraphicsPath();
 			cGP1.AddLines(aptNupp1);
-			g.FillPath(new SolidBrush(cr3), cGP1);
-			g.DrawLines(new Pen(cr2), aptNupp1);
+			g.FillPath(b3, cGP1);
+			g.DrawLines(p2, aptNupp1);
 			Point[] aptNupp2 = new Point[] { new Point(nTaand2 - 5, 24), new Point(nTaand2 + 5, 24),
 				new Point(nTaand2 + 5, 20), new Point(nTaand2, 15), new Point(nTaand2 - 5, 20), new Point(nTaand2 - 5, 24)};
 			GraphicsPath cGP2 = new GraphicsPath();
 			cGP2.AddLines(aptNupp2);
-			g.FillPath(new SolidBrush(cr3), cGP2);
-			g.DrawLines(new Pen(cr2), aptNupp2);
+			g.FillPath(b3, cGP2);
+			g.DrawLines(p2, aptNupp2);
 			Point[] aptNupp3 = new Point[] { new Point(nTaand3 + 5, 25), new Point(nTaand3 + 5, 31),
 				new Point(nTaand3 - 5, 31), new Point(nTaand3- 5, 25)};
 			Point[] aptNupp4 = new Point[] { new Point(nTaand3 - 5, 25), new Point(nTaand3 + 5, 25),
 				new Point(nTaand3 + 5, 31), new Point(nTaand3 - 5, 31), new Point(nTaand3 - 5, 25)};
 			GraphicsPath cGP3 = new GraphicsPath();
 			cGP3.AddLines(aptNupp4);
-			g.FillPath(new SolidBrush(cr3), cGP3);
-			g.DrawLines(new Pen(cr2), aptNupp3);
+			g.FillPath(b3, cGP3);
+			g.DrawLines(p2, aptNupp3);
 			Point[] aptNupp5 = new Point[] { new Point(nPParem - 5, 24), new Point(nPParem + 5, 24),
 				new Point(nPParem + 5, 20), new Point(nPParem, 15), new Point(nPParem - 5, 20), new Point(nPParem - 5, 24)};
 			GraphicsPath cGP4 = new GraphicsPath();
 			cGP4.AddLines(aptNupp5);
-			g.FillPath(new SolidBrush(cr3), cGP4);
-			g.DrawLines(new Pen(cr2), aptNupp5);
+			g.FillPath(b3, cGP4);
+			g.DrawLines(p2, aptNupp5);
+			fnt1.Dispose();
+			p1.Dispose();
+			p2.Dispose();
+			b1.Dispose();
+			b3.Dispose();
 		}
 
 		public int TooKõrgus()

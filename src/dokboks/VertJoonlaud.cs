@@ -88,11 +88,13 @@ namespace PDF_Builder.dokboks
         {
             if (!m_bKüljendivaade)
             {
-                g.FillRectangle(new SolidBrush(Color.FromArgb(255, 255, 255)), this.ClientRectangle);
+                using (SolidBrush bTaust = new SolidBrush(Color.FromArgb(255, 255, 255)))
+                    g.FillRectangle(bTaust, this.ClientRectangle);
                 return;
             }
 
-            g.FillRectangle(new SolidBrush(Color.FromArgb(230, 230, 230)), this.ClientRectangle);
+            using (SolidBrush bTaust = new SolidBrush(Color.FromArgb(230, 230, 230)))
+                g.FillRectangle(bTaust, this.ClientRectangle);
 
             if (m_nValitudLeht > m_arrLEHTPOSITSIOON.Count - 1) return;
 
@@ -103,6 +105,8 @@ namespace PDF_Builder.dokboks
             Size sSuurus = this.ClientSize;
 
             Color cRisu = Color.FromArgb(32, 32, 32);
+            Pen pRisu = new Pen(cRisu);
+            SolidBrush bRisu = new SolidBrush(cRisu);
 
             Font fFont = new Font("Arial", 8);
 
@@ -174,9 +178,11 @@ namespace PDF_Builder.dokboks
             }
 
             Rectangle r = new Rectangle(7, nAlaPiksel + m_mÜLA.TooMõõt(m_nSuum), 15, m_mKÕRGUS.TooMõõt(m_nSuum));
-            g.FillRectangle(new SolidBrush(Color.FromArgb(255, 255, 255)), r);
+            using (SolidBrush bLeht = new SolidBrush(Color.FromArgb(255, 255, 255)))
+                g.FillRectangle(bLeht, r);
             r = new Rectangle(7, nAlaPiksel + m_mÜLA.TooMõõt(m_nSuum) + m_mKÕRGUS.TooMõõt(m_nSuum), 15, m_mALA.TooMõõt(m_nSuum));
-            g.FillRectangle(new SolidBrush(Color.FromArgb(164, 164, 164)), r);
+            using (SolidBrush bVeeris = new SolidBrush(Color.FromArgb(164, 164, 164)))
+                g.FillRectangle(bVeeris, r);
 
             int nLoppPiksel = nAlaPiksel + m_mÜLA.TooMõõt(m_nSuum) + m_mKÕRGUS.TooMõõt(m_nSuum) + m_mALA.TooMõõt(m_nSuum);
 
@@ -188,7 +194,8 @@ namespace PDF_Builder.dokboks
                     StringFormat sFormaat = new StringFormat();
                     sFormaat.FormatFlags = StringFormatFlags.DirectionVertical;
                     SizeF szTeksti = g.MeasureString(nVäärtus.ToString(), fFont);
-                    g.DrawString(nVäärtus.ToString(), fFont, new SolidBrush(cRisu), new PointF((sSuurus.Width - szTeksti.Height) / 2f - 2, nPiksel - szTeksti.Width / 2), sFormaat);
+                    g.DrawString(nVäärtus.ToString(), fFont, bRisu, new PointF((sSuurus.Width - szTeksti.Height) / 2f - 2, nPiksel - szTeksti.Width / 2), sFormaat);
+                    sFormaat.Dispose();
                 }
                 nVäärtus += nJupiKõrgusVal;
             }
@@ -197,18 +204,19 @@ namespace PDF_Builder.dokboks
             for (int nPiksel = nAlaPiksel + m_mÜLA.TooMõõt(m_nSuum); nPiksel < nLoppPiksel; nPiksel += nJupiKõrgusPx)
             {
                 if (nPiksel + nJupiKõrgusPx / 4 < nLoppPiksel)
-                    g.DrawLine(new Pen(cRisu), new Point(12, nPiksel + nJupiKõrgusPx / 4), new Point(16, nPiksel + nJupiKõrgusPx / 4));
+                    g.DrawLine(pRisu, new Point(12, nPiksel + nJupiKõrgusPx / 4), new Point(16, nPiksel + nJupiKõrgusPx / 4));
                 if (nPiksel + nJupiKõrgusPx / 2 < nLoppPiksel)
-                    g.DrawLine(new Pen(cRisu), new Point(10, nPiksel + nJupiKõrgusPx / 2), new Point(18, nPiksel + nJupiKõrgusPx / 2));
+                    g.DrawLine(pRisu, new Point(10, nPiksel + nJupiKõrgusPx / 2), new Point(18, nPiksel + nJupiKõrgusPx / 2));
                 if (nPiksel + nJupiKõrgusPx - nJupiKõrgusPx / 4 < nLoppPiksel)
-                    g.DrawLine(new Pen(cRisu), new Point(12, nPiksel + nJupiKõrgusPx - nJupiKõrgusPx / 4), new Point(16, nPiksel + nJupiKõrgusPx - nJupiKõrgusPx / 4));
+                    g.DrawLine(pRisu, new Point(12, nPiksel + nJupiKõrgusPx - nJupiKõrgusPx / 4), new Point(16, nPiksel + nJupiKõrgusPx - nJupiKõrgusPx / 4));
                 nVäärtus += nJupiKõrgusVal;
             }
 
             if (m_bKüljendivaade)
             {
                 r = new Rectangle(7, nAlaPiksel, 15, m_mÜLA.TooMõõt(m_nSuum));
-                g.FillRectangle(new SolidBrush(Color.FromArgb(164, 164, 164)), r);
+                using (SolidBrush bVeeris = new SolidBrush(Color.FromArgb(164, 164, 164)))
+                    g.FillRectangle(bVeeris, r);
 
                 int nStartNihe = nAlaPiksel + m_mÜLA.TooMõõt(m_nSuum);
 
@@ -221,7 +229,8 @@ namespace PDF_Builder.dokboks
                         StringFormat sFormaat = new StringFormat();
                         sFormaat.FormatFlags = StringFormatFlags.DirectionVertical;
                         SizeF szTeksti = g.MeasureString(nVäärtus.ToString(), fFont);
-                        g.DrawString(nVäärtus.ToString(), fFont, new SolidBrush(cRisu), new PointF((sSuurus.Width - szTeksti.Height) / 2f - 2, nPiksel - szTeksti.Width / 2), sFormaat);
+                        g.DrawString(nVäärtus.ToString(), fFont, bRisu, new PointF((sSuurus.Width - szTeksti.Height) / 2f - 2, nPiksel - szTeksti.Width / 2), sFormaat);
+                        sFormaat.Dispose();
                     }
                     nVäärtus += nJupiKõrgusVal;
                 }
@@ -230,16 +239,29 @@ namespace PDF_Builder.dokboks
                 for (int nPiksel = nStartNihe; nPiksel >= nLoppPiksel; nPiksel -= nJupiKõrgusPx)
                 {
                     if (nPiksel + nJupiKõrgusPx / 4 > nLoppPiksel)
-                        g.DrawLine(new Pen(cRisu), new Point(12, nPiksel - nJupiKõrgusPx / 4), new Point(16, nPiksel - nJupiKõrgusPx / 4));
+                        g.DrawLine(pRisu, new Point(12, nPiksel - nJupiKõrgusPx / 4), new Point(16, nPiksel - nJupiKõrgusPx / 4));
                     if (nPiksel + nJupiKõrgusPx / 2 > nLoppPiksel)
-                        g.DrawLine(new Pen(cRisu), new Point(10, nPiksel - nJupiKõrgusPx / 2), new Point(18, nPiksel - nJupiKõrgusPx / 2));
+                        g.DrawLine(pRisu, new Point(10, nPiksel - nJupiKõrgusPx / 2), new Point(18, nPiksel - nJupiKõrgusPx / 2));
                     if (nPiksel + nJupiKõrgusPx - nJupiKõrgusPx / 4 > nLoppPiksel)
-                        g.DrawLine(new Pen(cRisu), new Point(12, nPiksel - nJupiKõrgusPx + nJupiKõrgusPx / 4), new Point(16, nPiksel - nJupiKõrgusPx + nJupiKõrgusPx / 4));
+                        g.DrawLine(pRisu, new Point(12, nPiksel - nJupiKõrgusPx + nJupiKõrgusPx / 4), new Point(16, nPiksel - nJupiKõrgusPx + nJupiKõrgusPx / 4));
                     nVäärtus += nJupiKõrgusVal;
                 }
             }
 
             g.ResetClip();
+            fFont.Dispose();
+            pRisu.Dispose();
+            bRisu.Dispose();
+        }
+
+        protected override void Dispose(bool bDisposing)
+        {
+            if (bDisposing)
+            {
+                m_gGraafika.Dispose();
+                m_bmGraafika.Dispose();
+            }
+            base.Dispose(bDisposing);
         }
 
         public void Värskenda(MÕÕT.MÕÕTÜHIK mõõtühik, MÕÕT üla, MÕÕT kõrgus, MÕÕT ala, int nYAlgus, int nSuum, int nVertKerija, bool bKüljendivaade, List<Rectangle> arrLEHTPOSITSIOON, int nValitudLeht)
