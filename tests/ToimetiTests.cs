@@ -103,6 +103,26 @@ namespace PDF_Builder.Tests
         }
 
         [Fact]
+        public void CuttingCharactersWithAFractionCopiesTheCharactersAndLosesNothing()
+        {
+            RaamAken raam = Abi.Ava();
+            DokÜmbris dok = raam.m_cDokÜmbris;
+            Abi.Menüü(raam, "Insert", "Formula").PerformClick();
+            ValemiBoks boks = dok.m_cValemiBoks;
+            Abi.Kirjuta(boks, "ab");
+            Abi.Klahv(boks, Keys.Left);
+            Abi.RaamiNupp<ValemRaam>("Fraction").PerformClick();
+            // 'a' and the fraction after it
+            boks.m_nShiftKursor = 0;
+            boks.m_nKursor = 4;
+            boks.Värskenda(true, false);
+            Abi.Menüü(raam, "Edit", "Cut").PerformClick();
+            Assert.Equal("a", Clipboard.GetText());
+            Assert.Equal(new[] { typeof(VELMÄRK), typeof(VelMURD), typeof(VELMÄRK), typeof(VELENTER) }, boks.m_arrELEMENT1.Select(e => e.GetType()));
+            raam.Dispose();
+        }
+
+        [Fact]
         public void APastedFormulaKeepsItsFont()
         {
             RaamAken raam = Abi.Ava();

@@ -44,7 +44,8 @@ namespace PDF_Builder.valem
                 if (!m_bMitu)
                 {
                     Rectangle   cRect = new Rectangle(ptPos, m_cSuurus);
-                    g.FillRectangle(new SolidBrush(Color.FromArgb(164, 164, 164)), cRect);
+                    using (SolidBrush cPintsel = new SolidBrush(Color.FromArgb(164, 164, 164)))
+                        g.FillRectangle(cPintsel, cRect);
                 }
             }
         }

@@ -53,7 +53,10 @@ namespace PDF_Builder.valem
             }
 
             Font oKirjatüüp = m_KIRI.TooFont(nSuum);
-            g.DrawString(this.m_sMärk.ToString(), oKirjatüüp, (Brush)(new SolidBrush(objVärv)), objPoint, oFormaat);
+            using (SolidBrush oPintsel = new SolidBrush(objVärv))
+                g.DrawString(this.m_sMärk.ToString(), oKirjatüüp, oPintsel, objPoint, oFormaat);
+            oKirjatüüp.Dispose();
+            oFormaat.Dispose();
         }
     }
 }

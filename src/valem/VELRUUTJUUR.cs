@@ -252,7 +252,7 @@ namespace PDF_Builder.valem
                     new Point(objPoint.X + this.m_cSuurus.Width, i + objPoint.Y),
                 };
                 
-                g.DrawLines(new Pen(Color.Blue), arrPoints);
+                g.DrawLines(Pens.Blue, arrPoints);
             }
         }
 

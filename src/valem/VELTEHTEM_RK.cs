@@ -54,6 +54,8 @@ namespace PDF_Builder.valem
 
             // Temp objektide vabastan
 
+            fn.Dispose();                                                   // Vabastan fondi
+            fmt.Dispose();                                                  // Vabastan formaadi
             gr.Dispose();                                                   // Vabastan pintsel
             bm.Dispose();                                                   // Vabastan bitmap
         }
@@ -115,8 +117,10 @@ namespace PDF_Builder.valem
                     break;
             }
 
-            Font fn = new Font(RaamAken.g_FontMatKogumik.Families[0], (float)(m_KIRI.m_nSuurus * 1.50 * nSuum / 100)); // Font
-            g.DrawString(chChar.ToString(), fn, new SolidBrush(clr), ptAsukoht, fmt);       // Joonistan märgi
+            using (Font fn = new Font(RaamAken.g_FontMatKogumik.Families[0], (float)(m_KIRI.m_nSuurus * 1.50 * nSuum / 100))) // Font
+            using (SolidBrush br = new SolidBrush(clr))                                     // Pintsel
+                g.DrawString(chChar.ToString(), fn, br, ptAsukoht, fmt);                    // Joonistan märgi
+            fmt.Dispose();                                                  // Vabastan formaadi
         }
     }
 }

@@ -97,8 +97,8 @@ namespace PDF_Builder.valem
         try
         {
           // The FontFamily is built only so that an unknown name throws, which skips the
-          // formatting call. The object itself is discarded.
-          new FontFamily(strKirjatüüp);
+          // formatting call. The object itself is freed at once.
+          new FontFamily(strKirjatüüp).Dispose();
 
           EVORMINDA vo = new EVORMINDA();
           vo.m_TÜÜP = EVORMINDA.TÜÜP.KIRJATÜÜP;

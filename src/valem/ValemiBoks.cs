@@ -592,10 +592,13 @@ namespace PDF_Builder.valem
                 }
                 if (i == m_nKursor)
                 {
-                    g.DrawLine(new Pen(Color.FromArgb(32, 32, 32)), new Point(cINDEKSELEMENT.m_rElement.Left, cINDEKSELEMENT.m_rElement.Top),
-                        new Point(cINDEKSELEMENT.m_rElement.Left, cINDEKSELEMENT.m_rElement.Bottom));
-                    g.DrawLine(new Pen(Color.FromArgb(32, 32, 32)), new Point(cINDEKSELEMENT.m_rElement.Left + 1, cINDEKSELEMENT.m_rElement.Top),
-                        new Point(cINDEKSELEMENT.m_rElement.Left + 1, cINDEKSELEMENT.m_rElement.Bottom));
+                    using (Pen cKursor = new Pen(Color.FromArgb(32, 32, 32)))
+                    {
+                        g.DrawLine(cKursor, new Point(cINDEKSELEMENT.m_rElement.Left, cINDEKSELEMENT.m_rElement.Top),
+                            new Point(cINDEKSELEMENT.m_rElement.Left, cINDEKSELEMENT.m_rElement.Bottom));
+                        g.DrawLine(cKursor, new Point(cINDEKSELEMENT.m_rElement.Left + 1, cINDEKSELEMENT.m_rElement.Top),
+                            new Point(cINDEKSELEMENT.m_rElement.Left + 1, cINDEKSELEMENT.m_rElement.Bottom));
+                    }
                 }
             }
         }
@@ -1013,6 +1016,8 @@ namespace PDF_Builder.valem
             int nMin = m_nKursor < m_nShiftKursor ? m_nKursor : m_nShiftKursor;
             int nMax = m_nKursor > m_nShiftKursor ? m_nKursor : m_nShiftKursor;
             String strValem = "";
+            // Lõikelauale läheb ainult tekst: murru, juure jms korral valikut ei kustutata
+            bool bAinultMärgid = true;
             for (int i = 0; i < m_arrINDEKSELEMENT.Count; i++)
             {
                 VELEMENT cElement = m_arrINDEKSELEMENT[i].m_Element;
@@ -1022,13 +1027,18 @@ namespace PDF_Builder.valem
                     {
                         strValem += (cElement as VELMÄRK).m_sMärk.ToString();
                     }
+                    else
+                    {
+                        bAinultMärgid = false;
+                    }
                 }
             }
             if (strValem != "")
             {
                 Clipboard.Clear();
                 Clipboard.SetText(strValem);
-                KustutaValitudElemendid();
+                if (bAinultMärgid)
+                    KustutaValitudElemendid();
             }
         }
         public void LõikelaudKopeeri()

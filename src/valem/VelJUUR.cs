@@ -316,7 +316,7 @@ namespace PDF_Builder.valem
                                new Point(ptPos.X + m_ptRist.X + 4 * nSuum / 100 + i, ptPos.Y+m_cSuurus.Height ),
                                new Point(ptPos.X + m_ptRist.X + 8 * nSuum / 100 + i, ptPos.Y + m_ptRist.Y - 6 * nSuum / 100 -i),
                                new Point(ptPos.X + m_cSuurus.Width, ptPos.Y + m_ptRist.Y - 6 * nSuum / 100 -i)};
-                g.DrawLines(new Pen(Color.Blue), ptTipud);
+                g.DrawLines(Pens.Blue, ptTipud);
             }
         }
         public void TeeKoopia(ref List<VELEMENT> arrUUSELEMENT)

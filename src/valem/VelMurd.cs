@@ -286,7 +286,7 @@ namespace PDF_Builder.valem
 
             for (int i = 0; i < Math.Max(1, (2 * nSuum) / 100); i++)
             {
-                g.DrawLine(new System.Drawing.Pen(System.Drawing.Color.Blue),
+                g.DrawLine(System.Drawing.Pens.Blue,
                     new System.Drawing.Point(ptPaigutus.X, ptPaigutus.Y + m_nMurruJoon + i),
                     new System.Drawing.Point(ptPaigutus.X + m_cSuurus.Width, ptPaigutus.Y + m_nMurruJoon + i));
             }

@@ -405,19 +405,20 @@ namespace PDF_Builder.valem
                     {
                         SizeF pA = g.MeasureString(((char)33).ToString(), fn);     // Vasak sulg, ümar
                         SizeF pB = g.MeasureString(((char)34).ToString(), fn);     // Parem sulg, ümar
-                        g.DrawString(((char)33).ToString(), fn, new SolidBrush(Color.Blue), ptAsukoht);   // Vasak
-                        g.DrawString(((char)34).ToString(), fn, new SolidBrush(Color.Blue), new Point(ptAsukoht.X + m_cSuurus.Width - ((int)pB.Width + 1), ptAsukoht.Y));    // Parem
+                        g.DrawString(((char)33).ToString(), fn, Brushes.Blue, ptAsukoht);   // Vasak
+                        g.DrawString(((char)34).ToString(), fn, Brushes.Blue, new Point(ptAsukoht.X + m_cSuurus.Width - ((int)pB.Width + 1), ptAsukoht.Y));    // Parem
                         break;
                     }
                 case SÄTE.KANT:                      // Kantsulud
                     {
                         SizeF pA = g.MeasureString(((char)35).ToString(), fn);     // Vasak sulg, kant
                         SizeF pB = g.MeasureString(((char)36).ToString(), fn);     // Parem sulg, kant
-                        g.DrawString(((char)35).ToString(), fn, new SolidBrush(Color.Blue), ptAsukoht);   // Vasak
-                        g.DrawString(((char)36).ToString(), fn, new SolidBrush(Color.Blue), new Point(ptAsukoht.X + m_cSuurus.Width - ((int)pB.Width + 1), ptAsukoht.Y));    // Parem
+                        g.DrawString(((char)35).ToString(), fn, Brushes.Blue, ptAsukoht);   // Vasak
+                        g.DrawString(((char)36).ToString(), fn, Brushes.Blue, new Point(ptAsukoht.X + m_cSuurus.Width - ((int)pB.Width + 1), ptAsukoht.Y));    // Parem
                         break;
                     }
             }
+            fn.Dispose();                             // Vabastan fondi
         }
 
         // --------------------------------------------------------------------
