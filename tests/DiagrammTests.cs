@@ -60,6 +60,29 @@ namespace PDF_Builder.Tests
             Assert.InRange((arrSilt.Min() + arrSilt.Max()) / 2 - (arrTulp.Min() + arrTulp.Max()) / 2, -3, 3);
         }
 
+        [Theory]
+        [InlineData(ELDIAGRAMM.TÜÜP.TULPDIAGRAMM)]
+        [InlineData(ELDIAGRAMM.TÜÜP.JOONDIAGRAMM)]
+        [InlineData(ELDIAGRAMM.TÜÜP.LINTDIAGRAMM)]
+        public void AChartOfOneCategoryIsDrawnWithItsLabel(ELDIAGRAMM.TÜÜP tüüp)
+        {
+            Programm.Valmista();
+            System.Func<string, Bitmap> joonista = strSilt =>
+            {
+                SARI sari = new SARI("S");
+                sari.m_arrVäärtus.Add(5.0);
+                ELDIAGRAMM diagramm = new ELDIAGRAMM();
+                diagramm.Loo(tüüp, new List<SARI> { sari }, new List<SILDID> { new SILDID(strSilt) }, "");
+                diagramm.ArvutaSuurus(100);
+                Bitmap bm = new Bitmap(500, 300);
+                diagramm.Joonista(new Point(0, 0), Graphics.FromImage(bm), 300, false, 100, false);
+                return bm;
+            };
+            // Labels of the same width lay the chart out alike: they differ only where the label is drawn
+            Bitmap bmAB = joonista("ab"), bmBA = joonista("ba");
+            Assert.Contains(Enumerable.Range(0, 500 * 300), n => bmAB.GetPixel(n % 500, n / 500) != bmBA.GetPixel(n % 500, n / 500));
+        }
+
         [Fact]
         public void CancelInsertsNoChart()
         {

@@ -309,7 +309,7 @@ namespace PDF_Builder.element
 
                         int nAlgus = nZoomLintTulp;
 
-                        int nTühi = (rc.Width - (2 * nAlgus + (int)szfNewNumbers.Width) - nTulbaKoguLaius) / (m_arrSILDID.Count - 1);
+                        int nTühi = (rc.Width - (2 * nAlgus + (int)szfNewNumbers.Width) - nTulbaKoguLaius) / Math.Max(1, m_arrSILDID.Count - 1);
 
                         nSiltX = rc.Left + nAlgus + (int)szfNewNumbers.Width;
                         for (int i = 0; i < m_arrSILDID.Count; i++) {
@@ -446,7 +446,7 @@ namespace PDF_Builder.element
 
                         int nAlgus = nZoomLintTulp;
 
-                        int nTühi = (rc.Width - (2 * nAlgus + (int)szfNewNumbers.Width) - nTulbaKoguLaius) / (m_arrSILDID.Count - 1);
+                        int nTühi = (rc.Width - (2 * nAlgus + (int)szfNewNumbers.Width) - nTulbaKoguLaius) / Math.Max(1, m_arrSILDID.Count - 1);
 
                         nSiltX = rc.Left + nAlgus + (int)szfNewNumbers.Width;
 
@@ -585,7 +585,7 @@ namespace PDF_Builder.element
                         //teeme lindi 8
                         int nLindiLaius = nZoomSilt;
                         int nLindiLai = nLindiLaius * m_arrSARI.Count;
-                        int nUusMin = (rc.Height - nZoomAlla - (m_arrSILDID.Count * nLindiLai))/(m_arrSILDID.Count-1);
+                        int nUusMin = (rc.Height - nZoomAlla - (m_arrSILDID.Count * nLindiLai))/Math.Max(1, m_arrSILDID.Count-1);
                         // joonistame ühe annuse lindi        
 
                         SizeF szfSpace = g.MeasureString(" ", fontL);

@@ -24,20 +24,25 @@ namespace PDF_Builder.element
             sizeTekst = g.MeasureString(cTEKST.ToString(), font, 0, format);
             m_cSuurus.Height = (int)sizeTekst.Height;
 
+            font.Dispose();
             font = m_KIRI.TooFont(nSuum, true);
             sizeTekst = g.MeasureString(cTEKST.ToString(), font, 0, format);
             m_cSuurus.Width = (int)sizeTekst.Width;
 
             m_fTõus = RaamAken.TooTõus(g, font);
 
+            font.Dispose();
             font = m_KIRI.TooFont(100, false);
             sizeTekst = g.MeasureString(cTEKST.ToString(), font, 0, format);
             m_cSuurus100.Height = (int)sizeTekst.Height;
 
+            font.Dispose();
             font = m_KIRI.TooFont(100, true);
             sizeTekst = g.MeasureString(cTEKST.ToString(), font, 0, format);
             m_cSuurus100.Width = (int)sizeTekst.Width;
 
+            font.Dispose();
+            format.Dispose();
             g.Dispose();
             bitmap.Dispose();
         }

@@ -29,6 +29,7 @@ namespace PDF_Builder.element
             sizeTekst = g.MeasureString(m_sMärk.ToString(), font, 0, format);
             m_cSuurus.Height = (int)sizeTekst.Height;
 
+            font.Dispose();
             font = m_KIRI.TooFont(nSuum, true);
             sizeTekst = g.MeasureString(m_sMärk.ToString(), font, 0, format);
             m_cSuurus.Width = (int)sizeTekst.Width;
@@ -36,14 +37,18 @@ namespace PDF_Builder.element
             m_fTõus = RaamAken.TooTõus(g, font);
             m_nIndeksKõrgus = (int)sizeTekst.Height;
 
+            font.Dispose();
             font = m_KIRI.TooFont(100, false);
             sizeTekst = g.MeasureString(m_sMärk.ToString(), font, 0, format);
             m_cSuurus100.Height = (int)sizeTekst.Height;
 
+            font.Dispose();
             font = m_KIRI.TooFont(100, true);
             sizeTekst = g.MeasureString(m_sMärk.ToString(), font, 0, format);
             m_cSuurus100.Width = (int)sizeTekst.Width;
 
+            font.Dispose();
+            format.Dispose();
             g.Dispose();
             bitmap.Dispose();
         }
@@ -92,7 +97,8 @@ namespace PDF_Builder.element
                 if (m_nEsiletõst != 0x0FFFFFFF)
                 {
                     // märgi taust
-                    g.FillRectangle(new SolidBrush(ColorTranslator.FromWin32(m_nEsiletõst)), rMärk);
+                    using (SolidBrush bTaust = new SolidBrush(ColorTranslator.FromWin32(m_nEsiletõst)))
+                        g.FillRectangle(bTaust, rMärk);
                     colorTaust = m_KIRI.TooKirjavärv();
                 }
                 else
@@ -101,7 +107,9 @@ namespace PDF_Builder.element
                 }
             }
             // märk
-            g.DrawString(m_sMärk.ToString(), font, new SolidBrush(colorTaust), pt, format);
+            using (SolidBrush bMärk = new SolidBrush(colorTaust))
+                g.DrawString(m_sMärk.ToString(), font, bMärk, pt, format);
+            format.Dispose();
         }
     }
 }

@@ -77,7 +77,8 @@ namespace PDF_Builder.element
             {
                 if (m_nEsiletõst != 0x0FFFFFFF)
                 {
-                    g.FillRectangle(new SolidBrush(ColorTranslator.FromWin32(m_nEsiletõst)), rTühik);
+                    using (SolidBrush bTaust = new SolidBrush(ColorTranslator.FromWin32(m_nEsiletõst)))
+                        g.FillRectangle(bTaust, rTühik);
                 }
             }
         }

@@ -395,6 +395,9 @@ namespace PDF_Builder.element
 						nX += cVELEMENT.m_cSuurus.Width;
 					}
 				}
+
+				nFormulaLaius = nReaLaius1;
+				nFormulaKõrgus = nMaksBaasJoon + nMaksKõrgus1;
 			}
 
 			//Вказаний розмір?

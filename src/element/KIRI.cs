@@ -136,12 +136,14 @@ namespace PDF_Builder.element
             }
 
             iTextSharp.text.BaseColor col = new iTextSharp.text.BaseColor(TooKirjavärv());
-            return iTextSharp.text.FontFactory.GetFont(
+            iTextSharp.text.Font cSharpFont = iTextSharp.text.FontFactory.GetFont(
                 font.Name,
                 font.Size,
                 nIndekseid,
                 col
             );
+            font.Dispose();
+            return cSharpFont;
         }
     }
 }

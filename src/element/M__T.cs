@@ -155,10 +155,9 @@ namespace PDF_Builder.element
         /// </summary>
         public int TooPikselCM(double dCM)
         {
-            System.Drawing.Bitmap btmp = new System.Drawing.Bitmap(1, 1);
-            System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(btmp);
-
-            return (int)(dCM * g.DpiY / 2.54);
+            using (System.Drawing.Bitmap btmp = new System.Drawing.Bitmap(1, 1))
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(btmp))
+                return (int)(dCM * g.DpiY / 2.54);
         }
 
         //TooCMPiksel - tagastab Pikselit
@@ -167,10 +166,9 @@ namespace PDF_Builder.element
         /// </summary>
         public double TooCMPiksel(double dPiksel)
         {
-            System.Drawing.Bitmap btmp = new System.Drawing.Bitmap(1, 1);
-            System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(btmp);
-
-            return dPiksel * 2.54 / g.DpiY;
+            using (System.Drawing.Bitmap btmp = new System.Drawing.Bitmap(1, 1))
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(btmp))
+                return dPiksel * 2.54 / g.DpiY;
         }
 
         //TooPikselMM - tagastab mm
@@ -179,10 +177,9 @@ namespace PDF_Builder.element
         /// </summary>
         public int TooPikselMM(double dMM)
         {
-            System.Drawing.Bitmap btmp = new System.Drawing.Bitmap(1, 1);
-            System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(btmp);
-
-            return (int)(dMM * g.DpiY / 25.4);
+            using (System.Drawing.Bitmap btmp = new System.Drawing.Bitmap(1, 1))
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(btmp))
+                return (int)(dMM * g.DpiY / 25.4);
         }
 
         //TooMMPiksel - tagastab mm
@@ -191,10 +188,9 @@ namespace PDF_Builder.element
         /// </summary>
         public double TooMMPiksel(double dPiksel)
         {
-            System.Drawing.Bitmap btmp = new System.Drawing.Bitmap(1, 1);
-            System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(btmp);
-
-            return dPiksel * 25.4 / g.DpiY;
+            using (System.Drawing.Bitmap btmp = new System.Drawing.Bitmap(1, 1))
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(btmp))
+                return dPiksel * 25.4 / g.DpiY;
         }
 
         //TooPikselPunkt - tagastab Punkt
@@ -203,10 +199,9 @@ namespace PDF_Builder.element
         /// </summary>
         public int TooPikselPunkt(double dPunkt)
         {
-            System.Drawing.Bitmap btmp = new System.Drawing.Bitmap(1, 1);
-            System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(btmp);
-
-            return (int)(dPunkt * g.DpiY / 72.0);
+            using (System.Drawing.Bitmap btmp = new System.Drawing.Bitmap(1, 1))
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(btmp))
+                return (int)(dPunkt * g.DpiY / 72.0);
         }
 
         //TooPunktPiksel - tagastab Pikselit
@@ -215,10 +210,9 @@ namespace PDF_Builder.element
         /// </summary>
         public double TooPunktPiksel(double dPiksel)
         {
-            System.Drawing.Bitmap btmp = new System.Drawing.Bitmap(1, 1);
-            System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(btmp);
-
-            return dPiksel * 72.0 / g.DpiY;
+            using (System.Drawing.Bitmap btmp = new System.Drawing.Bitmap(1, 1))
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(btmp))
+                return dPiksel * 72.0 / g.DpiY;
         }
 
         //TooPikselToll - tagastab Punkt
@@ -227,10 +221,9 @@ namespace PDF_Builder.element
         /// </summary>
         public int TooPikselToll(double dToll)
         {
-            System.Drawing.Bitmap btmp = new System.Drawing.Bitmap(1, 1);
-            System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(btmp);
-
-            return (int)(dToll * g.DpiY);
+            using (System.Drawing.Bitmap btmp = new System.Drawing.Bitmap(1, 1))
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(btmp))
+                return (int)(dToll * g.DpiY);
         }
 
         //TooTollPiksel - tagastab Pikselit
@@ -239,10 +232,9 @@ namespace PDF_Builder.element
         /// </summary>
         public double TooTollPiksel(double dPiksel)
         {
-            System.Drawing.Bitmap btmp = new System.Drawing.Bitmap(1, 1);
-            System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(btmp);
-
-            return dPiksel / g.DpiY;
+            using (System.Drawing.Bitmap btmp = new System.Drawing.Bitmap(1, 1))
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(btmp))
+                return dPiksel / g.DpiY;
         }
 
         
