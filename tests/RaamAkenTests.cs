@@ -118,6 +118,22 @@ namespace PDF_Builder.Tests
             Assert.Equal(ColorTranslator.ToWin32(Color.Red), dok.m_arrLÕIK[0].m_arrELEMENT[0].m_KIRI.m_nKirjavärv);
             Assert.True(drop.IsDisposed);
             Assert.Null(piHõive.GetValue(null, null));
+            // Custom, then Cancel in the colour dialog, leaves the highlight as it was: none
+            Abi.Nupp(raam, "Highlight").PerformClick();
+            märkija = ((ToolStripControlHost)((ToolStripDropDown)piHõive.GetValue(null, null)).Items[0]).Control;
+            System.EventHandler ootel = null;
+            ootel = delegate
+            {
+                Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                if (dlg != null)
+                {
+                    Application.Idle -= ootel;
+                    dlg.DialogResult = DialogResult.Cancel;
+                }
+            };
+            Application.Idle += ootel;
+            Abi.Hiir(märkija, "Up", 50, 144);
+            Assert.Equal(0x0FFFFFFF, dok.m_arrLÕIK[0].m_arrELEMENT[0].m_nEsiletõst);
             raam.Dispose();
         }
 

@@ -111,6 +111,12 @@ namespace PDF_Builder.juhtija
             PropertyInfo piHõive = typeof(Application).GetProperty("KeyboardCapture", BindingFlags.NonPublic | BindingFlags.Static);
             if (piHõive != null && piHõive.GetValue(null, null) == m_cRippmenüü)
                 piHõive.SetValue(null, null, null);
+            if (disposing)
+            {
+                this.m_fTekst.Dispose();
+                this.m_gGraafika.Dispose();
+                this.m_bmGraafika.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -154,13 +160,13 @@ namespace PDF_Builder.juhtija
                 if (clsDialog.ShowDialog() == DialogResult.OK)
                 {
                     this.m_clKohandatud = clsDialog.Color;
-                }
 
-                this.SätiVärv();
+                    this.SätiVärv();
 
-                if (this.VärvKlikkidaSündmus != null)
-                {
-                    this.VärvKlikkidaSündmus(this.Värv);
+                    if (this.VärvKlikkidaSündmus != null)
+                    {
+                        this.VärvKlikkidaSündmus(this.Värv);
+                    }
                 }
                 this.Parent.Dispose();
                 return;
@@ -274,10 +280,10 @@ namespace PDF_Builder.juhtija
                         {
                             this.m_clKohandatud = clsDialog.Color;
                             this.SätiVärv();
-                        }
-                        if (this.VärvKlikkidaSündmus != null)
-                        {
-                            this.VärvKlikkidaSündmus(this.Värv);
+                            if (this.VärvKlikkidaSündmus != null)
+                            {
+                                this.VärvKlikkidaSündmus(this.Värv);
+                            }
                         }
                         this.Parent.Dispose();
                     }
@@ -380,7 +386,8 @@ namespace PDF_Builder.juhtija
             }
             else
             {
-                g.FillRectangle(new SolidBrush(clVärv), rRuut);
+                using (SolidBrush bVärv = new SolidBrush(clVärv))
+                    g.FillRectangle(bVärv, rRuut);
             }
 
             if (bHiirPeal == true)
@@ -402,6 +409,7 @@ namespace PDF_Builder.juhtija
             fFormat.Alignment = StringAlignment.Center;
             fFormat.LineAlignment = StringAlignment.Center;
             g.DrawString(strPealdis, this.m_fTekst, SystemBrushes.WindowText, rRuut, fFormat);
+            fFormat.Dispose();
         }
 
         private void SätiVärv()
