@@ -151,6 +151,8 @@ namespace PDF_Builder.Tests
             ümbris.m_nRida = ümbris.m_nShiftRida = 1;
             ümbris.AktiveeriTekstiBoks('a');
             DiagrammBoks boks = ümbris.Controls.OfType<DiagrammVaade>().Single().m_cBoks;
+            // A click right of the 'a' keeps the caret after it
+            Abi.Hiir(boks, "Down", 90, 8);
             Abi.Klahv(boks, Keys.Control | Keys.Return);
             Abi.Kirjuta(boks, "b");
             ümbris.DeaktiveeriTekstiBoks();

@@ -23,6 +23,9 @@ namespace PDF_Builder.Tests
             Assert.False(raam.VormingRiba.Enabled);
             Assert.False(Abi.Menüü(raam, "Insert", "Formula").OwnerItem.Enabled);
             Abi.Kirjuta(dok.m_cTekstiboks, "ab");
+            // A click right of the line's last character puts the caret at the line's end
+            Abi.Hiir(dok.m_cTekstiboks, "Down", 140, 10);
+            Assert.Equal(2, dok.m_cTekstiboks.m_nKursor);
             Abi.Klahv(dok.m_cTekstiboks, Keys.Home | Keys.Shift);
             Abi.RaamiNupp<TekstiboksRaam>("Bold").PerformClick();
             Abi.KlõpsLehel(dok);

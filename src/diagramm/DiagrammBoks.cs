@@ -870,7 +870,7 @@ namespace PDF_Builder.diagramm
                     }
                     if (rzElement.Contains(new Point(rzElement.Left, ptPunkt.Y)))
                     {
-                        nKursorÜl = nÜlKursor;
+                        nKursorÜl = (rzElement.Left < ptPunkt.X) ? nKursor : nÜlKursor;
                     }
                     else if (rzElement.Bottom < ptPunkt.Y)
                     {

@@ -61,7 +61,8 @@ namespace PDF_Builder.tekstiboks
             {
                 if (m_nEsiletõst != 268435455)  // Esiletõst on määratud
                 {
-                    g.FillRectangle(new SolidBrush(ColorTranslator.FromWin32(m_nEsiletõst)), rec); // Tuleb taustaks
+                    using (SolidBrush br = new SolidBrush(ColorTranslator.FromWin32(m_nEsiletõst)))
+                        g.FillRectangle(br, rec); // Tuleb taustaks
                 }
             }
         }

@@ -89,11 +89,14 @@ namespace PDF_Builder.tekstiboks {
                 g.FillRectangle(SystemBrushes.Highlight, recMärk);
                 cColor = SystemColors.HighlightText;
             } else if (m_nEsiletõst != 268435455) {
-                g.FillRectangle(new SolidBrush(ColorTranslator.FromWin32(m_nEsiletõst)), recMärk);
+                using (SolidBrush brTaust = new SolidBrush(ColorTranslator.FromWin32(m_nEsiletõst)))
+                    g.FillRectangle(brTaust, recMärk);
                 cColor = m_KIRI.TooKirjavärv();
             } else
                 cColor = m_KIRI.TooKirjavärv();
-            g.DrawString(m_sMärk.ToString(), font, new SolidBrush(cColor), ptAlgus, formaat);           
+            using (SolidBrush brMärk = new SolidBrush(cColor))
+                g.DrawString(m_sMärk.ToString(), font, brMärk, ptAlgus, formaat);
+            formaat.Dispose();
         }
     }
 }

@@ -30,9 +30,11 @@ namespace PDF_Builder.tekstiboks {
             m_cSuurus.Width = (int)sizeSuurus.Width;
             m_nTõus = (int)RaamAken.TooTõus(gGraaf, FONT);
 
+            FONT.Dispose();
             FONT = m_KIRI.TooKiri(nSuum, false);
             sizeSuurus = gGraaf.MeasureString("\t", FONT, 0, formaat);
             m_cSuurus.Height = (int)sizeSuurus.Height;
+            FONT.Dispose();
 
             gGraaf.Dispose();
             Joonis.Dispose();
@@ -55,7 +57,8 @@ namespace PDF_Builder.tekstiboks {
             if (bValitud) {
                 g.FillRectangle(SystemBrushes.Highlight, recRas);
             } else if (m_nEsiletõst != 268435455) {
-                g.FillRectangle(new SolidBrush(ColorTranslator.FromWin32(m_nEsiletõst)), recRas);
+                using (SolidBrush brTaust = new SolidBrush(ColorTranslator.FromWin32(m_nEsiletõst)))
+                    g.FillRectangle(brTaust, recRas);
             }
         }
     }

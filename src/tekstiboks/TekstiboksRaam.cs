@@ -84,6 +84,7 @@ namespace PDF_Builder.tekstiboks
                     // unknown font sends nothing; the empty catch also swallows anything
                     // VormindaElement throws.
                     FontFamily oKirjatüüp = new FontFamily(strKirjatüüp);    // Kontroll
+                    oKirjatüüp.Dispose();
                     EVORMINDA vormindus = new EVORMINDA();
                     vormindus.m_TÜÜP = EVORMINDA.TÜÜP.KIRJATÜÜP;
                     vormindus.m_oVäärtus = strKirjatüüp;

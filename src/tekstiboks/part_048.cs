@@ -809,11 +809,15 @@ namespace PDF_Builder.tekstiboks
                     for (int t = 0; t < cRida.m_arrELEMENT.Count; t++)
                     {
                         BELEMENT cElement = cRida.m_arrELEMENT[t];
-                        if (n0 == m_nKursor)
+                        // Kursor vaid fookuses boksil
+                        if (Focused && n0 == m_nKursor)
                         {
                             Point sRectanglePosition = new Point((int)(cElement.m_ptPositsioon.X) + (sOffset.X), (int)(cElement.m_ptPositsioon.Y) + (sOffset.Y) + (cRida.m_nKõrgus - 1));
-                            g.DrawLine(new Pen(Color.FromArgb(32, 32, 32)), new Point(sRectanglePosition.X, sRectanglePosition.Y), new Point(sRectanglePosition.X, sRectanglePosition.Y - (cRida.m_nKõrgus)));
-                            g.DrawLine(new Pen(Color.FromArgb(32, 32, 32)), new Point(sRectanglePosition.X + 1, sRectanglePosition.Y), new Point(sRectanglePosition.X + 1, sRectanglePosition.Y - (cRida.m_nKõrgus)));
+                            using (Pen pKursor = new Pen(Color.FromArgb(32, 32, 32)))
+                            {
+                                g.DrawLine(pKursor, new Point(sRectanglePosition.X, sRectanglePosition.Y), new Point(sRectanglePosition.X, sRectanglePosition.Y - (cRida.m_nKõrgus)));
+                                g.DrawLine(pKursor, new Point(sRectanglePosition.X + 1, sRectanglePosition.Y), new Point(sRectanglePosition.X + 1, sRectanglePosition.Y - (cRida.m_nKõrgus)));
+                            }
                         }
                         n0++;
                     }
@@ -1134,7 +1138,8 @@ namespace PDF_Builder.tekstiboks
                     // Kontrollib
                     if (cR.Contains(new Point(cR.Left, ptPunkt.Y)))
                     {
-                        n2 = n11;
+                        // Rea lõpust paremal jääb kursor rea viimasele elemendile
+                        n2 = (cR.Left < ptPunkt.X) ? n1 : n11;
                     }
                     else if (cR.Bottom < ptPunkt.Y)
                     {
