@@ -123,15 +123,7 @@ namespace PDF_Builder.Tests
             ümbris.m_nRida = ümbris.m_nShiftRida = 1;
             Abi.Klahv(raam.m_cDokÜmbris.m_cDiagrammRaam, Keys.Control | Keys.V);
             Assert.Equal(new[] { 6.44, 4.00, 3.18, 1.44 }, diagramm.m_arrSARI[1].m_arrVäärtus);
-            raam.Dispose();
-        }
-
-        [Fact]
-        public void PastingPastTheSheetsLastColumnOrRowKeepsTheCellsThatFit()
-        {
-            RaamAken raam = Abi.Ava();
-            ELDIAGRAMM diagramm = LisaDiagramm(raam, "TulpValik");
-            DiagrammÜmbris ümbris = raam.m_cDokÜmbris.m_cDiagrammRaam.m_cÜmbris;
+            // Past the sheet's last column and row only the cells that fit are pasted
             ümbris.m_nVeerg = ümbris.m_nShiftVeerg = 254;
             ümbris.m_nRida = ümbris.m_nShiftRida = 254;
             Clipboard.SetText("1\t2\t3\r4\t5\t6\r7");

@@ -96,32 +96,19 @@ namespace PDF_Builder.Tests
             Abi.Kirjuta(boks, "ab");
             Abi.Klahv(boks, Keys.Left);
             Abi.RaamiNupp<ValemRaam>("Fraction").PerformClick();
-            // The fraction with its two empty slots
-            boks.m_nShiftKursor = 1;
-            boks.m_nKursor = 4;
-            Abi.Klahv(boks, Keys.Delete);
-            Assert.Equal(new[] { typeof(VELMÄRK), typeof(VELMÄRK), typeof(VELENTER) }, boks.m_arrELEMENT1.Select(e => e.GetType()));
-            Assert.Equal('b', ((VELMÄRK)boks.m_arrELEMENT1[1]).m_sMärk);
-            raam.Dispose();
-        }
-
-        [Fact]
-        public void CuttingCharactersWithAFractionCopiesTheCharactersAndLosesNothing()
-        {
-            RaamAken raam = Abi.Ava();
-            DokÜmbris dok = raam.m_cDokÜmbris;
-            Abi.Menüü(raam, "Insert", "Formula").PerformClick();
-            ValemiBoks boks = dok.m_cValemiBoks;
-            Abi.Kirjuta(boks, "ab");
-            Abi.Klahv(boks, Keys.Left);
-            Abi.RaamiNupp<ValemRaam>("Fraction").PerformClick();
-            // 'a' and the fraction after it
+            // Cut of 'a' and the fraction copies the 'a' and loses nothing
             boks.m_nShiftKursor = 0;
             boks.m_nKursor = 4;
             boks.Värskenda(true, false);
             Abi.Menüü(raam, "Edit", "Cut").PerformClick();
             Assert.Equal("a", Clipboard.GetText());
             Assert.Equal(new[] { typeof(VELMÄRK), typeof(VelMURD), typeof(VELMÄRK), typeof(VELENTER) }, boks.m_arrELEMENT1.Select(e => e.GetType()));
+            // The fraction with its two empty slots
+            boks.m_nShiftKursor = 1;
+            boks.m_nKursor = 4;
+            Abi.Klahv(boks, Keys.Delete);
+            Assert.Equal(new[] { typeof(VELMÄRK), typeof(VELMÄRK), typeof(VELENTER) }, boks.m_arrELEMENT1.Select(e => e.GetType()));
+            Assert.Equal('b', ((VELMÄRK)boks.m_arrELEMENT1[1]).m_sMärk);
             raam.Dispose();
         }
 
