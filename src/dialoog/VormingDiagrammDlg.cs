@@ -86,7 +86,7 @@ namespace PDF_Builder.dialoog
                     int nLaius = cMõõt.TooMõõt(100);
                     // The width's percentage of the original width is applied to the original
                     // height. With an original of 200 by 150 and a width of 299: 29900 / 200 gives
-                    // 149,5, and 149,5 * 150 / 100 = 224.25, which becomes 224.
+                    // 149.5, and 149.5 * 150 / 100 = 224.25, which becomes 224.
                     int nKõrgus = (int)((float)(100 * nLaius) / m_cOrginaalSuurus.Width * (float)m_cOrginaalSuurus.Height / (float)100);
 
                     MÕÕT cMõõt2 = new MÕÕT(); cMõõt2.m_nMõõt = nKõrgus;
