@@ -7,44 +7,44 @@ namespace PDF_Builder.objekt
     [Serializable]
     public class LÕIKTEKSTIBOKS
     {
-        public System.Collections.Generic.List<PDF_Builder.tekstiboks.BPARAGRAAF> m_arrPARAGRAAF;
+        public List<BPARAGRAAF> m_arrPARAGRAAF;
 
-        public List<PDF_Builder.tekstiboks.BPARAGRAAF> TeeKoopia()
+        public List<BPARAGRAAF> TeeKoopia()
         {
-            List<PDF_Builder.tekstiboks.BPARAGRAAF> arrPARAGRAAF = new List<PDF_Builder.tekstiboks.BPARAGRAAF>();
+            List<BPARAGRAAF> arrPARAGRAAF = new List<BPARAGRAAF>();
             for (int i = 0; i < this.m_arrPARAGRAAF.Count; i++)
             {
-                PDF_Builder.tekstiboks.BPARAGRAAF bPARAGRAAF = this.m_arrPARAGRAAF[i];
-                PDF_Builder.tekstiboks.BPARAGRAAF pARAGRAAF2 = new PDF_Builder.tekstiboks.BPARAGRAAF();
-                pARAGRAAF2.m_bMurraRida = bPARAGRAAF.m_bMurraRida;
-                pARAGRAAF2.m_Joondus = bPARAGRAAF.m_Joondus;
-                for (int j = 0; j < bPARAGRAAF.m_arrELEMENT.Count; j++)
+                BPARAGRAAF cParagraaf = this.m_arrPARAGRAAF[i];
+                BPARAGRAAF cKoopia = new BPARAGRAAF();
+                cKoopia.m_bMurraRida = cParagraaf.m_bMurraRida;
+                cKoopia.m_Joondus = cParagraaf.m_Joondus;
+                for (int j = 0; j < cParagraaf.m_arrELEMENT.Count; j++)
                 {
-                    PDF_Builder.tekstiboks.BELEMENT bELEMENT = bPARAGRAAF.m_arrELEMENT[j];
-                    if (bELEMENT.GetType() == typeof(PDF_Builder.tekstiboks.BELENTER))
+                    BELEMENT cElement = cParagraaf.m_arrELEMENT[j];
+                    if (cElement.GetType() == typeof(BELENTER))
                     {
-                        PDF_Builder.tekstiboks.BELENTER bELENTER = new PDF_Builder.tekstiboks.BELENTER();
-                        bELENTER.m_KIRI = bELEMENT.m_KIRI.Klooni();
-                        bELENTER.m_nEsiletõst = bELEMENT.m_nEsiletõst;
-                        pARAGRAAF2.m_arrELEMENT.Add(bELENTER);
+                        BELENTER cEnter = new BELENTER();
+                        cEnter.m_KIRI = cElement.m_KIRI.Klooni();
+                        cEnter.m_nEsiletõst = cElement.m_nEsiletõst;
+                        cKoopia.m_arrELEMENT.Add(cEnter);
                     }
-                    if (bELEMENT.GetType() == typeof(PDF_Builder.tekstiboks.BELTAB))
+                    if (cElement.GetType() == typeof(BELTAB))
                     {
-                        PDF_Builder.tekstiboks.BELTAB bELTAB = new PDF_Builder.tekstiboks.BELTAB();
-                        bELTAB.m_KIRI = bELEMENT.m_KIRI.Klooni();
-                        bELTAB.m_nEsiletõst = bELEMENT.m_nEsiletõst;
-                        pARAGRAAF2.m_arrELEMENT.Add(bELTAB);
+                        BELTAB cTab = new BELTAB();
+                        cTab.m_KIRI = cElement.m_KIRI.Klooni();
+                        cTab.m_nEsiletõst = cElement.m_nEsiletõst;
+                        cKoopia.m_arrELEMENT.Add(cTab);
                     }
-                    if (bELEMENT.GetType() == typeof(PDF_Builder.tekstiboks.BELMÄRK))
+                    if (cElement.GetType() == typeof(BELMÄRK))
                     {
-                        PDF_Builder.tekstiboks.BELMÄRK bELMÄRK = new PDF_Builder.tekstiboks.BELMÄRK();
-                        bELMÄRK.m_sMärk = (bELEMENT as BELMÄRK).m_sMärk;
-                        bELMÄRK.m_KIRI = bELEMENT.m_KIRI.Klooni();
-                        bELMÄRK.m_nEsiletõst = bELEMENT.m_nEsiletõst;
-                        pARAGRAAF2.m_arrELEMENT.Add(bELMÄRK);
+                        BELMÄRK cMärk = new BELMÄRK();
+                        cMärk.m_sMärk = (cElement as BELMÄRK).m_sMärk;
+                        cMärk.m_KIRI = cElement.m_KIRI.Klooni();
+                        cMärk.m_nEsiletõst = cElement.m_nEsiletõst;
+                        cKoopia.m_arrELEMENT.Add(cMärk);
                     }
                 }
-                arrPARAGRAAF.Add(pARAGRAAF2);
+                arrPARAGRAAF.Add(cKoopia);
             }
             return arrPARAGRAAF;
         }

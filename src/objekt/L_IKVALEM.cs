@@ -7,53 +7,53 @@ namespace PDF_Builder.objekt
     [Serializable]
     public class LÕIKVALEM
     {
-        public System.Collections.Generic.List<PDF_Builder.valem.VELEMENT> m_arrELEMENT1;
+        public List<VELEMENT> m_arrELEMENT1;
 
-        public List<PDF_Builder.valem.VELEMENT> TeeKoopia()
+        public List<VELEMENT> TeeKoopia()
         {
-            List<PDF_Builder.valem.VELEMENT> arrELEMENT = new List<PDF_Builder.valem.VELEMENT>();
+            List<VELEMENT> arrELEMENT = new List<VELEMENT>();
             for (int i = 0; i < this.m_arrELEMENT1.Count; i++)
             {
-                PDF_Builder.valem.VELEMENT vELEMENT = this.m_arrELEMENT1[i];
-                if (vELEMENT.GetType() == typeof(PDF_Builder.valem.VELENTER))
+                VELEMENT cElement = this.m_arrELEMENT1[i];
+                if (cElement.GetType() == typeof(VELENTER))
                 {
-                    PDF_Builder.valem.VELENTER vELENTER = new PDF_Builder.valem.VELENTER();
-                    vELENTER.m_KIRI = vELEMENT.m_KIRI.Klooni();
-                    arrELEMENT.Add(vELENTER);
+                    VELENTER cEnter = new VELENTER();
+                    cEnter.m_KIRI = cElement.m_KIRI.Klooni();
+                    arrELEMENT.Add(cEnter);
                 }
-                else if (vELEMENT.GetType() == typeof(PDF_Builder.valem.VELMÄRK))
+                else if (cElement.GetType() == typeof(VELMÄRK))
                 {
-                    PDF_Builder.valem.VELMÄRK vELMÄRK = new PDF_Builder.valem.VELMÄRK();
-                    vELMÄRK.m_KIRI = vELEMENT.m_KIRI.Klooni();
-                    vELMÄRK.m_sMärk = (vELEMENT as PDF_Builder.valem.VELMÄRK).m_sMärk;
-                    arrELEMENT.Add(vELMÄRK);
+                    VELMÄRK cMärk = new VELMÄRK();
+                    cMärk.m_KIRI = cElement.m_KIRI.Klooni();
+                    cMärk.m_sMärk = (cElement as VELMÄRK).m_sMärk;
+                    arrELEMENT.Add(cMärk);
                 }
-                else if (vELEMENT.GetType() == typeof(PDF_Builder.valem.VELTEHTEMÄRK))
+                else if (cElement.GetType() == typeof(VELTEHTEMÄRK))
                 {
-                    PDF_Builder.valem.VELTEHTEMÄRK vELTEHTEMÄRK = new PDF_Builder.valem.VELTEHTEMÄRK();
-                    vELTEHTEMÄRK.m_KIRI = vELEMENT.m_KIRI.Klooni();
-                    vELTEHTEMÄRK.m_Tüüp = (vELEMENT as PDF_Builder.valem.VELTEHTEMÄRK).m_Tüüp;
-                    arrELEMENT.Add(vELTEHTEMÄRK);
+                    VELTEHTEMÄRK cTehtemärk = new VELTEHTEMÄRK();
+                    cTehtemärk.m_KIRI = cElement.m_KIRI.Klooni();
+                    cTehtemärk.m_Tüüp = (cElement as VELTEHTEMÄRK).m_Tüüp;
+                    arrELEMENT.Add(cTehtemärk);
                 }
-                else if (vELEMENT.GetType() == typeof(PDF_Builder.valem.VelASTE))
+                else if (cElement.GetType() == typeof(VelASTE))
                 {
-                    (vELEMENT as PDF_Builder.valem.VelASTE).TeeKoopia(ref arrELEMENT);
+                    (cElement as VelASTE).TeeKoopia(ref arrELEMENT);
                 }
-                else if (vELEMENT.GetType() == typeof(PDF_Builder.valem.VelJUUR))
+                else if (cElement.GetType() == typeof(VelJUUR))
                 {
-                    (vELEMENT as PDF_Builder.valem.VelJUUR).TeeKoopia(ref arrELEMENT);
+                    (cElement as VelJUUR).TeeKoopia(ref arrELEMENT);
                 }
-                else if (vELEMENT.GetType() == typeof(PDF_Builder.valem.VelMURD))
+                else if (cElement.GetType() == typeof(VelMURD))
                 {
-                    (vELEMENT as PDF_Builder.valem.VelMURD).TeeKoopia(ref arrELEMENT);
+                    (cElement as VelMURD).TeeKoopia(ref arrELEMENT);
                 }
-                else if (vELEMENT.GetType() == typeof(PDF_Builder.valem.VelRUUTJUUR))
+                else if (cElement.GetType() == typeof(VelRUUTJUUR))
                 {
-                    (vELEMENT as PDF_Builder.valem.VelRUUTJUUR).TeeKoopia(ref arrELEMENT);
+                    (cElement as VelRUUTJUUR).TeeKoopia(ref arrELEMENT);
                 }
-                else if (vELEMENT.GetType() == typeof(PDF_Builder.valem.VelSULG))
+                else if (cElement.GetType() == typeof(VelSULG))
                 {
-                    (vELEMENT as PDF_Builder.valem.VelSULG).TeeKoopia(ref arrELEMENT);
+                    (cElement as VelSULG).TeeKoopia(ref arrELEMENT);
                 }
             }
             return arrELEMENT;

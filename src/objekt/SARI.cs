@@ -7,23 +7,23 @@ namespace PDF_Builder.objekt
     public class SARI
     {
         public string m_strPealdis;
-        public System.Collections.Generic.List<double> m_arrVäärtus;
+        public List<double> m_arrVäärtus;
 
         public SARI(string strPealdis)
         {
             this.m_strPealdis = strPealdis;
-            this.m_arrVäärtus = new System.Collections.Generic.List<double>();
+            this.m_arrVäärtus = new List<double>();
         }
 
         public SARI()
         {
             this.m_strPealdis = "";
-            this.m_arrVäärtus = new System.Collections.Generic.List<double>();
+            this.m_arrVäärtus = new List<double>();
         }
 
-        public PDF_Builder.objekt.SARI Klooni()
+        public SARI Klooni()
         {
-            PDF_Builder.objekt.SARI sari = new PDF_Builder.objekt.SARI(this.m_strPealdis);
+            SARI sari = new SARI(this.m_strPealdis);
             for (int i = 0; i < this.m_arrVäärtus.Count; i++)
             {
                 sari.m_arrVäärtus.Add(this.m_arrVäärtus[i]);
