@@ -29,7 +29,7 @@ namespace PDF_Builder.juhtija
 
         private void Joonista(Graphics g)
         {
-            Size clsPikkus = this.ClientSize;
+            Size clsSuurus = this.ClientSize;
 
             System.Drawing.Brush brush = System.Drawing.SystemBrushes.Window;
             g.FillRectangle(brush, this.ClientRectangle);
@@ -37,7 +37,7 @@ namespace PDF_Builder.juhtija
             string str = "AaBbCc";
             Font iFont = this.m_KIRI.TooFont(100,true);
             SizeF sf = g.MeasureString(str, iFont);
-            g.DrawString(str, iFont, new SolidBrush(this.m_KIRI.TooKirjavärv()), new Point((clsPikkus.Width - (int)sf.Width)/2, (clsPikkus.Height - (int)sf.Height)/2));
+            g.DrawString(str, iFont, new SolidBrush(this.m_KIRI.TooKirjavärv()), new Point((clsSuurus.Width - (int)sf.Width)/2, (clsSuurus.Height - (int)sf.Height)/2));
            
         }
     }

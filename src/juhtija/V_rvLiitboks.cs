@@ -45,8 +45,7 @@ namespace PDF_Builder.juhtija
 
         void VärvLiitboks_KeyDown(object sender, KeyEventArgs e)
         {
-            Keys keyCode = e.KeyCode;
-            switch (keyCode)
+            switch (e.KeyCode)
             {
                 case Keys.Space:
                 case Keys.Return:
@@ -66,16 +65,16 @@ namespace PDF_Builder.juhtija
         {
             VärviMärkija clsMärkija = new VärviMärkija(false);
             clsMärkija.Värv = this.m_nVärv;
-            ToolStripDropDown clsHttpRootor = new ToolStripDropDown();
-            clsHttpRootor.Margin = Padding.Empty;
-            clsHttpRootor.Padding = Padding.Empty;
+            ToolStripDropDown clsRippmenüü = new ToolStripDropDown();
+            clsRippmenüü.Margin = Padding.Empty;
+            clsRippmenüü.Padding = Padding.Empty;
 
             ToolStripControlHost clsHost = new ToolStripControlHost(clsMärkija);
             clsHost.Margin = Padding.Empty;
             clsHost.Padding = Padding.Empty;
-            clsHttpRootor.Items.Add(clsHost);
+            clsRippmenüü.Items.Add(clsHost);
 
-            clsHttpRootor.Show(this, new Point(0, this.Height));
+            clsRippmenüü.Show(this, new Point(0, this.Height));
             clsMärkija.Focus();
 
             clsMärkija.VärvKlikkidaSündmus += Märkija_VärvKlikkidaSündmus;
