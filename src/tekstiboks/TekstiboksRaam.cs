@@ -257,10 +257,10 @@ namespace PDF_Builder.tekstiboks
             cVärviMärkija.Focus();
             // Each click builds a new picker and drop-down, so this handler is attached once per
             // picker and receives only that picker's choice.
-            cVärviMärkija.VärvKlikkidaSündmus += Märkija_VärvKlikkidaSündmus1;
+            cVärviMärkija.VärvKlikkidaSündmus += EsiletõstMärkija_VärvKlikkidaSündmus;
         }
 
-        private void Märkija_VärvKlikkidaSündmus1(Int32 nVärv)
+        private void EsiletõstMärkija_VärvKlikkidaSündmus(Int32 nVärv)
         {
             EVORMINDA vormindus = new EVORMINDA();
             vormindus.m_TÜÜP = EVORMINDA.TÜÜP.ESILETÕST;
@@ -276,7 +276,7 @@ namespace PDF_Builder.tekstiboks
             // Kuvame märkjapaneeli
             ToolStripButton Nupp = sender as ToolStripButton;
             // Same drop-down as the highlight button, but built with false and seeded from the
-            // font colour; its choice goes to Märkija_VärvKlikkidaSündmus2.
+            // font colour; its choice goes to KirjavärvMärkija_VärvKlikkidaSündmus.
             VärviMärkija cVärviMärkija = new VärviMärkija(false);
             cVärviMärkija.Värv = element.m_KIRI.m_nKirjavärv;
             ToolStripDropDown drop = new ToolStripDropDown();
@@ -288,10 +288,10 @@ namespace PDF_Builder.tekstiboks
             drop.Items.Add(host);
             drop.Show(Tööriistariba, new Point(Nupp.Bounds.Left, Nupp.Bounds.Bottom));
             cVärviMärkija.Focus();
-            cVärviMärkija.VärvKlikkidaSündmus += Märkija_VärvKlikkidaSündmus2;
+            cVärviMärkija.VärvKlikkidaSündmus += KirjavärvMärkija_VärvKlikkidaSündmus;
         }
 
-        private void Märkija_VärvKlikkidaSündmus2(Int32 nVärv)
+        private void KirjavärvMärkija_VärvKlikkidaSündmus(Int32 nVärv)
         {
             EVORMINDA vormindus = new EVORMINDA();
             vormindus.m_TÜÜP = EVORMINDA.TÜÜP.KIRJAVÄRV;
