@@ -6,7 +6,6 @@ using System.Drawing;
 using PDF_Builder.element;
 using PDF_Builder.dokboks;   // DokÜmbris
 
-using VÄÄRTUS = System.String;
 
 namespace PDF_Builder.tekstiboks
 {
@@ -1787,7 +1786,7 @@ namespace PDF_Builder.tekstiboks
         /// <summary>
         /// Sisesta klaviatuurilt mõni sümbol
         /// </summary>
-        public void LisaSümbol(VÄÄRTUS strKirjatüüp, char sMärk)
+        public void LisaSümbol(string strKirjatüüp, char sMärk)
         {
             KustutaValitudElemendid();
 
