@@ -464,23 +464,23 @@ namespace PDF_Builder.valem
 
                 if(strSisu[0] == '<')
                 {
-                    int nL2ppTäht = strSisu.IndexOf('>', 0);
+                    int nElemendiLõpp = strSisu.IndexOf('>', 0);
 
-                    if (nL2ppTäht == -1)
+                    if (nElemendiLõpp == -1)
                     {
                         return;
                     }
 
-                    string strM2rks6na = strSisu.Substring(1, nL2ppTäht - 1);
+                    string strMärksõna = strSisu.Substring(1, nElemendiLõpp - 1);
 
-                    if (strM2rks6na.Contains("#VFONT"))
+                    if (strMärksõna.Contains("#VFONT"))
                     {
-                        string[] arrSplit = strM2rks6na.Split(' ');
+                        string[] arrSplit = strMärksõna.Split(' ');
                         VKIRI objKIRI = new VKIRI();
 
                         byte[] bytes = Convert.FromBase64String(arrSplit[1]);
-                        string strK6ik = Encoding.UTF8.GetString(bytes);
-                        objKIRI.m_strKirjatüüp = strK6ik;
+                        string strTekst = Encoding.UTF8.GetString(bytes);
+                        objKIRI.m_strKirjatüüp = strTekst;
                         objKIRI.m_nSuurus = int.Parse(arrSplit[2]);
                         objKIRI.m_bPaks = arrSplit[3] == "1" ? true : false;
                         objKIRI.m_bKaldkiri = arrSplit[4] == "1" ? true : false;
@@ -490,88 +490,88 @@ namespace PDF_Builder.valem
 
                         objVKIRI = objKIRI;
                     }
-                    else if (strM2rks6na.Contains("#VENTER"))
+                    else if (strMärksõna.Contains("#VENTER"))
                     {
                         VELENTER objVELENTER = new VELENTER();
                         objVELENTER.m_KIRI = objVKIRI.Klooni();
                         m_arrELEMENT1.Add(objVELENTER);
                     }
-                    else if (strM2rks6na.Contains("#VMARK"))
+                    else if (strMärksõna.Contains("#VMARK"))
                     {
-                        string[] arrSplit = strM2rks6na.Split(' ');
+                        string[] arrSplit = strMärksõna.Split(' ');
 
                         VELMÄRK objVELMÄRK = new VELMÄRK();
                         objVELMÄRK.m_sMärk = (char)int.Parse(arrSplit[1]);
                         objVELMÄRK.m_KIRI = objVKIRI.Klooni();
                         m_arrELEMENT1.Add(objVELMÄRK);
                     }
-                    else if (strM2rks6na.Contains("#VCHARACTER"))
+                    else if (strMärksõna.Contains("#VCHARACTER"))
                     {
-                        string[] arrSplit = strM2rks6na.Split(' ');
+                        string[] arrSplit = strMärksõna.Split(' ');
 
                         VELTEHTEMÄRK objVELTEHTEMÄRK = new VELTEHTEMÄRK();
                         objVELTEHTEMÄRK.m_Tüüp = (VELTEHTEMÄRK.TÜÜP)Enum.Parse(typeof(VELTEHTEMÄRK.TÜÜP), arrSplit[1]);
                         objVELTEHTEMÄRK.m_KIRI = objVKIRI.Klooni();
                         m_arrELEMENT1.Add(objVELTEHTEMÄRK);
                     }
-                    else if (strM2rks6na.Contains("#VDEGREE"))
+                    else if (strMärksõna.Contains("#VDEGREE"))
                     {
-                        string[] arrSplit = strM2rks6na.Split(' ');
+                        string[] arrSplit = strMärksõna.Split(' ');
 
                         VelASTE objVelASTE = new VelASTE();
                         byte[] bytes = Convert.FromBase64String(arrSplit[1]);
-                        string strK6ik = Encoding.UTF8.GetString(bytes);
-                        objVelASTE.AvaSõnest(strK6ik);
+                        string strTekst = Encoding.UTF8.GetString(bytes);
+                        objVelASTE.AvaSõnest(strTekst);
                         objVelASTE.m_KIRI = objVKIRI.Klooni();
                         m_arrELEMENT1.Add(objVelASTE);
                     }
-                    else if (strM2rks6na.Contains("#VROOT"))
+                    else if (strMärksõna.Contains("#VROOT"))
                     {
-                        string[] arrSplit = strM2rks6na.Split(' ');
+                        string[] arrSplit = strMärksõna.Split(' ');
 
                         VelJUUR objVelJUUR = new VelJUUR();
                         byte[] bytes = Convert.FromBase64String(arrSplit[1]);
-                        string strK6ik = Encoding.UTF8.GetString(bytes);
-                        objVelJUUR.AvaSõnest(strK6ik);
+                        string strTekst = Encoding.UTF8.GetString(bytes);
+                        objVelJUUR.AvaSõnest(strTekst);
                         objVelJUUR.m_KIRI = objVKIRI.Klooni();
                         m_arrELEMENT1.Add(objVelJUUR);
                     }
-                    else if (strM2rks6na.Contains("#VFRACTURE"))
+                    else if (strMärksõna.Contains("#VFRACTURE"))
                     {
-                        string[] arrSplit = strM2rks6na.Split(' ');
+                        string[] arrSplit = strMärksõna.Split(' ');
 
                         VelMURD objVelMURD = new VelMURD();
                         byte[] bytes = Convert.FromBase64String(arrSplit[1]);
-                        string strK6ik = Encoding.UTF8.GetString(bytes);
-                        objVelMURD.AvaSõnest(strK6ik);
+                        string strTekst = Encoding.UTF8.GetString(bytes);
+                        objVelMURD.AvaSõnest(strTekst);
                         objVelMURD.m_KIRI = objVKIRI.Klooni();
                         m_arrELEMENT1.Add(objVelMURD);
                     }
-                    else if (strM2rks6na.Contains("#VSQUARE"))
+                    else if (strMärksõna.Contains("#VSQUARE"))
                     {
-                        string[] arrSplit = strM2rks6na.Split(' ');
+                        string[] arrSplit = strMärksõna.Split(' ');
 
                         VelRUUTJUUR objVelRUUTJUUR = new VelRUUTJUUR();
                         byte[] bytes = Convert.FromBase64String(arrSplit[1]);
-                        string strK6ik = Encoding.UTF8.GetString(bytes);
-                        objVelRUUTJUUR.AvaSõnest(strK6ik);
+                        string strTekst = Encoding.UTF8.GetString(bytes);
+                        objVelRUUTJUUR.AvaSõnest(strTekst);
                         objVelRUUTJUUR.m_KIRI = objVKIRI.Klooni();
                         m_arrELEMENT1.Add(objVelRUUTJUUR);
                     }
-                    else if (strM2rks6na.Contains("#VBRACKET"))
+                    else if (strMärksõna.Contains("#VBRACKET"))
                     {
-                        string[] arrSplit = strM2rks6na.Split(' ');
+                        string[] arrSplit = strMärksõna.Split(' ');
 
                         VelSULG objVelSULG = new VelSULG();
                         objVelSULG.m_TUUP = (VelSULG.SÄTE)Enum.Parse(typeof(VelSULG.SÄTE), arrSplit[1]);
                         byte[] bytes = Convert.FromBase64String(arrSplit[2]);
-                        string strK6ik = Encoding.UTF8.GetString(bytes);
-                        objVelSULG.AvaSõnest(strK6ik);
+                        string strTekst = Encoding.UTF8.GetString(bytes);
+                        objVelSULG.AvaSõnest(strTekst);
                         objVelSULG.m_KIRI = objVKIRI.Klooni();
                         m_arrELEMENT1.Add(objVelSULG);
                     }
 
-                    strSisu = strSisu.Substring(nL2ppTäht + 1);
+                    strSisu = strSisu.Substring(nElemendiLõpp + 1);
                 }
             }
         }

@@ -85,8 +85,8 @@ namespace PDF_Builder.valem
 
             if (bValitud)                 // Tuleb valitud element
             {
-                Rectangle toorist = new Rectangle(ptAsukoht, m_cSuurus);    // Töörist
-                g.FillRectangle(SystemBrushes.Highlight, toorist);        // Toorist
+                Rectangle rValitud = new Rectangle(ptAsukoht, m_cSuurus);    // Valitud ala
+                g.FillRectangle(SystemBrushes.Highlight, rValitud);        // Valitud ala
                 clr = SystemColors.HighlightText;   // Temast tuleksid valitud
             }
             else                          // Kui element on valimata

@@ -56,7 +56,7 @@ namespace PDF_Builder.valem
 
         public Font TooFont(int nSuum)      // Suum
         {
-            int nFoS = (m_nSuurus * nSuum / 100);    // Kuva fonti suurus
+            int nKirjasuurus = (m_nSuurus * nSuum / 100);    // Kuva fonti suurus
 
             try
             {
@@ -72,18 +72,18 @@ namespace PDF_Builder.valem
 
                 if (ff.IsStyleAvailable(fs)) // Kui leitud
                 {
-                    return new Font(ff, nFoS, fs);  // Kõlab hästi ja saab asutud
+                    return new Font(ff, nKirjasuurus, fs);  // Kõlab hästi ja saab asutud
                 }
                 else                        // Ei leitud - kasutan mingit fonti
                 {
-                    return new Font(ff, nFoS);  // Muud ei olnud
+                    return new Font(ff, nKirjasuurus);  // Muud ei olnud
                 }
             }
             catch                           // Fonti ei saanud luua
             {
             }
 
-            return new Font(SystemFonts.DefaultFont.FontFamily, nFoS);   // Default font
+            return new Font(SystemFonts.DefaultFont.FontFamily, nKirjasuurus);   // Default font
         }
 
         // ----------------------------------------------------------------------

@@ -242,13 +242,13 @@ namespace PDF_Builder.valem
       dropdown.Show(Tööriistariba, new Point(nupp.Bounds.Left, nupp.Bounds.Bottom));
 
       märkija.Focus();
-      märkija.VärvKlikkidaSündmus += Märkija_VärvKlikkidaSündmus2;
+      märkija.VärvKlikkidaSündmus += KirjavärvMärkija_VärvKlikkidaSündmus;
     }
 
     /// <summary>
     /// The picked colour is passed through unchanged as a boxed int under the KIRJAVÄRV tag.
     /// </summary>
-    private void Märkija_VärvKlikkidaSündmus2(int nVärv)
+    private void KirjavärvMärkija_VärvKlikkidaSündmus(int nVärv)
     {
       EVORMINDA vo = new EVORMINDA();
       vo.m_TÜÜP = EVORMINDA.TÜÜP.KIRJAVÄRV;

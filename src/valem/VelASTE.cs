@@ -206,67 +206,67 @@ namespace PDF_Builder.valem
         }
         public void TeeKoopia(ref List<VELEMENT> arrUUSELEMENT)
         {
-            VelASTE CutElement1 = new VelASTE();
-            CutElement1.m_KIRI = m_KIRI.Klooni();
+            VelASTE Koopia = new VelASTE();
+            Koopia.m_KIRI = m_KIRI.Klooni();
             for (int i = 0; i < m_arrELEMENT1.Count; i++)
             {
                 VELEMENT ChildElement = m_arrELEMENT1[i];
                 if (ChildElement.GetType() == typeof(VELENTER))
                 {
-                    VELENTER CedElement = new VELENTER();
-                    CedElement.m_KIRI = ChildElement.m_KIRI.Klooni();
-                    CutElement1.m_arrELEMENT1.Add(CedElement);
+                    VELENTER KoopiaElement = new VELENTER();
+                    KoopiaElement.m_KIRI = ChildElement.m_KIRI.Klooni();
+                    Koopia.m_arrELEMENT1.Add(KoopiaElement);
                 }
                 else if (ChildElement.GetType() == typeof(VELMÄRK))
                 {
-                    VELMÄRK CedElement = new VELMÄRK();
-                    CedElement.m_KIRI = ChildElement.m_KIRI.Klooni();
-                    CedElement.m_sMärk = (ChildElement as VELMÄRK).m_sMärk;
-                    CutElement1.m_arrELEMENT1.Add(CedElement);
+                    VELMÄRK KoopiaElement = new VELMÄRK();
+                    KoopiaElement.m_KIRI = ChildElement.m_KIRI.Klooni();
+                    KoopiaElement.m_sMärk = (ChildElement as VELMÄRK).m_sMärk;
+                    Koopia.m_arrELEMENT1.Add(KoopiaElement);
                 }
                 else if (ChildElement.GetType() == typeof(VELTEHTEMÄRK))
                 {
-                    VELTEHTEMÄRK CedElement = new VELTEHTEMÄRK();
-                    CedElement.m_KIRI = ChildElement.m_KIRI.Klooni();
-                    CedElement.m_Tüüp = (ChildElement as VELTEHTEMÄRK).m_Tüüp;
-                    CutElement1.m_arrELEMENT1.Add(CedElement);
+                    VELTEHTEMÄRK KoopiaElement = new VELTEHTEMÄRK();
+                    KoopiaElement.m_KIRI = ChildElement.m_KIRI.Klooni();
+                    KoopiaElement.m_Tüüp = (ChildElement as VELTEHTEMÄRK).m_Tüüp;
+                    Koopia.m_arrELEMENT1.Add(KoopiaElement);
                 }
-                else if (ChildElement.GetType() == typeof(VelASTE)) { (ChildElement as VelASTE).TeeKoopia(ref CutElement1.m_arrELEMENT1); }
-                else if (ChildElement.GetType() == typeof(VelJUUR)) { (ChildElement as VelJUUR).TeeKoopia(ref CutElement1.m_arrELEMENT1); }
-                else if (ChildElement.GetType() == typeof(VelMURD)) { (ChildElement as VelMURD).TeeKoopia(ref CutElement1.m_arrELEMENT1); }
-                else if (ChildElement.GetType() == typeof(VelRUUTJUUR)) { (ChildElement as VelRUUTJUUR).TeeKoopia(ref CutElement1.m_arrELEMENT1); }
-                else if (ChildElement.GetType() == typeof(VelSULG)) { (ChildElement as VelSULG).TeeKoopia(ref CutElement1.m_arrELEMENT1); }
+                else if (ChildElement.GetType() == typeof(VelASTE)) { (ChildElement as VelASTE).TeeKoopia(ref Koopia.m_arrELEMENT1); }
+                else if (ChildElement.GetType() == typeof(VelJUUR)) { (ChildElement as VelJUUR).TeeKoopia(ref Koopia.m_arrELEMENT1); }
+                else if (ChildElement.GetType() == typeof(VelMURD)) { (ChildElement as VelMURD).TeeKoopia(ref Koopia.m_arrELEMENT1); }
+                else if (ChildElement.GetType() == typeof(VelRUUTJUUR)) { (ChildElement as VelRUUTJUUR).TeeKoopia(ref Koopia.m_arrELEMENT1); }
+                else if (ChildElement.GetType() == typeof(VelSULG)) { (ChildElement as VelSULG).TeeKoopia(ref Koopia.m_arrELEMENT1); }
             }
             for (int i = 0; i < m_arrELEMENT2.Count; i++)
             {
                 VELEMENT ChildElement = m_arrELEMENT2[i];
                 if (ChildElement.GetType() == typeof(VELENTER))
                 {
-                    VELENTER CedElement = new VELENTER();
-                    CedElement.m_KIRI = ChildElement.m_KIRI.Klooni();
-                    CutElement1.m_arrELEMENT2.Add(CedElement);
+                    VELENTER KoopiaElement = new VELENTER();
+                    KoopiaElement.m_KIRI = ChildElement.m_KIRI.Klooni();
+                    Koopia.m_arrELEMENT2.Add(KoopiaElement);
                 }
                 else if (ChildElement.GetType() == typeof(VELMÄRK))
                 {
-                    VELMÄRK CedElement = new VELMÄRK();
-                    CedElement.m_KIRI = ChildElement.m_KIRI.Klooni();
-                    CedElement.m_sMärk = (ChildElement as VELMÄRK).m_sMärk;
-                    CutElement1.m_arrELEMENT2.Add(CedElement);
+                    VELMÄRK KoopiaElement = new VELMÄRK();
+                    KoopiaElement.m_KIRI = ChildElement.m_KIRI.Klooni();
+                    KoopiaElement.m_sMärk = (ChildElement as VELMÄRK).m_sMärk;
+                    Koopia.m_arrELEMENT2.Add(KoopiaElement);
                 }
                 else if (ChildElement.GetType() == typeof(VELTEHTEMÄRK))
                 {
-                    VELTEHTEMÄRK CedElement = new VELTEHTEMÄRK();
-                    CedElement.m_KIRI = ChildElement.m_KIRI.Klooni();
-                    CedElement.m_Tüüp = (ChildElement as VELTEHTEMÄRK).m_Tüüp;
-                    CutElement1.m_arrELEMENT2.Add(CedElement);
+                    VELTEHTEMÄRK KoopiaElement = new VELTEHTEMÄRK();
+                    KoopiaElement.m_KIRI = ChildElement.m_KIRI.Klooni();
+                    KoopiaElement.m_Tüüp = (ChildElement as VELTEHTEMÄRK).m_Tüüp;
+                    Koopia.m_arrELEMENT2.Add(KoopiaElement);
                 }
-                else if (ChildElement.GetType() == typeof(VelASTE)) { (ChildElement as VelASTE).TeeKoopia(ref CutElement1.m_arrELEMENT2); }
-                else if (ChildElement.GetType() == typeof(VelJUUR)) { (ChildElement as VelJUUR).TeeKoopia(ref CutElement1.m_arrELEMENT2); }
-                else if (ChildElement.GetType() == typeof(VelMURD)) { (ChildElement as VelMURD).TeeKoopia(ref CutElement1.m_arrELEMENT2); }
-                else if (ChildElement.GetType() == typeof(VelRUUTJUUR)) { (ChildElement as VelRUUTJUUR).TeeKoopia(ref CutElement1.m_arrELEMENT2); }
-                else if (ChildElement.GetType() == typeof(VelSULG)) { (ChildElement as VelSULG).TeeKoopia(ref CutElement1.m_arrELEMENT2); }
+                else if (ChildElement.GetType() == typeof(VelASTE)) { (ChildElement as VelASTE).TeeKoopia(ref Koopia.m_arrELEMENT2); }
+                else if (ChildElement.GetType() == typeof(VelJUUR)) { (ChildElement as VelJUUR).TeeKoopia(ref Koopia.m_arrELEMENT2); }
+                else if (ChildElement.GetType() == typeof(VelMURD)) { (ChildElement as VelMURD).TeeKoopia(ref Koopia.m_arrELEMENT2); }
+                else if (ChildElement.GetType() == typeof(VelRUUTJUUR)) { (ChildElement as VelRUUTJUUR).TeeKoopia(ref Koopia.m_arrELEMENT2); }
+                else if (ChildElement.GetType() == typeof(VelSULG)) { (ChildElement as VelSULG).TeeKoopia(ref Koopia.m_arrELEMENT2); }
             }
-            arrUUSELEMENT.Add(CutElement1);
+            arrUUSELEMENT.Add(Koopia);
         }
         public void KustutaElement(ref int nElemendiLoendur, ref int nKursor)
         {
@@ -380,8 +380,8 @@ namespace PDF_Builder.valem
         }
         public void AvaSõnest(string strBoks)
         {
-            int nBoks_As = 0;
-            int nBoks_Ls = 0;
+            int nBoksAlgus = 0;
+            int nBoksLõpp = 0;
             int nTase = 0;
             int nRida = 1;
             while (strBoks.Length > 0)
@@ -391,7 +391,7 @@ namespace PDF_Builder.valem
                     char Char = strBoks[i];
                     if (Char == '[')
                     {
-                        if (nTase == 0) { nBoks_As = i; }
+                        if (nTase == 0) { nBoksAlgus = i; }
                         nTase++;
                     }
                     else if (Char == ']')
@@ -399,9 +399,9 @@ namespace PDF_Builder.valem
                         nTase--;
                         if (nTase == 0)
                         {
-                            nBoks_Ls = i;
-                            string Boks = strBoks.Substring(nBoks_As + 1, nBoks_Ls - (nBoks_As + 1));
-                            strBoks = strBoks.Substring(0, nBoks_As) + strBoks.Substring(nBoks_Ls + 1);
+                            nBoksLõpp = i;
+                            string Boks = strBoks.Substring(nBoksAlgus + 1, nBoksLõpp - (nBoksAlgus + 1));
+                            strBoks = strBoks.Substring(0, nBoksAlgus) + strBoks.Substring(nBoksLõpp + 1);
                             if (nRida == 1) { LisaSõnest1(Boks); } else { LisaSõnest2(Boks); }
                             nRida++;
                             break;

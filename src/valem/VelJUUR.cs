@@ -194,7 +194,7 @@ namespace PDF_Builder.valem
             }
 
             bool bLeidus = false;
-            int nKadak = 0;
+            int nLaius = 0;
             int nBaasjooneYlal = 0, nBaasjooneAlla=0;
             for (int i = 0; i < m_arrELEMENT1.Count; i++)
             {
@@ -203,7 +203,7 @@ namespace PDF_Builder.valem
                 {
                     if (eElement.GetType() == typeof(VELENTER))
                         ((VELENTER)eElement).ArvutaSuurus(nSuum, m_arrELEMENT1.Count != 1);
-                    nKadak += eElement.m_cSuurus.Width;
+                    nLaius += eElement.m_cSuurus.Width;
                     if (nBaasjooneYlal < eElement.m_nBaasJoon)
                         nBaasjooneYlal = eElement.m_nBaasJoon;
                     if (nBaasjooneAlla < eElement.m_cSuurus.Height - eElement.m_nBaasJoon)
@@ -211,7 +211,7 @@ namespace PDF_Builder.valem
                     bLeidus = true;
                 }
             }
-            int nRadank = nBaasjooneYlal + nBaasjooneAlla;
+            int nKõrgus = nBaasjooneYlal + nBaasjooneAlla;
             int nPos = 0;
             for (int i = 0; i < m_arrELEMENT1.Count; i++)
             {
@@ -223,7 +223,7 @@ namespace PDF_Builder.valem
                 }
             }
 
-            int nKadak2 = 0;
+            int nLaius2 = 0;
             int nBaasjooneYlal2 = 0, nBaasjooneAlla2 = 0;
             for (int i = 0; i < m_arrELEMENT2.Count; i++)
             {
@@ -232,7 +232,7 @@ namespace PDF_Builder.valem
                 {
                     if (eElement.GetType() == typeof(VELENTER))
                         ((VELENTER)eElement).ArvutaSuurus(nSuum, m_arrELEMENT2.Count != 1);
-                    nKadak2 += eElement.m_cSuurus.Width;
+                    nLaius2 += eElement.m_cSuurus.Width;
                     if (nBaasjooneYlal2 < eElement.m_nBaasJoon)
                         nBaasjooneYlal2 = eElement.m_nBaasJoon;
                     if (nBaasjooneAlla2 < eElement.m_cSuurus.Height - eElement.m_nBaasJoon)
@@ -240,7 +240,7 @@ namespace PDF_Builder.valem
                     bLeidus = true;
                 }
             }
-            int nRadank2 = nBaasjooneYlal2 + nBaasjooneAlla2;
+            int nKõrgus2 = nBaasjooneYlal2 + nBaasjooneAlla2;
             int nPos2 = 0;
             for (int i = 0; i < m_arrELEMENT2.Count; i++)
             {
@@ -254,17 +254,17 @@ namespace PDF_Builder.valem
 
             if (bLeidus)
             {
-                m_cSuurus = new Size(nKadak + 12 * nSuum / 100 + nKadak2, nRadank+nRadank2);
-                m_nBaasJoon = nRadank + nRadank2/2;
+                m_cSuurus = new Size(nLaius + 12 * nSuum / 100 + nLaius2, nKõrgus+nKõrgus2);
+                m_nBaasJoon = nKõrgus + nKõrgus2/2;
                 for (int i = 0; i < m_arrELEMENT2.Count; i++)
                 {
                     VELEMENT eElement = m_arrELEMENT2[i];
                     if (eElement.m_nTasand == nTasand)
                     {
-                        eElement.m_ptPos.Offset(nKadak + 12 * nSuum / 100, nRadank);
+                        eElement.m_ptPos.Offset(nLaius + 12 * nSuum / 100, nKõrgus);
                     }
                 }
-                m_ptRist = new Point(nKadak, nRadank);
+                m_ptRist = new Point(nLaius, nKõrgus);
             }
         }
         public void ArvutaMaksTasand(ref int nTasand)
@@ -472,109 +472,109 @@ namespace PDF_Builder.valem
 
         public string TooSalvestus()
         {
-            string strIn = "";
+            string strTagastus = "";
 
-            strIn += "[";
+            strTagastus += "[";
             for (int i = 0; i < m_arrELEMENT1.Count; i++)
             {
                 var eElement = m_arrELEMENT1[i];
 
-                strIn += eElement.m_KIRI.TooSalvestus();
+                strTagastus += eElement.m_KIRI.TooSalvestus();
 
                 if (eElement.GetType() == typeof(VELENTER))
-                    strIn += "<#VENTER>";
+                    strTagastus += "<#VENTER>";
                 else if (eElement.GetType() == typeof(VELMÄRK))
-                    strIn += "<#VMARK " + ((int)((VELMÄRK)eElement).m_sMärk).ToString() + ">";
+                    strTagastus += "<#VMARK " + ((int)((VELMÄRK)eElement).m_sMärk).ToString() + ">";
                 else if (eElement.GetType() == typeof(VELTEHTEMÄRK))
                 {
-                    strIn += "<#VCHARACTER " + ((int)((VELTEHTEMÄRK)eElement).m_Tüüp).ToString() + ">";
+                    strTagastus += "<#VCHARACTER " + ((int)((VELTEHTEMÄRK)eElement).m_Tüüp).ToString() + ">";
                 }
                 else if (eElement.GetType() == typeof(VelASTE))
                 {
                     string strASTE = ((VelASTE)eElement).TooSalvestus();
                     strASTE = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strASTE));
-                    strIn += "<#VDEGREE " + strASTE + ">";
+                    strTagastus += "<#VDEGREE " + strASTE + ">";
                 }
                 else if (eElement.GetType() == typeof(VelJUUR))
                 {
                     string strASTE = ((VelJUUR)eElement).TooSalvestus();
                     strASTE = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strASTE));
-                    strIn += "<#VROOT " + strASTE + ">";
+                    strTagastus += "<#VROOT " + strASTE + ">";
                 }
                 else if (eElement.GetType() == typeof(VelMURD))
                 {
                     string strMurd = ((VelMURD)eElement).TooSalvestus();
                     strMurd = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strMurd));
-                    strIn += "<#VFRACTURE " + strMurd + ">";
+                    strTagastus += "<#VFRACTURE " + strMurd + ">";
                 }
                 else if (eElement.GetType() == typeof(VelRUUTJUUR))
                 {
                     string strASTE = ((VelRUUTJUUR)eElement).TooSalvestus();
                     strASTE = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strASTE));
-                    strIn += "<#VSQUARE " + strASTE + ">";
+                    strTagastus += "<#VSQUARE " + strASTE + ">";
                 }
                 else if (eElement.GetType() == typeof(VelSULG))
                 {
-                    string strIf = ((VelSULG)eElement).TooSalvestus();
-                    strIf = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strIf));
-                    strIn += "<#VBRACKET "+((int)((VelSULG)eElement).m_TUUP).ToString()+" " + strIf + ">";
+                    string strSulg = ((VelSULG)eElement).TooSalvestus();
+                    strSulg = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strSulg));
+                    strTagastus += "<#VBRACKET "+((int)((VelSULG)eElement).m_TUUP).ToString()+" " + strSulg + ">";
                 }
             }
-            strIn += "]";
+            strTagastus += "]";
 
-            strIn += "[";
+            strTagastus += "[";
             for (int i = 0; i < m_arrELEMENT2.Count; i++)
             {
                 var eElement = m_arrELEMENT2[i];
 
-                strIn += eElement.m_KIRI.TooSalvestus();
+                strTagastus += eElement.m_KIRI.TooSalvestus();
 
                 if (eElement.GetType() == typeof(VELENTER))
-                    strIn += "<#VENTER>";
+                    strTagastus += "<#VENTER>";
                 else if (eElement.GetType() == typeof(VELMÄRK))
-                    strIn += "<#VMARK " + ((int)((VELMÄRK)eElement).m_sMärk).ToString() + ">";
+                    strTagastus += "<#VMARK " + ((int)((VELMÄRK)eElement).m_sMärk).ToString() + ">";
                 else if (eElement.GetType() == typeof(VELTEHTEMÄRK))
                 {
-                    strIn += "<#VCHARACTER " + ((int)((VELTEHTEMÄRK)eElement).m_Tüüp).ToString() + ">";
+                    strTagastus += "<#VCHARACTER " + ((int)((VELTEHTEMÄRK)eElement).m_Tüüp).ToString() + ">";
                 }
                 else if (eElement.GetType() == typeof(VelASTE))
                 {
                     string strASTE = ((VelASTE)eElement).TooSalvestus();
                     strASTE = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strASTE));
-                    strIn += "<#VDEGREE " + strASTE + ">";
+                    strTagastus += "<#VDEGREE " + strASTE + ">";
                 }
                 else if (eElement.GetType() == typeof(VelJUUR))
                 {
                     string strASTE = ((VelJUUR)eElement).TooSalvestus();
                     strASTE = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strASTE));
-                    strIn += "<#VROOT " + strASTE + ">";
+                    strTagastus += "<#VROOT " + strASTE + ">";
                 }
                 else if (eElement.GetType() == typeof(VelMURD))
                 {
                     string strMurd = ((VelMURD)eElement).TooSalvestus();
                     strMurd = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strMurd));
-                    strIn += "<#VFRACTURE " + strMurd + ">";
+                    strTagastus += "<#VFRACTURE " + strMurd + ">";
                 }
                 else if (eElement.GetType() == typeof(VelRUUTJUUR))
                 {
                     string strASTE = ((VelRUUTJUUR)eElement).TooSalvestus();
                     strASTE = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strASTE));
-                    strIn += "<#VSQUARE " + strASTE + ">";
+                    strTagastus += "<#VSQUARE " + strASTE + ">";
                 }
                 else if (eElement.GetType() == typeof(VelSULG))
                 {
-                    string strIf = ((VelSULG)eElement).TooSalvestus();
-                    strIf = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strIf));
-                    strIn += "<#VBRACKET " + ((int)((VelSULG)eElement).m_TUUP).ToString() + " " + strIf + ">";
+                    string strSulg = ((VelSULG)eElement).TooSalvestus();
+                    strSulg = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strSulg));
+                    strTagastus += "<#VBRACKET " + ((int)((VelSULG)eElement).m_TUUP).ToString() + " " + strSulg + ">";
                 }
             }
-            strIn += "]";
-            return strIn;
+            strTagastus += "]";
+            return strTagastus;
         }
         public void AvaSõnest(string strBoks)
         {
-            int nAlakoolon = 0;
-            int nUlakoolon = 0;
+            int nBoksAlgus = 0;
+            int nBoksLõpp = 0;
 
             int nDepth = 0, nVariant = 1;
             while (strBoks.Length != 0)
@@ -585,7 +585,7 @@ namespace PDF_Builder.valem
                     if (ch == ('['))
                     {
                         if (nDepth == 0)
-                            nAlakoolon = i;
+                            nBoksAlgus = i;
                         nDepth++;
                     }
                     if (ch == (']'))
@@ -593,13 +593,13 @@ namespace PDF_Builder.valem
                         nDepth--;
                         if (nDepth == 0)
                         {
-                            nUlakoolon = i;
-                            string a = strBoks.Substring(nAlakoolon + 1, nUlakoolon - (nAlakoolon + 1));
-                            strBoks = strBoks.Substring(0, nAlakoolon) + strBoks.Substring(nUlakoolon + 1);
+                            nBoksLõpp = i;
+                            string strSisu = strBoks.Substring(nBoksAlgus + 1, nBoksLõpp - (nBoksAlgus + 1));
+                            strBoks = strBoks.Substring(0, nBoksAlgus) + strBoks.Substring(nBoksLõpp + 1);
                             if (nVariant == 1)
-                                LisaSõnest1(a);
+                                LisaSõnest1(strSisu);
                             else
-                                LisaSõnest2(a);
+                                LisaSõnest2(strSisu);
                             nVariant++;
                             break;
                         }
@@ -610,195 +610,195 @@ namespace PDF_Builder.valem
 
         void LisaSõnest1(string strSisu)
         {
-            VKIRI klr = null;
+            VKIRI kiri = null;
             while (strSisu.Length != 0)
             {
                 char ch = strSisu[0];
                 if (ch == '<')
                 {
-                    int nUlakolon = strSisu.IndexOf('>', 0);
-                    if (nUlakolon == -1)
+                    int nElemendiLõpp = strSisu.IndexOf('>', 0);
+                    if (nElemendiLõpp == -1)
                         return;
-                    string strTekst = strSisu.Substring(1, nUlakolon - 1);
+                    string strTekst = strSisu.Substring(1, nElemendiLõpp - 1);
 
                     if (strTekst.Contains("#VFONT"))
                     {
                         string[] strOsad = strTekst.Split(' ');
                         byte[] aBytes = Convert.FromBase64String(strOsad[1]);
                         string sFont = System.Text.Encoding.UTF8.GetString(aBytes);
-                        klr = new VKIRI() { m_strKirjatüüp = sFont, m_nSuurus = int.Parse(strOsad[2]), m_bPaks = strOsad[3] == "1", m_bKaldkiri = strOsad[4] == "1", m_bAllaJoonitud = strOsad[5] == "1", m_bLäbiJoonitud = strOsad[6] == "1", m_nKirjavärv = int.Parse(strOsad[7]) };
+                        kiri = new VKIRI() { m_strKirjatüüp = sFont, m_nSuurus = int.Parse(strOsad[2]), m_bPaks = strOsad[3] == "1", m_bKaldkiri = strOsad[4] == "1", m_bAllaJoonitud = strOsad[5] == "1", m_bLäbiJoonitud = strOsad[6] == "1", m_nKirjavärv = int.Parse(strOsad[7]) };
                     }
                     else if (strTekst.Contains("#VENTER"))
                     {
-                        VELENTER eTk = new VELENTER();
-                        eTk.m_KIRI = klr.Klooni();
-                        m_arrELEMENT1.Add(eTk);
+                        VELENTER eUusElement = new VELENTER();
+                        eUusElement.m_KIRI = kiri.Klooni();
+                        m_arrELEMENT1.Add(eUusElement);
                     }
                     else if (strTekst.Contains("#VMARK"))
                     {
                         string[] strOsad = strTekst.Split(' ');
-                        VELMÄRK eTk = new VELMÄRK();
-                        eTk.m_sMärk = (char)int.Parse(strOsad[1]);
-                        eTk.m_KIRI = klr.Klooni();
-                        m_arrELEMENT1.Add(eTk);
+                        VELMÄRK eUusElement = new VELMÄRK();
+                        eUusElement.m_sMärk = (char)int.Parse(strOsad[1]);
+                        eUusElement.m_KIRI = kiri.Klooni();
+                        m_arrELEMENT1.Add(eUusElement);
                     }
                     else if (strTekst.Contains("#VCHARACTER"))
                     {
                         string[] strOsad = strTekst.Split(' ');
-                        VELTEHTEMÄRK eTk = new VELTEHTEMÄRK();
-                        eTk.m_Tüüp = (VELTEHTEMÄRK.TÜÜP)Enum.Parse(typeof(VELTEHTEMÄRK.TÜÜP), strOsad[1]);
-                        eTk.m_KIRI = klr.Klooni();
-                        m_arrELEMENT1.Add(eTk);
+                        VELTEHTEMÄRK eUusElement = new VELTEHTEMÄRK();
+                        eUusElement.m_Tüüp = (VELTEHTEMÄRK.TÜÜP)Enum.Parse(typeof(VELTEHTEMÄRK.TÜÜP), strOsad[1]);
+                        eUusElement.m_KIRI = kiri.Klooni();
+                        m_arrELEMENT1.Add(eUusElement);
                     }
                     else if (strTekst.Contains("#VDEGREE"))
                     {
                         string[] strOsad = strTekst.Split(' ');
-                        VelASTE eTk = new VelASTE();
+                        VelASTE eUusElement = new VelASTE();
                         byte[] aBytes = Convert.FromBase64String(strOsad[1]);
-                        string sASTE = System.Text.Encoding.UTF8.GetString(aBytes);
-                        eTk.AvaSõnest(sASTE);
-                        eTk.m_KIRI = klr.Klooni();
-                        m_arrELEMENT1.Add(eTk);
+                        string sSisu = System.Text.Encoding.UTF8.GetString(aBytes);
+                        eUusElement.AvaSõnest(sSisu);
+                        eUusElement.m_KIRI = kiri.Klooni();
+                        m_arrELEMENT1.Add(eUusElement);
                     }
                     else if (strTekst.Contains("#VROOT"))
                     {
                         string[] strOsad = strTekst.Split(' ');
-                        VelJUUR eTk = new VelJUUR();
+                        VelJUUR eUusElement = new VelJUUR();
                         byte[] aBytes = Convert.FromBase64String(strOsad[1]);
-                        string sASTE = System.Text.Encoding.UTF8.GetString(aBytes);
-                        eTk.AvaSõnest(sASTE);
-                        eTk.m_KIRI = klr.Klooni();
-                        m_arrELEMENT1.Add(eTk);
+                        string sSisu = System.Text.Encoding.UTF8.GetString(aBytes);
+                        eUusElement.AvaSõnest(sSisu);
+                        eUusElement.m_KIRI = kiri.Klooni();
+                        m_arrELEMENT1.Add(eUusElement);
                     }
                     else if (strTekst.Contains("#VFRACTURE"))
                     {
                         string[] strOsad = strTekst.Split(' ');
-                        VelMURD eTk = new VelMURD();
+                        VelMURD eUusElement = new VelMURD();
                         byte[] aBytes = Convert.FromBase64String(strOsad[1]);
-                        string sASTE = System.Text.Encoding.UTF8.GetString(aBytes);
-                        eTk.AvaSõnest(sASTE);
-                        eTk.m_KIRI = klr.Klooni();
-                        m_arrELEMENT1.Add(eTk);
+                        string sSisu = System.Text.Encoding.UTF8.GetString(aBytes);
+                        eUusElement.AvaSõnest(sSisu);
+                        eUusElement.m_KIRI = kiri.Klooni();
+                        m_arrELEMENT1.Add(eUusElement);
                     }
                     else if (strTekst.Contains("#VSQUARE"))
                     {
                         string[] strOsad = strTekst.Split(' ');
-                        VelRUUTJUUR eTk = new VelRUUTJUUR();
+                        VelRUUTJUUR eUusElement = new VelRUUTJUUR();
                         byte[] aBytes = Convert.FromBase64String(strOsad[1]);
-                        string sASTE = System.Text.Encoding.UTF8.GetString(aBytes);
-                        eTk.AvaSõnest(sASTE);
-                        eTk.m_KIRI = klr.Klooni();
-                        m_arrELEMENT1.Add(eTk);
+                        string sSisu = System.Text.Encoding.UTF8.GetString(aBytes);
+                        eUusElement.AvaSõnest(sSisu);
+                        eUusElement.m_KIRI = kiri.Klooni();
+                        m_arrELEMENT1.Add(eUusElement);
                     }
                     else if (strTekst.Contains("#VBRACKET"))
                     {
                         string[] strOsad = strTekst.Split(' ');
-                        VelSULG eTk = new VelSULG();
-                        eTk.m_TUUP = (VelSULG.SÄTE)Enum.Parse(typeof(VelSULG.SÄTE), strOsad[1]);
+                        VelSULG eUusElement = new VelSULG();
+                        eUusElement.m_TUUP = (VelSULG.SÄTE)Enum.Parse(typeof(VelSULG.SÄTE), strOsad[1]);
                         byte[] aBytes = Convert.FromBase64String(strOsad[2]);
                         string sString = System.Text.Encoding.UTF8.GetString(aBytes);
-                        eTk.AvaSõnest(sString);
-                        eTk.m_KIRI = klr.Klooni();
-                        m_arrELEMENT1.Add(eTk);
+                        eUusElement.AvaSõnest(sString);
+                        eUusElement.m_KIRI = kiri.Klooni();
+                        m_arrELEMENT1.Add(eUusElement);
                     }
-                    strSisu = strSisu.Substring(nUlakolon + 1);
+                    strSisu = strSisu.Substring(nElemendiLõpp + 1);
                 }
             }
         }
         void LisaSõnest2(string strSisu)
         {
-            VKIRI klr = null;
+            VKIRI kiri = null;
             while (strSisu.Length != 0)
             {
                 char ch = strSisu[0];
                 if (ch == '<')
                 {
-                    int nUlakolon = strSisu.IndexOf('>', 0);
-                    if (nUlakolon == -1)
+                    int nElemendiLõpp = strSisu.IndexOf('>', 0);
+                    if (nElemendiLõpp == -1)
                         return;
-                    string strTekst = strSisu.Substring(1, nUlakolon - 1);
+                    string strTekst = strSisu.Substring(1, nElemendiLõpp - 1);
 
                     if (strTekst.Contains("#VFONT"))
                     {
                         string[] strOsad = strTekst.Split(' ');
                         byte[] aBytes = Convert.FromBase64String(strOsad[1]);
                         string sFont = System.Text.Encoding.UTF8.GetString(aBytes);
-                        klr = new VKIRI() { m_strKirjatüüp = sFont, m_nSuurus = int.Parse(strOsad[2]), m_bPaks = strOsad[3] == "1", m_bKaldkiri = strOsad[4] == "1", m_bAllaJoonitud = strOsad[5] == "1", m_bLäbiJoonitud = strOsad[6] == "1", m_nKirjavärv = int.Parse(strOsad[7]) };
+                        kiri = new VKIRI() { m_strKirjatüüp = sFont, m_nSuurus = int.Parse(strOsad[2]), m_bPaks = strOsad[3] == "1", m_bKaldkiri = strOsad[4] == "1", m_bAllaJoonitud = strOsad[5] == "1", m_bLäbiJoonitud = strOsad[6] == "1", m_nKirjavärv = int.Parse(strOsad[7]) };
                     }
                     else if (strTekst.Contains("#VENTER"))
                     {
-                        VELENTER eTk = new VELENTER();
-                        eTk.m_KIRI = klr.Klooni();
-                        m_arrELEMENT2.Add(eTk);
+                        VELENTER eUusElement = new VELENTER();
+                        eUusElement.m_KIRI = kiri.Klooni();
+                        m_arrELEMENT2.Add(eUusElement);
                     }
                     else if (strTekst.Contains("#VMARK"))
                     {
                         string[] strOsad = strTekst.Split(' ');
-                        VELMÄRK eTk = new VELMÄRK();
-                        eTk.m_sMärk = (char)int.Parse(strOsad[1]);
-                        eTk.m_KIRI = klr.Klooni();
-                        m_arrELEMENT2.Add(eTk);
+                        VELMÄRK eUusElement = new VELMÄRK();
+                        eUusElement.m_sMärk = (char)int.Parse(strOsad[1]);
+                        eUusElement.m_KIRI = kiri.Klooni();
+                        m_arrELEMENT2.Add(eUusElement);
                     }
                     else if (strTekst.Contains("#VCHARACTER"))
                     {
                         string[] strOsad = strTekst.Split(' ');
-                        VELTEHTEMÄRK eTk = new VELTEHTEMÄRK();
-                        eTk.m_Tüüp = (VELTEHTEMÄRK.TÜÜP)Enum.Parse(typeof(VELTEHTEMÄRK.TÜÜP), strOsad[1]);
-                        eTk.m_KIRI = klr.Klooni();
-                        m_arrELEMENT2.Add(eTk);
+                        VELTEHTEMÄRK eUusElement = new VELTEHTEMÄRK();
+                        eUusElement.m_Tüüp = (VELTEHTEMÄRK.TÜÜP)Enum.Parse(typeof(VELTEHTEMÄRK.TÜÜP), strOsad[1]);
+                        eUusElement.m_KIRI = kiri.Klooni();
+                        m_arrELEMENT2.Add(eUusElement);
                     }
                     else if (strTekst.Contains("#VDEGREE"))
                     {
                         string[] strOsad = strTekst.Split(' ');
-                        VelASTE eTk = new VelASTE();
+                        VelASTE eUusElement = new VelASTE();
                         byte[] aBytes = Convert.FromBase64String(strOsad[1]);
-                        string sASTE = System.Text.Encoding.UTF8.GetString(aBytes);
-                        eTk.AvaSõnest(sASTE);
-                        eTk.m_KIRI = klr.Klooni();
-                        m_arrELEMENT2.Add(eTk);
+                        string sSisu = System.Text.Encoding.UTF8.GetString(aBytes);
+                        eUusElement.AvaSõnest(sSisu);
+                        eUusElement.m_KIRI = kiri.Klooni();
+                        m_arrELEMENT2.Add(eUusElement);
                     }
                     else if (strTekst.Contains("#VROOT"))
                     {
                         string[] strOsad = strTekst.Split(' ');
-                        VelJUUR eTk = new VelJUUR();
+                        VelJUUR eUusElement = new VelJUUR();
                         byte[] aBytes = Convert.FromBase64String(strOsad[1]);
-                        string sASTE = System.Text.Encoding.UTF8.GetString(aBytes);
-                        eTk.AvaSõnest(sASTE);
-                        eTk.m_KIRI = klr.Klooni();
-                        m_arrELEMENT2.Add(eTk);
+                        string sSisu = System.Text.Encoding.UTF8.GetString(aBytes);
+                        eUusElement.AvaSõnest(sSisu);
+                        eUusElement.m_KIRI = kiri.Klooni();
+                        m_arrELEMENT2.Add(eUusElement);
                     }
                     else if (strTekst.Contains("#VFRACTURE"))
                     {
                         string[] strOsad = strTekst.Split(' ');
-                        VelMURD eTk = new VelMURD();
+                        VelMURD eUusElement = new VelMURD();
                         byte[] aBytes = Convert.FromBase64String(strOsad[1]);
-                        string sASTE = System.Text.Encoding.UTF8.GetString(aBytes);
-                        eTk.AvaSõnest(sASTE);
-                        eTk.m_KIRI = klr.Klooni();
-                        m_arrELEMENT2.Add(eTk);
+                        string sSisu = System.Text.Encoding.UTF8.GetString(aBytes);
+                        eUusElement.AvaSõnest(sSisu);
+                        eUusElement.m_KIRI = kiri.Klooni();
+                        m_arrELEMENT2.Add(eUusElement);
                     }
                     else if (strTekst.Contains("#VSQUARE"))
                     {
                         string[] strOsad = strTekst.Split(' ');
-                        VelRUUTJUUR eTk = new VelRUUTJUUR();
+                        VelRUUTJUUR eUusElement = new VelRUUTJUUR();
                         byte[] aBytes = Convert.FromBase64String(strOsad[1]);
-                        string sASTE = System.Text.Encoding.UTF8.GetString(aBytes);
-                        eTk.AvaSõnest(sASTE);
-                        eTk.m_KIRI = klr.Klooni();
-                        m_arrELEMENT2.Add(eTk);
+                        string sSisu = System.Text.Encoding.UTF8.GetString(aBytes);
+                        eUusElement.AvaSõnest(sSisu);
+                        eUusElement.m_KIRI = kiri.Klooni();
+                        m_arrELEMENT2.Add(eUusElement);
                     }
                     else if (strTekst.Contains("#VBRACKET"))
                     {
                         string[] strOsad = strTekst.Split(' ');
-                        VelSULG eTk = new VelSULG();
-                        eTk.m_TUUP = (VelSULG.SÄTE)Enum.Parse(typeof(VelSULG.SÄTE), strOsad[1]);
+                        VelSULG eUusElement = new VelSULG();
+                        eUusElement.m_TUUP = (VelSULG.SÄTE)Enum.Parse(typeof(VelSULG.SÄTE), strOsad[1]);
                         byte[] aBytes = Convert.FromBase64String(strOsad[2]);
                         string sString = System.Text.Encoding.UTF8.GetString(aBytes);
-                        eTk.AvaSõnest(sString);
-                        eTk.m_KIRI = klr.Klooni();
-                        m_arrELEMENT2.Add(eTk);
+                        eUusElement.AvaSõnest(sString);
+                        eUusElement.m_KIRI = kiri.Klooni();
+                        m_arrELEMENT2.Add(eUusElement);
                     }
-                    strSisu = strSisu.Substring(nUlakolon + 1);
+                    strSisu = strSisu.Substring(nElemendiLõpp + 1);
                 }
             }
         }

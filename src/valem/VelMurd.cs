@@ -161,7 +161,7 @@ namespace PDF_Builder.valem
             bool ElementidOnOlemas = false;
             int nLaiusSumma = 0;
             int nBaasJooneMax = 0;
-            int nYlaOsaKkkMax = 0;
+            int nÜlaosaMaks = 0;
             for (int i = 0; i < m_arrELEMENT1.Count; i++)
             {
                 VELEMENT Element = m_arrELEMENT1[i];
@@ -173,11 +173,11 @@ namespace PDF_Builder.valem
 
                     nLaiusSumma += Element.m_cSuurus.Width;
                     if (nBaasJooneMax < Element.m_nBaasJoon) { nBaasJooneMax = Element.m_nBaasJoon; }
-                    if (nYlaOsaKkkMax < Element.m_cSuurus.Height - Element.m_nBaasJoon) { nYlaOsaKkkMax = Element.m_cSuurus.Height - Element.m_nBaasJoon; }
+                    if (nÜlaosaMaks < Element.m_cSuurus.Height - Element.m_nBaasJoon) { nÜlaosaMaks = Element.m_cSuurus.Height - Element.m_nBaasJoon; }
                     ElementidOnOlemas = true;
                 }
             }
-            int nKkkSumma = nBaasJooneMax + nYlaOsaKkkMax;
+            int nKõrgusSumma = nBaasJooneMax + nÜlaosaMaks;
 
             int nLaiusNihe = 0;
             for (int i = 0; i < m_arrELEMENT1.Count; i++)
@@ -193,7 +193,7 @@ namespace PDF_Builder.valem
             // Arvutame joonduse ala 2.            
             int nLaiusSumma2 = 0;
             int nBaasJooneMax2 = 0;
-            int nYlaOsaKkkMax2 = 0;
+            int nÜlaosaMaks2 = 0;
             for (int i = 0; i < m_arrELEMENT2.Count; i++)
             {
                 VELEMENT Element = m_arrELEMENT2[i];
@@ -204,11 +204,11 @@ namespace PDF_Builder.valem
 
                     nLaiusSumma2 += Element.m_cSuurus.Width;
                     if (nBaasJooneMax2 < Element.m_nBaasJoon) { nBaasJooneMax2 = Element.m_nBaasJoon; }
-                    if (nYlaOsaKkkMax2 < Element.m_cSuurus.Height - Element.m_nBaasJoon) { nYlaOsaKkkMax2 = Element.m_cSuurus.Height - Element.m_nBaasJoon; }
+                    if (nÜlaosaMaks2 < Element.m_cSuurus.Height - Element.m_nBaasJoon) { nÜlaosaMaks2 = Element.m_cSuurus.Height - Element.m_nBaasJoon; }
                     ElementidOnOlemas = true;
                 }
             }
-            int nKkkSumma2 = nBaasJooneMax2 + nYlaOsaKkkMax2;
+            int nKõrgusSumma2 = nBaasJooneMax2 + nÜlaosaMaks2;
 
             int nLaiusNihe2 = 0;
             for (int i = 0; i < m_arrELEMENT2.Count; i++)
@@ -226,8 +226,8 @@ namespace PDF_Builder.valem
             {
                 int nLaius = 0; if (nLaiusSumma > nLaiusSumma2) { nLaius = nLaiusSumma; } else { nLaius = nLaiusSumma2; }               
 
-                m_cSuurus = new System.Drawing.Size(nLaius, nKkkSumma + (6 * nSuum) / 100 + nKkkSumma2);
-                m_nBaasJoon = nKkkSumma + (3 * nSuum) / 100;
+                m_cSuurus = new System.Drawing.Size(nLaius, nKõrgusSumma + (6 * nSuum) / 100 + nKõrgusSumma2);
+                m_nBaasJoon = nKõrgusSumma + (3 * nSuum) / 100;
 
                 for (int i = 0; i < m_arrELEMENT1.Count; i++)
                 {
@@ -243,11 +243,11 @@ namespace PDF_Builder.valem
                     VELEMENT Element = m_arrELEMENT2[i];
                     if (Element.m_nTasand == nTasand)
                     {                        
-                        Element.m_ptPos.Offset(((nLaius - nLaiusSumma2) / 2), nKkkSumma + ((6 * nSuum) / 100)); 
+                        Element.m_ptPos.Offset(((nLaius - nLaiusSumma2) / 2), nKõrgusSumma + ((6 * nSuum) / 100)); 
                     }
                 }
 
-                m_nMurruJoon = nKkkSumma + (2 * nSuum) / 100;
+                m_nMurruJoon = nKõrgusSumma + (2 * nSuum) / 100;
             }
         }
 
@@ -434,33 +434,33 @@ namespace PDF_Builder.valem
                 else if (Element.GetType() == typeof(VELTEHTEMÄRK)) { strTagastus += "<#VCHARACTER " + (int)(Element as VELTEHTEMÄRK).m_Tüüp + ">"; }
                 else if (Element.GetType() == typeof(VelASTE))
                 {
-                    String strTemp = (Element as VelASTE).TooSalvestus();
-                    strTemp = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strTemp));
-                    strTagastus += "<#VDEGREE " + strTemp + ">";
+                    String strMärksõna = (Element as VelASTE).TooSalvestus();
+                    strMärksõna = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strMärksõna));
+                    strTagastus += "<#VDEGREE " + strMärksõna + ">";
                 }
                 else if (Element.GetType() == typeof(VelJUUR))
                 {
-                    String strTemp = (Element as VelJUUR).TooSalvestus();
-                    strTemp = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strTemp));
-                    strTagastus += "<#VROOT " + strTemp + ">";
+                    String strMärksõna = (Element as VelJUUR).TooSalvestus();
+                    strMärksõna = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strMärksõna));
+                    strTagastus += "<#VROOT " + strMärksõna + ">";
                 }
                 else if (Element.GetType() == typeof(VelMURD))
                 {
-                    String strTemp = (Element as VelMURD).TooSalvestus();
-                    strTemp = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strTemp));
-                    strTagastus += "<#VFRACTURE " + strTemp + ">";
+                    String strMärksõna = (Element as VelMURD).TooSalvestus();
+                    strMärksõna = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strMärksõna));
+                    strTagastus += "<#VFRACTURE " + strMärksõna + ">";
                 }
                 else if (Element.GetType() == typeof(VelRUUTJUUR))
                 {
-                    String strTemp = (Element as VelRUUTJUUR).TooSalvestus();
-                    strTemp = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strTemp));
-                    strTagastus += "<#VSQUARE " + strTemp + ">";
+                    String strMärksõna = (Element as VelRUUTJUUR).TooSalvestus();
+                    strMärksõna = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strMärksõna));
+                    strTagastus += "<#VSQUARE " + strMärksõna + ">";
                 }
                 else if (Element.GetType() == typeof(VelSULG))
                 {
-                    String strTemp = (Element as VelSULG).TooSalvestus();
-                    strTemp = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strTemp));
-                    strTagastus += "<#VBRACKET " + (int)(Element as VelSULG).m_TUUP + " " + strTemp + ">";
+                    String strMärksõna = (Element as VelSULG).TooSalvestus();
+                    strMärksõna = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strMärksõna));
+                    strTagastus += "<#VBRACKET " + (int)(Element as VelSULG).m_TUUP + " " + strMärksõna + ">";
                 }
             }
             strTagastus += "]";
@@ -476,33 +476,33 @@ namespace PDF_Builder.valem
                 else if (Element.GetType() == typeof(VELTEHTEMÄRK)) { strTagastus += "<#VCHARACTER " + (int)(Element as VELTEHTEMÄRK).m_Tüüp + ">"; }
                 else if (Element.GetType() == typeof(VelASTE))
                 {
-                    String strTemp = (Element as VelASTE).TooSalvestus();
-                    strTemp = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strTemp));
-                    strTagastus += "<#VDEGREE " + strTemp + ">";
+                    String strMärksõna = (Element as VelASTE).TooSalvestus();
+                    strMärksõna = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strMärksõna));
+                    strTagastus += "<#VDEGREE " + strMärksõna + ">";
                 }
                 else if (Element.GetType() == typeof(VelJUUR))
                 {
-                    String strTemp = (Element as VelJUUR).TooSalvestus();
-                    strTemp = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strTemp));
-                    strTagastus += "<#VROOT " + strTemp + ">";
+                    String strMärksõna = (Element as VelJUUR).TooSalvestus();
+                    strMärksõna = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strMärksõna));
+                    strTagastus += "<#VROOT " + strMärksõna + ">";
                 }
                 else if (Element.GetType() == typeof(VelMURD))
                 {
-                    String strTemp = (Element as VelMURD).TooSalvestus();
-                    strTemp = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strTemp));
-                    strTagastus += "<#VFRACTURE " + strTemp + ">";
+                    String strMärksõna = (Element as VelMURD).TooSalvestus();
+                    strMärksõna = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strMärksõna));
+                    strTagastus += "<#VFRACTURE " + strMärksõna + ">";
                 }
                 else if (Element.GetType() == typeof(VelRUUTJUUR))
                 {
-                    String strTemp = (Element as VelRUUTJUUR).TooSalvestus();
-                    strTemp = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strTemp));
-                    strTagastus += "<#VSQUARE " + strTemp + ">";
+                    String strMärksõna = (Element as VelRUUTJUUR).TooSalvestus();
+                    strMärksõna = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strMärksõna));
+                    strTagastus += "<#VSQUARE " + strMärksõna + ">";
                 }
                 else if (Element.GetType() == typeof(VelSULG))
                 {
-                    String strTemp = (Element as VelSULG).TooSalvestus();
-                    strTemp = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strTemp));
-                    strTagastus += "<#VBRACKET " + (int)(Element as VelSULG).m_TUUP  + " " + strTemp + ">";
+                    String strMärksõna = (Element as VelSULG).TooSalvestus();
+                    strMärksõna = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(strMärksõna));
+                    strTagastus += "<#VBRACKET " + (int)(Element as VelSULG).m_TUUP  + " " + strMärksõna + ">";
                 }
             }
 
@@ -521,24 +521,24 @@ namespace PDF_Builder.valem
 
                 for (int i = 0; i < strBoks.Length; i++)
                 {
-                    char cTemp = strBoks[i];
+                    char cMärk = strBoks[i];
 
-                    if (cTemp == '[')
+                    if (cMärk == '[')
                     {
                         if (nTasand == 0) { nAlgus = i; }
                         nTasand++;
                     }
-                    else if (cTemp == ']')
+                    else if (cMärk == ']')
                     {
                         nTasand--;
                         if (nTasand == 0)
                         {
                             nLõpp = i;
-                            String strTemp = strBoks.Substring(nAlgus + 1, nLõpp - (nAlgus + 1));
+                            String strMärksõna = strBoks.Substring(nAlgus + 1, nLõpp - (nAlgus + 1));
                             strBoks = strBoks.Substring(0, nAlgus) + strBoks.Substring(nLõpp + 1);
 
-                            if (nAvatudTüüp == 1) { LisaSõnest1(strTemp); }
-                            else { LisaSõnest2(strTemp); }
+                            if (nAvatudTüüp == 1) { LisaSõnest1(strMärksõna); }
+                            else { LisaSõnest2(strMärksõna); }
 
                             nAvatudTüüp++;
                             break;
@@ -561,10 +561,10 @@ namespace PDF_Builder.valem
                     int nSulguLoppKoht = strSisu.IndexOf('>', 0);
                     if (nSulguLoppKoht == -1) { return; }
 
-                    String strTemp = strSisu.Substring(1, nSulguLoppKoht - 1);
-                    if (strTemp.Contains("#VFONT"))
+                    String strMärksõna = strSisu.Substring(1, nSulguLoppKoht - 1);
+                    if (strMärksõna.Contains("#VFONT"))
                     {
-                        String[] arrParameter = strTemp.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
                         VKIRI Kirjatüüp = new VKIRI();
                         byte[] data = System.Convert.FromBase64String(arrParameter[1]);
                         String strKirjatüüp = System.Text.Encoding.UTF8.GetString(data);
@@ -577,33 +577,33 @@ namespace PDF_Builder.valem
                         Kirjatüüp.m_nKirjavärv = System.Int32.Parse(arrParameter[7]);
                         Aktiivne_Kiri = Kirjatüüp;
                     }
-                    else if (strTemp.Contains("#VENTER"))
+                    else if (strMärksõna.Contains("#VENTER"))
                     {
                         VELENTER Element = new VELENTER();
                         Element.m_KIRI = Aktiivne_Kiri.Klooni();
                         m_arrELEMENT1.Add(Element);
                     }
-                    else if (strTemp.Contains("#VMARK"))
+                    else if (strMärksõna.Contains("#VMARK"))
                     {
-                        String[] cTemp = strTemp.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
 
                         VELMÄRK Element = new VELMÄRK();
-                        Element.m_sMärk = (char)(System.Int32.Parse(cTemp[1]));
+                        Element.m_sMärk = (char)(System.Int32.Parse(arrParameter[1]));
                         Element.m_KIRI = Aktiivne_Kiri.Klooni();
                         m_arrELEMENT1.Add(Element);
                     }
-                    else if (strTemp.Contains("#VCHARACTER"))
+                    else if (strMärksõna.Contains("#VCHARACTER"))
                     {
-                        String[] arrParameter = strTemp.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
 
                         VELTEHTEMÄRK Element = new VELTEHTEMÄRK();
                         Element.m_Tüüp = (VELTEHTEMÄRK.TÜÜP)Enum.Parse(typeof(VELTEHTEMÄRK.TÜÜP), arrParameter[1]);
                         Element.m_KIRI = Aktiivne_Kiri.Klooni();
                         m_arrELEMENT1.Add(Element);
                     }
-                    else if (strTemp.Contains("#VDEGREE"))
+                    else if (strMärksõna.Contains("#VDEGREE"))
                     {
-                        String[] arrParameter = strTemp.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
 
                         VelASTE Element = new VelASTE();                       
                         byte[] data = System.Convert.FromBase64String(arrParameter[1]);
@@ -612,9 +612,9 @@ namespace PDF_Builder.valem
                         Element.m_KIRI = Aktiivne_Kiri.Klooni();
                         m_arrELEMENT1.Add(Element);
                     }
-                    else if (strTemp.Contains("#VROOT"))
+                    else if (strMärksõna.Contains("#VROOT"))
                     {
-                        String[] arrParameter = strTemp.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
 
                         VelJUUR Element = new VelJUUR();
                         byte[] data = System.Convert.FromBase64String(arrParameter[1]);
@@ -623,9 +623,9 @@ namespace PDF_Builder.valem
                         Element.m_KIRI = Aktiivne_Kiri.Klooni();
                         m_arrELEMENT1.Add(Element);
                     }
-                    else if (strTemp.Contains("#VFRACTURE"))
+                    else if (strMärksõna.Contains("#VFRACTURE"))
                     {
-                        String[] arrParameter = strTemp.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
 
                         VelMURD Element = new VelMURD();
                         byte[] data = System.Convert.FromBase64String(arrParameter[1]);
@@ -634,9 +634,9 @@ namespace PDF_Builder.valem
                         Element.m_KIRI = Aktiivne_Kiri.Klooni();
                         m_arrELEMENT1.Add(Element);
                     }
-                    else if (strTemp.Contains("#VSQUARE"))
+                    else if (strMärksõna.Contains("#VSQUARE"))
                     {
-                        String[] arrParameter = strTemp.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
 
                         VelRUUTJUUR Element = new VelRUUTJUUR();
                         byte[] data = System.Convert.FromBase64String(arrParameter[1]);
@@ -645,9 +645,9 @@ namespace PDF_Builder.valem
                         Element.m_KIRI = Aktiivne_Kiri.Klooni();
                         m_arrELEMENT1.Add(Element);
                     }
-                    else if (strTemp.Contains("#VBRACKET"))
+                    else if (strMärksõna.Contains("#VBRACKET"))
                     {
-                        String[] arrParameter = strTemp.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
 
                         VelSULG Element = new VelSULG();
                         Element.m_TUUP = (VelSULG.SÄTE)Enum.Parse(typeof(VelSULG.SÄTE), arrParameter[1]);
@@ -677,10 +677,10 @@ namespace PDF_Builder.valem
                     int nSulguLoppKoht = strSisu.IndexOf('>', 0);
                     if (nSulguLoppKoht == -1) { return; }
 
-                    String strTemp = strSisu.Substring(1, nSulguLoppKoht - 1);
-                    if (strTemp.Contains("#VFONT"))
+                    String strMärksõna = strSisu.Substring(1, nSulguLoppKoht - 1);
+                    if (strMärksõna.Contains("#VFONT"))
                     {
-                        String[] arrParameter = strTemp.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
                         VKIRI Kirjatüüp = new VKIRI();
                         byte[] data = System.Convert.FromBase64String(arrParameter[1]);
                         String strKirjatüüp = System.Text.Encoding.UTF8.GetString(data);
@@ -693,33 +693,33 @@ namespace PDF_Builder.valem
                         Kirjatüüp.m_nKirjavärv = System.Int32.Parse(arrParameter[7]);
                         Aktiivne_Kiri = Kirjatüüp;
                     }
-                    else if (strTemp.Contains("#VENTER"))
+                    else if (strMärksõna.Contains("#VENTER"))
                     {
                         VELENTER Element = new VELENTER();
                         Element.m_KIRI = Aktiivne_Kiri.Klooni();
                         m_arrELEMENT2.Add(Element);
                     }
-                    else if (strTemp.Contains("#VMARK"))
+                    else if (strMärksõna.Contains("#VMARK"))
                     {
-                        String[] cTemp = strTemp.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
 
                         VELMÄRK Element = new VELMÄRK();
-                        Element.m_sMärk = (char)(System.Int32.Parse(cTemp[1]));
+                        Element.m_sMärk = (char)(System.Int32.Parse(arrParameter[1]));
                         Element.m_KIRI = Aktiivne_Kiri.Klooni();
                         m_arrELEMENT2.Add(Element);
                     }
-                    else if (strTemp.Contains("#VCHARACTER"))
+                    else if (strMärksõna.Contains("#VCHARACTER"))
                     {
-                        String[] arrParameter = strTemp.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
 
                         VELTEHTEMÄRK Element = new VELTEHTEMÄRK();
                         Element.m_Tüüp = (VELTEHTEMÄRK.TÜÜP)Enum.Parse(typeof(VELTEHTEMÄRK.TÜÜP), arrParameter[1]);
                         Element.m_KIRI = Aktiivne_Kiri.Klooni();
                         m_arrELEMENT2.Add(Element);
                     }
-                    else if (strTemp.Contains("#VDEGREE"))
+                    else if (strMärksõna.Contains("#VDEGREE"))
                     {
-                        String[] arrParameter = strTemp.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
 
                         VelASTE Element = new VelASTE();
                         byte[] data = System.Convert.FromBase64String(arrParameter[1]);
@@ -728,9 +728,9 @@ namespace PDF_Builder.valem
                         Element.m_KIRI = Aktiivne_Kiri.Klooni();
                         m_arrELEMENT2.Add(Element);
                     }
-                    else if (strTemp.Contains("#VROOT"))
+                    else if (strMärksõna.Contains("#VROOT"))
                     {
-                        String[] arrParameter = strTemp.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
 
                         VelJUUR Element = new VelJUUR();
                         byte[] data = System.Convert.FromBase64String(arrParameter[1]);
@@ -739,9 +739,9 @@ namespace PDF_Builder.valem
                         Element.m_KIRI = Aktiivne_Kiri.Klooni();
                         m_arrELEMENT2.Add(Element);
                     }
-                    else if (strTemp.Contains("#VFRACTURE"))
+                    else if (strMärksõna.Contains("#VFRACTURE"))
                     {
-                        String[] arrParameter = strTemp.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
 
                         VelMURD Element = new VelMURD();
                         byte[] data = System.Convert.FromBase64String(arrParameter[1]);
@@ -750,9 +750,9 @@ namespace PDF_Builder.valem
                         Element.m_KIRI = Aktiivne_Kiri.Klooni();
                         m_arrELEMENT2.Add(Element);
                     }
-                    else if (strTemp.Contains("#VSQUARE"))
+                    else if (strMärksõna.Contains("#VSQUARE"))
                     {
-                        String[] arrParameter = strTemp.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
 
                         VelRUUTJUUR Element = new VelRUUTJUUR();
                         byte[] data = System.Convert.FromBase64String(arrParameter[1]);
@@ -761,9 +761,9 @@ namespace PDF_Builder.valem
                         Element.m_KIRI = Aktiivne_Kiri.Klooni();
                         m_arrELEMENT2.Add(Element);
                     }
-                    else if (strTemp.Contains("#VBRACKET"))
+                    else if (strMärksõna.Contains("#VBRACKET"))
                     {
-                        String[] arrParameter = strTemp.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
 
                         VelSULG Element = new VelSULG();
                         Element.m_TUUP = (VelSULG.SÄTE)Enum.Parse(typeof(VelSULG.SÄTE), arrParameter[1]);

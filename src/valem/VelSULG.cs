@@ -32,9 +32,9 @@ namespace PDF_Builder.valem
             m_TUUP = SÄTE.ÜMAR;                             // Sulgude tüüp
 
             m_arrELEMENT1 = new List<VELEMENT>();           // Elementide loend
-            VELENTER elET = new VELENTER();                 // Võrdusmärk
-            elET.ArvutaSuurus(nSuum, false);                // Arvuta enda suurus
-            m_arrELEMENT1.Add(elET);                        // Lisame võrdusmärgi
+            VELENTER elEnter = new VELENTER();                 // Reavahetus
+            elEnter.ArvutaSuurus(nSuum, false);                // Arvuta enda suurus
+            m_arrELEMENT1.Add(elEnter);                        // Lisame reavahetuse
         }
 
         // --------------------------------------------------------------------
@@ -226,7 +226,7 @@ namespace PDF_Builder.valem
             // Määran positsioon
 
             bool bParandus = false;           // Parandust tehti
-            int nPealiin = 0;                // Elementide summaarne laius
+            int nLaiusSumma = 0;                // Elementide summaarne laius
             int nTasanditeSummaAlla = 0;     // Ridade kõrguste summa (iga tasandi suurim alla)
             int nTasanditeSummaYlla = 0;     // Ridade kõrguste summa (iga tasandi suurim yla)
 
@@ -248,7 +248,7 @@ namespace PDF_Builder.valem
 
                     // Arvutamine
 
-                    nPealiin += elElement.m_cSuurus.Width;    // Summeerin positsioonid
+                    nLaiusSumma += elElement.m_cSuurus.Width;    // Summeerin positsioonid
 
                     if (nTasanditeSummaAlla < elElement.m_nBaasJoon)
                     {
@@ -290,24 +290,24 @@ namespace PDF_Builder.valem
                 Font fn = new Font(RaamAken.g_FontMatKogumik.Families[0], n2, GraphicsUnit.Pixel);    // Font
                 Bitmap bm = new Bitmap(1, 1);         // Temporary bitmap
                 Graphics gr = Graphics.FromImage(bm); // Pintsel
-                SizeF vmA = new SizeF();          // Vasaku sulu suurus
-                SizeF vmB = new SizeF();          // Parema sulu suurus
+                SizeF szVasak = new SizeF();          // Vasaku sulu suurus
+                SizeF szParem = new SizeF();          // Parema sulu suurus
 
                 switch (m_TUUP)                        // Sulu märgi tüüp
                 {
                     case SÄTE.ÜMAR:
-                        vmA = gr.MeasureString(((char)33).ToString(), fn);      // Vasaku sulud
-                        vmB = gr.MeasureString(((char)34).ToString(), fn);      // Parema sulud
+                        szVasak = gr.MeasureString(((char)33).ToString(), fn);      // Vasaku sulud
+                        szParem = gr.MeasureString(((char)34).ToString(), fn);      // Parema sulud
                         break;
                     case SÄTE.KANT:
-                        vmA = gr.MeasureString(((char)35).ToString(), fn);      // Vasaku sulud
-                        vmB = gr.MeasureString(((char)36).ToString(), fn);      // Parema sulud
+                        szVasak = gr.MeasureString(((char)35).ToString(), fn);      // Vasaku sulud
+                        szParem = gr.MeasureString(((char)36).ToString(), fn);      // Parema sulud
                         break;
                 }
 
                 // Parandan sulgude suuruseid ja asukondi
 
-                m_cSuurus = new Size((int)vmA.Width + nPealiin + (int)vmB.Width, n2);    // Suurus
+                m_cSuurus = new Size((int)szVasak.Width + nLaiusSumma + (int)szParem.Width, n2);    // Suurus
                 m_nBaasJoon = n2 / 2;                 // Kerimisjoon
 
                 // Muudame asukohta paremaks
@@ -322,7 +322,7 @@ namespace PDF_Builder.valem
 
                     if (elElement2.m_nTasand == nTasand)    // Tasand sobib
                     {
-                        elElement2.m_ptPos.Offset((int)vmA.Width, 0); // Parandame sulus sisalduvate elementide asukohta
+                        elElement2.m_ptPos.Offset((int)szVasak.Width, 0); // Parandame sulus sisalduvate elementide asukohta
                     }
                 }
 
@@ -403,18 +403,18 @@ namespace PDF_Builder.valem
             {
                 case SÄTE.ÜMAR:                       // Ümarsulud
                     {
-                        SizeF pA = g.MeasureString(((char)33).ToString(), fn);     // Vasak sulg, ümar
-                        SizeF pB = g.MeasureString(((char)34).ToString(), fn);     // Parem sulg, ümar
+                        SizeF szVasak = g.MeasureString(((char)33).ToString(), fn);     // Vasak sulg, ümar
+                        SizeF szParem = g.MeasureString(((char)34).ToString(), fn);     // Parem sulg, ümar
                         g.DrawString(((char)33).ToString(), fn, Brushes.Blue, ptAsukoht);   // Vasak
-                        g.DrawString(((char)34).ToString(), fn, Brushes.Blue, new Point(ptAsukoht.X + m_cSuurus.Width - ((int)pB.Width + 1), ptAsukoht.Y));    // Parem
+                        g.DrawString(((char)34).ToString(), fn, Brushes.Blue, new Point(ptAsukoht.X + m_cSuurus.Width - ((int)szParem.Width + 1), ptAsukoht.Y));    // Parem
                         break;
                     }
                 case SÄTE.KANT:                      // Kantsulud
                     {
-                        SizeF pA = g.MeasureString(((char)35).ToString(), fn);     // Vasak sulg, kant
-                        SizeF pB = g.MeasureString(((char)36).ToString(), fn);     // Parem sulg, kant
+                        SizeF szVasak = g.MeasureString(((char)35).ToString(), fn);     // Vasak sulg, kant
+                        SizeF szParem = g.MeasureString(((char)36).ToString(), fn);     // Parem sulg, kant
                         g.DrawString(((char)35).ToString(), fn, Brushes.Blue, ptAsukoht);   // Vasak
-                        g.DrawString(((char)36).ToString(), fn, Brushes.Blue, new Point(ptAsukoht.X + m_cSuurus.Width - ((int)pB.Width + 1), ptAsukoht.Y));    // Parem
+                        g.DrawString(((char)36).ToString(), fn, Brushes.Blue, new Point(ptAsukoht.X + m_cSuurus.Width - ((int)szParem.Width + 1), ptAsukoht.Y));    // Parem
                         break;
                     }
             }
@@ -484,8 +484,8 @@ namespace PDF_Builder.valem
                 }
                 else if (elElement.GetType() == typeof(VelSULG)) // Sulud ( valemid )
                 {
-                    VelSULG arrSULGx = elElement as VelSULG;     // Tuleb sisaldav valem
-                    arrSULGx.TeeKoopia(ref arrSULG.m_arrELEMENT1);  // Tee kopeerimine
+                    VelSULG cSulg = elElement as VelSULG;     // Tuleb sisaldav valem
+                    cSulg.TeeKoopia(ref arrSULG.m_arrELEMENT1);  // Tee kopeerimine
                 }
             }
 
@@ -775,38 +775,38 @@ namespace PDF_Builder.valem
 
                 // Leian lõpu
 
-                int nLemendiLõpp = strSisu.IndexOf('>', 0);  // Elemendi lõpp
+                int nElemendiLõpp = strSisu.IndexOf('>', 0);  // Elemendi lõpp
 
-                if (nLemendiLõpp == -1)          // Vigane element
+                if (nElemendiLõpp == -1)          // Vigane element
                 {
                     return;                   // Fataalne viga
                 }
 
                 // Lisan kui on võimalik
 
-                string strEelement = strSisu.Substring(1, nLemendiLõpp - 1); // Mis on element
+                string strElement = strSisu.Substring(1, nElemendiLõpp - 1); // Mis on element
 
-                if (strEelement.Contains("#VFONT"))  // Kirjatüüp
+                if (strElement.Contains("#VFONT"))  // Kirjatüüp
                 {
                     // Eksisteeriv koopia
 
-                    string[] strRida = strEelement.Split(' ');     // Tükeldame elemendi
+                    string[] strRida = strElement.Split(' ');     // Tükeldame elemendi
 
                     // Tunnus
 
-                    VKIRI kir = new VKIRI();  // Kiri
+                    VKIRI uusKiri = new VKIRI();  // Kiri
                     byte[] data = Convert.FromBase64String(strRida[1]);
-                    string decodedString = System.Text.Encoding.UTF8.GetString(data);
-                    kir.m_strKirjatüüp = decodedString;    // Fontfamily
-                    kir.m_nSuurus = int.Parse(strRida[2]);       // Size
-                    kir.m_bPaks = strRida[3] == "1" ? true : false;    // Bold
-                    kir.m_bKaldkiri = strRida[4] == "1" ? true : false;  // Italic
-                    kir.m_bAllaJoonitud = strRida[5] == "1" ? true : false;  // Underline
-                    kir.m_bLäbiJoonitud = strRida[6] == "1" ? true : false;  // Strikethrough
-                    kir.m_nKirjavärv = int.Parse(strRida[7]);    // KirjaVärv
-                    kiri = kir;         // Salvestame
+                    string strKirjatüüp = System.Text.Encoding.UTF8.GetString(data);
+                    uusKiri.m_strKirjatüüp = strKirjatüüp;    // Fontfamily
+                    uusKiri.m_nSuurus = int.Parse(strRida[2]);       // Size
+                    uusKiri.m_bPaks = strRida[3] == "1" ? true : false;    // Bold
+                    uusKiri.m_bKaldkiri = strRida[4] == "1" ? true : false;  // Italic
+                    uusKiri.m_bAllaJoonitud = strRida[5] == "1" ? true : false;  // Underline
+                    uusKiri.m_bLäbiJoonitud = strRida[6] == "1" ? true : false;  // Strikethrough
+                    uusKiri.m_nKirjavärv = int.Parse(strRida[7]);    // KirjaVärv
+                    kiri = uusKiri;         // Salvestame
                 }
-                else if (strEelement.Contains("#VENTER")) // Enter
+                else if (strElement.Contains("#VENTER")) // Enter
                 {
                     // Lisa element rea
 
@@ -814,11 +814,11 @@ namespace PDF_Builder.valem
                     arrENTER.m_KIRI = kiri.Klooni();    // Kiri
                     m_arrELEMENT1.Add(arrENTER);      // Lisame elemendi
                 }
-                else if (strEelement.Contains("#VMARK"))  // Märk
+                else if (strElement.Contains("#VMARK"))  // Märk
                 {
                     // Eksisteeriv koopia
 
-                    string[] strRida = strEelement.Split(' ');     // Tükeldame elemendi
+                    string[] strRida = strElement.Split(' ');     // Tükeldame elemendi
 
                     // Lisa element rea
 
@@ -827,11 +827,11 @@ namespace PDF_Builder.valem
                     arrMARK.m_KIRI = kiri.Klooni();    // Kiri
                     m_arrELEMENT1.Add(arrMARK);      // Lisame elemendi
                 }
-                else if (strEelement.Contains("#VCHARACTER")) // Tehtemärk
+                else if (strElement.Contains("#VCHARACTER")) // Tehtemärk
                 {
                     // Eksisteeriv koopia
 
-                    string[] strRida = strEelement.Split(' ');     // Tükeldame elemendi
+                    string[] strRida = strElement.Split(' ');     // Tükeldame elemendi
 
                     // Lisa element rea
 
@@ -840,87 +840,87 @@ namespace PDF_Builder.valem
                     arrTEHTEMARK.m_KIRI = kiri.Klooni();    // Kiri
                     m_arrELEMENT1.Add(arrTEHTEMARK);      // Lisame elemendi
                 }
-                else if (strEelement.Contains("#VDEGREE"))    // Aste ( valem )
+                else if (strElement.Contains("#VDEGREE"))    // Aste ( valem )
                 {
                     // Eksisteeriv koopia
 
-                    string[] strRida = strEelement.Split(' ');     // Tükeldame elemendi
+                    string[] strRida = strElement.Split(' ');     // Tükeldame elemendi
 
                     // Paljastan salvestatud info
                     // - string ei tohi sisaldada '[' või ']' tähti
 
                     VelASTE arrASTE = new VelASTE();                // Tuleb sisaldav valem
                     byte[] data = Convert.FromBase64String(strRida[1]);
-                    string decodedString = System.Text.Encoding.UTF8.GetString(data);
-                    arrASTE.AvaSõnest(decodedString);  // Tee asteaal ja tekstist - tee vorm
+                    string strKirjatüüp = System.Text.Encoding.UTF8.GetString(data);
+                    arrASTE.AvaSõnest(strKirjatüüp);  // Tee asteaal ja tekstist - tee vorm
 
                     // Lisamine
 
                     arrASTE.m_KIRI = kiri.Klooni();    // Kiri
                     m_arrELEMENT1.Add(arrASTE);      // Lisame elemendi
                 }
-                else if (strEelement.Contains("#VROOT"))  // Juur ( valem )
+                else if (strElement.Contains("#VROOT"))  // Juur ( valem )
                 {
                     // Eksisteeriv koopia
 
-                    string[] strRida = strEelement.Split(' ');     // Tükeldame elemendi
+                    string[] strRida = strElement.Split(' ');     // Tükeldame elemendi
 
                     // Paljastan salvestatud info
                     // - string ei tohi sisaldada '[' või ']' tähti
 
                     VelJUUR arrJUUR = new VelJUUR();                // Tuleb sisaldav valem
                     byte[] data = Convert.FromBase64String(strRida[1]);
-                    string decodedString = System.Text.Encoding.UTF8.GetString(data);
-                    arrJUUR.AvaSõnest(decodedString);  // Tee asteaal ja tekstist - tee vorm
+                    string strKirjatüüp = System.Text.Encoding.UTF8.GetString(data);
+                    arrJUUR.AvaSõnest(strKirjatüüp);  // Tee asteaal ja tekstist - tee vorm
 
                     // Lisamine
 
                     arrJUUR.m_KIRI = kiri.Klooni();    // Kiri
                     m_arrELEMENT1.Add(arrJUUR);      // Lisame elemendi
                 }
-                else if (strEelement.Contains("#VFRACTURE"))  // Murd ( valem )
+                else if (strElement.Contains("#VFRACTURE"))  // Murd ( valem )
                 {
                     // Eksisteeriv koopia
 
-                    string[] strRida = strEelement.Split(' ');     // Tükeldame elemendi
+                    string[] strRida = strElement.Split(' ');     // Tükeldame elemendi
 
                     // Paljastan salvestatud info
                     // - string ei tohi sisaldada '[' või ']' tähti
 
                     VelMURD arrMURD = new VelMURD();                // Tuleb sisaldav valem
                     byte[] data = Convert.FromBase64String(strRida[1]);
-                    string decodedString = System.Text.Encoding.UTF8.GetString(data);
-                    arrMURD.AvaSõnest(decodedString);  // Tee asteaal ja tekstist - tee vorm
+                    string strKirjatüüp = System.Text.Encoding.UTF8.GetString(data);
+                    arrMURD.AvaSõnest(strKirjatüüp);  // Tee asteaal ja tekstist - tee vorm
 
                     // Lisamine
 
                     arrMURD.m_KIRI = kiri.Klooni();    // Kiri
                     m_arrELEMENT1.Add(arrMURD);      // Lisame elemendi
                 }
-                else if (strEelement.Contains("#VSQUARE"))    // Ruutjuur ( valem )
+                else if (strElement.Contains("#VSQUARE"))    // Ruutjuur ( valem )
                 {
                     // Eksisteeriv koopia
 
-                    string[] strRida = strEelement.Split(' ');     // Tükeldame elemendi
+                    string[] strRida = strElement.Split(' ');     // Tükeldame elemendi
 
                     // Paljastan salvestatud info
                     // - string ei tohi sisaldada '[' või ']' tähti
 
                     VelRUUTJUUR arrRUUTJUUR = new VelRUUTJUUR();     // Tuleb sisaldav valem
                     byte[] data = Convert.FromBase64String(strRida[1]);
-                    string decodedString = System.Text.Encoding.UTF8.GetString(data);
-                    arrRUUTJUUR.AvaSõnest(decodedString);  // Tee asteaal ja tekstist - tee vorm
+                    string strKirjatüüp = System.Text.Encoding.UTF8.GetString(data);
+                    arrRUUTJUUR.AvaSõnest(strKirjatüüp);  // Tee asteaal ja tekstist - tee vorm
 
                     // Lisamine
 
                     arrRUUTJUUR.m_KIRI = kiri.Klooni();    // Kiri
                     m_arrELEMENT1.Add(arrRUUTJUUR);      // Lisame elemendi
                 }
-                else if (strEelement.Contains("#VBRACKET"))   // Sulud ( valem )
+                else if (strElement.Contains("#VBRACKET"))   // Sulud ( valem )
                 {
                     // Eksisteeriv koopia
 
-                    string[] strRida = strEelement.Split(' ');     // Tükeldame elemendi
+                    string[] strRida = strElement.Split(' ');     // Tükeldame elemendi
 
                     // Paljastan salvestatud info
                     // - string ei tohi sisaldada '[' või ']' tähti
@@ -928,8 +928,8 @@ namespace PDF_Builder.valem
                     VelSULG arrSULG = new VelSULG();                // Tuleb sisaldav valem
                     arrSULG.m_TUUP = (SÄTE)Enum.Parse(typeof(SÄTE), strRida[1]);             // Salvestan elemendi tüübi
                     byte[] data = Convert.FromBase64String(strRida[2]);
-                    string decodedString = System.Text.Encoding.UTF8.GetString(data);
-                    arrSULG.AvaSõnest(decodedString);  // Tee asteaal ja tekstist - tee vorm
+                    string strKirjatüüp = System.Text.Encoding.UTF8.GetString(data);
+                    arrSULG.AvaSõnest(strKirjatüüp);  // Tee asteaal ja tekstist - tee vorm
 
                     // Lisamine
 
@@ -937,7 +937,7 @@ namespace PDF_Builder.valem
                     m_arrELEMENT1.Add(arrSULG);      // Lisame elemendi
                 }
 
-                strSisu = strSisu.Substring(nLemendiLõpp + 1); // Eemaldame antud elemendi
+                strSisu = strSisu.Substring(nElemendiLõpp + 1); // Eemaldame antud elemendi
             }
         }
     }
