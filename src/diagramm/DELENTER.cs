@@ -10,14 +10,14 @@ namespace PDF_Builder.diagramm
         {
             StringFormat format = new StringFormat(StringFormat.GenericTypographic);
             format.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
-            Bitmap bitmaP = new Bitmap(1, 1);
-            Graphics graphiC = Graphics.FromImage(bitmaP);
+            Bitmap bm = new Bitmap(1, 1);
+            Graphics gr = Graphics.FromImage(bm);
             Font font = TooKiri(nSuum);
-            SizeF size = graphiC.MeasureString('¶'.ToString(), font, 0, format);
+            SizeF size = gr.MeasureString('¶'.ToString(), font, 0, format);
             m_cSuurus = new Size((int)size.Width, (int)size.Height);
-            m_nTõus = (int)(RaamAken.TooTõus(graphiC,font));
-            graphiC.Dispose();
-            bitmaP.Dispose();
+            m_nTõus = (int)(RaamAken.TooTõus(gr,font));
+            gr.Dispose();
+            bm.Dispose();
 
         }
 

@@ -11,24 +11,24 @@ namespace PDF_Builder.diagramm
         {
 
 
-            System.Drawing.StringFormat format = new System.Drawing.StringFormat(System.Drawing.StringFormat.GenericTypographic);
-            format.FormatFlags = System.Drawing.StringFormatFlags.MeasureTrailingSpaces;
-            System.Drawing.Bitmap bitmaP = new System.Drawing.Bitmap(1, 1);
-            System.Drawing.Graphics graphiC = System.Drawing.Graphics.FromImage(bitmaP);
+            StringFormat format = new StringFormat(StringFormat.GenericTypographic);
+            format.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
+            Bitmap bm = new Bitmap(1, 1);
+            Graphics gr = Graphics.FromImage(bm);
             Font font = TooKiri(nSuum);
-            System.Drawing.SizeF size = graphiC.MeasureString(m_sMärk.ToString(), font, 0, format);
+            SizeF size = gr.MeasureString(m_sMärk.ToString(), font, 0, format);
             m_cSuurus = new Size((int)size.Width, (int)size.Height);
-            m_nTõus = (int)(RaamAken.TooTõus(graphiC,font));
+            m_nTõus = (int)(RaamAken.TooTõus(gr,font));
             font.Dispose();
-            graphiC.Dispose();
-            bitmaP.Dispose();
+            gr.Dispose();
+            bm.Dispose();
             
         }
 
         public void Joonista(Graphics g, Point ptNihe, DRIDA rida,bool bValitud, Font font)
         {
-            System.Drawing.StringFormat format = new System.Drawing.StringFormat(System.Drawing.StringFormat.GenericTypographic);
-            format.FormatFlags = System.Drawing.StringFormatFlags.MeasureTrailingSpaces;
+            StringFormat format = new StringFormat(StringFormat.GenericTypographic);
+            format.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;
 
 
             Point ptSuunatud = new Point(m_ptPositsioon.X + ptNihe.X, m_ptPositsioon.Y + ptNihe.Y);

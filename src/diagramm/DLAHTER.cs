@@ -91,7 +91,7 @@ namespace PDF_Builder.diagramm
             g.FillRectangle(SystemBrushes.Window, rKast);
 
             Font cFont = new DELEMENT().TooKiri(nSuum);
-            int iMuutuja = 0, iMuutuja2 = 0;
+            int nNiheY = 0, nLoendur = 0;
 
             // POSITSIONEERIN LÕIKE
             for (int a = 0; a < m_arrRIDA.Count; a++)
@@ -99,7 +99,7 @@ namespace PDF_Builder.diagramm
                 DRIDA cRida = m_arrRIDA[a];
 
                 // ARVUTAN RIDA MÕÕTMED
-                Point pRida = new Point(rLahter.Left, rLahter.Top + iMuutuja);
+                Point pRida = new Point(rLahter.Left, rLahter.Top + nNiheY);
                 pRida.Offset(m_ptServ);
 
                 Rectangle rRida = new Rectangle(pRida, new Size(rKast.Width, cRida.m_nKõrgus));
@@ -125,15 +125,15 @@ namespace PDF_Builder.diagramm
                             (cElement as DELENTER).Joonista(pRida, g, cRida.m_nKõrgus, bSälguPanek);
                         }
 
-                        iMuutuja2++;
+                        nLoendur++;
                     }
                 }
                 else
                 {
-                    iMuutuja2 += cRida.m_arrELEMENT.Count;
+                    nLoendur += cRida.m_arrELEMENT.Count;
                 }
 
-                iMuutuja += cRida.m_nKõrgus;
+                nNiheY += cRida.m_nKõrgus;
             }
 
             // VABASTAN KAADRI OBJEKTI PIIRID

@@ -22,7 +22,7 @@ namespace PDF_Builder.diagramm
             // KORDAN LÕIKE ELEMENDID REAS
             // ARVUTAN ELEMENTIDE MÕÕTMED, JA NING ELEMENTIDE POSITSIONEERING REAS
 
-            int iMeid = arrRIDA.Count;
+            int nAlgusRida = arrRIDA.Count;
 
             // PUHSTAN KÕIK VANAD ARVUTSED
             while (true)
@@ -36,7 +36,7 @@ namespace PDF_Builder.diagramm
                     {
                         arrRIDA.RemoveAt(r);
 
-                        iMeid = r;
+                        nAlgusRida = r;
                         bLeiti = true;
                         break;
                     }
@@ -107,7 +107,7 @@ namespace PDF_Builder.diagramm
             // TAGASTAN UUSLOODUD RIDADE HULGA
             for (int a = 0; a < arrUUSRIDA.Count; a++)
             {
-                arrRIDA.Insert(a + iMeid, arrUUSRIDA[a]);
+                arrRIDA.Insert(a + nAlgusRida, arrUUSRIDA[a]);
             }
         }
 

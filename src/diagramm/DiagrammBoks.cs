@@ -53,21 +53,21 @@ namespace PDF_Builder.diagramm
             if (e.Button == MouseButtons.Right)
             {
                 ContextMenuStrip cmsÜksus = new ContextMenuStrip();
-                ToolStripMenuItem omiÜksus = new ToolStripMenuItem("&Lõika");
-                omiÜksus.Enabled = this.OnLõika();
-                omiÜksus.Click += new EventHandler(this.RediLõikaÜksus_Click);
-                cmsÜksus.Items.Add(omiÜksus);
+                ToolStripMenuItem cmiÜksus = new ToolStripMenuItem("&Lõika");
+                cmiÜksus.Enabled = this.OnLõika();
+                cmiÜksus.Click += new EventHandler(this.RediLõikaÜksus_Click);
+                cmsÜksus.Items.Add(cmiÜksus);
 
-                omiÜksus = new ToolStripMenuItem("Kop&eeri");
-                omiÜksus.Enabled = this.OnKopeeri();
-                omiÜksus.Click += new EventHandler(this.RediKopeeriÜksus_Click);
-                cmsÜksus.Items.Add(omiÜksus);
+                cmiÜksus = new ToolStripMenuItem("Kop&eeri");
+                cmiÜksus.Enabled = this.OnKopeeri();
+                cmiÜksus.Click += new EventHandler(this.RediKopeeriÜksus_Click);
+                cmsÜksus.Items.Add(cmiÜksus);
 
 
-                omiÜksus = new ToolStripMenuItem("&Kleebi");
-                omiÜksus.Enabled = this.OnKleebi();
-                omiÜksus.Click += new EventHandler(this.RediKleebiÜksus_Click);
-                cmsÜksus.Items.Add(omiÜksus);
+                cmiÜksus = new ToolStripMenuItem("&Kleebi");
+                cmiÜksus.Enabled = this.OnKleebi();
+                cmiÜksus.Click += new EventHandler(this.RediKleebiÜksus_Click);
+                cmsÜksus.Items.Add(cmiÜksus);
 
                 cmsÜksus.Show(this, e.Location);
             }
@@ -75,7 +75,7 @@ namespace PDF_Builder.diagramm
         }
         private void RediKleebiÜksus_Click(object sender, EventArgs e)
         {
-            this.KleebiKõikelauast();
+            this.KleebiLõikelauast();
         }
         private void RediKopeeriÜksus_Click(object sender, EventArgs e)
         {
@@ -690,26 +690,26 @@ namespace PDF_Builder.diagramm
                                 if (nIndeks == m_nKursor)
                                 {
                                     DELEMENT ülElement = ülLõik.m_arrELEMENT[nElement];
-                                    DLÕIK ülLr = new DLÕIK();
-                                    ülLr.m_arrELEMENT.AddRange(ülLõik.m_arrELEMENT.GetRange(nElement, ülLõik.m_arrELEMENT.Count - nElement));
+                                    DLÕIK ülUusLõik = new DLÕIK();
+                                    ülUusLõik.m_arrELEMENT.AddRange(ülLõik.m_arrELEMENT.GetRange(nElement, ülLõik.m_arrELEMENT.Count - nElement));
                                     ülLõik.m_arrELEMENT.RemoveRange(nElement, ülLõik.m_arrELEMENT.Count - nElement);
                                     DELENTER ülEnter = new DELENTER();
                                     ülEnter.ArvutaSuurus(m_nSuum);
                                     ülLõik.m_arrELEMENT.Add(ülEnter);
-                                    m_arrLÕIK.Insert(nLõik + 1, ülLr);
-                                    for (int nRr = m_arrRIDA.Count - 1; nRr >= 0; nRr--)
+                                    m_arrLÕIK.Insert(nLõik + 1, ülUusLõik);
+                                    for (int nR = m_arrRIDA.Count - 1; nR >= 0; nR--)
                                     {
-                                        if (m_arrRIDA[nRr].m_LÕIK == ülLõik)
+                                        if (m_arrRIDA[nR].m_LÕIK == ülLõik)
                                         {
-                                            DRIDA ülRr = new DRIDA();
-                                            ülRr.m_LÕIK = ülLr;
-                                            m_arrRIDA.Insert(nRr + 1, ülRr);
+                                            DRIDA ülUusRida = new DRIDA();
+                                            ülUusRida.m_LÕIK = ülUusLõik;
+                                            m_arrRIDA.Insert(nR + 1, ülUusRida);
                                             break;
                                         }
                                     }
                                     this.EelReastamine();
                                     ülLõik.ReastaRead(m_arrRIDA, this.TooLaius());
-                                    ülLr.ReastaRead(m_arrRIDA, this.TooLaius());
+                                    ülUusLõik.ReastaRead(m_arrRIDA, this.TooLaius());
                                     this.m_nKursor++;
                                     m_nShiftKursor = m_nKursor;
                                     this.Värskenda(false);
@@ -802,15 +802,15 @@ namespace PDF_Builder.diagramm
                         if (ülLõik.m_arrELEMENT[nElement].GetType() == typeof(DELENTER) && (nLõik < m_arrLÕIK.Count - 1))
                         {
                             ülLõik.m_arrELEMENT.RemoveAt(nElement);
-                            DLÕIK ülKr = m_arrLÕIK[nLõik + 1];
-                            ülLõik.m_arrELEMENT.AddRange(ülKr.m_arrELEMENT.GetRange(0, ülKr.m_arrELEMENT.Count));
+                            DLÕIK ülJärgmineLõik = m_arrLÕIK[nLõik + 1];
+                            ülLõik.m_arrELEMENT.AddRange(ülJärgmineLõik.m_arrELEMENT.GetRange(0, ülJärgmineLõik.m_arrELEMENT.Count));
                             Boolean bLõik;
                             do
                             {
                                 bLõik = false;
                                 for (int nR = 0; nR < m_arrRIDA.Count; nR++)
                                 {
-                                    if (m_arrRIDA[nR].m_LÕIK == ülKr)
+                                    if (m_arrRIDA[nR].m_LÕIK == ülJärgmineLõik)
                                     {
                                         m_arrRIDA.RemoveAt(nR);
                                         bLõik = true;
@@ -882,7 +882,7 @@ namespace PDF_Builder.diagramm
             }
             return nKursorÜl;
         }
-        private void KleebiKõikelauast()
+        private void KleebiLõikelauast()
         {
             if (Clipboard.ContainsText())
             {
@@ -890,53 +890,51 @@ namespace PDF_Builder.diagramm
                 int ValitudKursor = m_nKursor;
                 String sTekstElement = Clipboard.GetText();
                 int nIndeks = 0;
-                for (int nŁ = 0; nŁ < m_arrLÕIK.Count; nŁ++)
+                for (int nLõik = 0; nLõik < m_arrLÕIK.Count; nLõik++)
                 {
-                    DLÕIK Ł = m_arrLÕIK[nŁ];
-                    for (int nE = 0; nE < Ł.m_arrELEMENT.Count; nE++)
+                    DLÕIK ülLõik = m_arrLÕIK[nLõik];
+                    for (int nElement = 0; nElement < ülLõik.m_arrELEMENT.Count; nElement++)
                     {
                         if (nIndeks == ValitudKursor)
                         {
-                            int nU_E = nE;
-                            int nU_Ł = nŁ;
-                            DLÕIK Ł1 = Ł;
+                            int nSihtElement = nElement;
+                            int nSihtLõik = nLõik;
+                            DLÕIK ülSihtLõik = ülLõik;
                             for (int nK = 0; nK < sTekstElement.Length; nK++)
                             {
                                 char sMärk = sTekstElement[nK];
                                 if (sMärk == '\n')
                                 {
-                                    DELEMENT E = Ł1.m_arrELEMENT[nU_E];
-                                    DLÕIK E2 = new DLÕIK();
-                                    E2.m_arrELEMENT.AddRange(Ł1.m_arrELEMENT.GetRange(nU_E, Ł1.m_arrELEMENT.Count - nU_E));
-                                    Ł1.m_arrELEMENT.RemoveRange(nU_E, Ł1.m_arrELEMENT.Count - nU_E);
-                                    DELENTER ENTER = new DELENTER();
-                                    ENTER.ArvutaSuurus(m_nSuum);
-                                    Ł1.m_arrELEMENT.Add(ENTER);
-                                    m_arrLÕIK.Insert(nU_Ł + 1, E2);
+                                    DLÕIK ülUusLõik = new DLÕIK();
+                                    ülUusLõik.m_arrELEMENT.AddRange(ülSihtLõik.m_arrELEMENT.GetRange(nSihtElement, ülSihtLõik.m_arrELEMENT.Count - nSihtElement));
+                                    ülSihtLõik.m_arrELEMENT.RemoveRange(nSihtElement, ülSihtLõik.m_arrELEMENT.Count - nSihtElement);
+                                    DELENTER ülEnter = new DELENTER();
+                                    ülEnter.ArvutaSuurus(m_nSuum);
+                                    ülSihtLõik.m_arrELEMENT.Add(ülEnter);
+                                    m_arrLÕIK.Insert(nSihtLõik + 1, ülUusLõik);
                                     for (int nR = m_arrRIDA.Count - 1; nR >= 0; nR--)
                                     {
-                                        if (m_arrRIDA[nR].m_LÕIK == Ł1)
+                                        if (m_arrRIDA[nR].m_LÕIK == ülSihtLõik)
                                         {
-                                            DRIDA R = new DRIDA();
-                                            R.m_LÕIK = E2;
-                                            m_arrRIDA.Insert(nR + 1, R);
+                                            DRIDA ülUusRida = new DRIDA();
+                                            ülUusRida.m_LÕIK = ülUusLõik;
+                                            m_arrRIDA.Insert(nR + 1, ülUusRida);
                                             break;
                                         }
                                     }
-                                    nU_Ł++;
-                                    Ł1 = E2;
-                                    nU_E = 0;
+                                    nSihtLõik++;
+                                    ülSihtLõik = ülUusLõik;
+                                    nSihtElement = 0;
                                     ValitudKursor++;
                                     continue;
                                 }
                                 else if (sMärk >= ' ')
                                 {
-                                    DELEMENT E = Ł1.m_arrELEMENT[nU_E];
                                     DELMÄRK ülMärk = new DELMÄRK();
                                     ülMärk.m_sMärk = sMärk;
                                     ülMärk.ArvutaSuurus(m_nSuum);
-                                    Ł1.m_arrELEMENT.Insert(nU_E, ülMärk);
-                                    nU_E++;
+                                    ülSihtLõik.m_arrELEMENT.Insert(nSihtElement, ülMärk);
+                                    nSihtElement++;
                                     ValitudKursor++;
                                     continue;
                                 }

@@ -48,11 +48,11 @@ namespace PDF_Builder.diagramm
 
         void Küljenda()
         {
-            Size sZize = ClientSize;
-            if (sZize.Width > 0 && sZize.Height > 0)
+            Size sSuurus = ClientSize;
+            if (sSuurus.Width > 0 && sSuurus.Height > 0)
             {
                 m_bmGraafika.Dispose();
-                m_bmGraafika  = new Bitmap(sZize.Width, sZize.Height);
+                m_bmGraafika  = new Bitmap(sSuurus.Width, sSuurus.Height);
                 m_gGraafika.Dispose();
                 m_gGraafika   = Graphics.FromImage(m_bmGraafika);
             }
@@ -64,9 +64,9 @@ namespace PDF_Builder.diagramm
         {
             Joonista(m_gGraafika);
             
-            Graphics gTarbe = CreateGraphics();
-            gTarbe.DrawImage(m_bmGraafika, new Point(0, 0));
-            gTarbe.Dispose();
+            Graphics gEkraan = CreateGraphics();
+            gEkraan.DrawImage(m_bmGraafika, new Point(0, 0));
+            gEkraan.Dispose();
         }
 
         //=================================================================
@@ -75,8 +75,8 @@ namespace PDF_Builder.diagramm
         {
             if (e.Button == MouseButtons.Right)
             {
-                Point ptRoPunkt = TooKursoridPunktis(new Point(e.X, e.Y));
-                if (ptRoPunkt.X != -1 && ptRoPunkt.Y != -1)
+                Point ptLahter = TooKursoridPunktis(new Point(e.X, e.Y));
+                if (ptLahter.X != -1 && ptLahter.Y != -1)
                 {
                     ContextMenuStrip rmLõigeMenüü = new ContextMenuStrip();
                     
@@ -202,19 +202,19 @@ namespace PDF_Builder.diagramm
             }
             else if (e.Button == MouseButtons.Right)
             {
-                Point ptRoPunkt = TooKursoridPunktis(new Point(e.X, e.Y));
-                if (ptRoPunkt.X != -1 && ptRoPunkt.Y != -1)
+                Point ptLahter = TooKursoridPunktis(new Point(e.X, e.Y));
+                if (ptLahter.X != -1 && ptLahter.Y != -1)
                 {
                     int nMinVeerg = (c.m_nVeerg < c.m_nShiftVeerg ? c.m_nVeerg : c.m_nShiftVeerg);
                     int nMaxVeerg = (c.m_nVeerg > c.m_nShiftVeerg ? c.m_nVeerg : c.m_nShiftVeerg);
                     int nMinRida  = (c.m_nRida  < c.m_nShiftRida  ? c.m_nRida  : c.m_nShiftRida );
                     int nMaxRida  = (c.m_nRida  > c.m_nShiftRida  ? c.m_nRida  : c.m_nShiftRida );
 
-                    if(nMinVeerg > ptRoPunkt.X || nMaxVeerg < ptRoPunkt.X ||
-                       nMinRida  > ptRoPunkt.Y || nMaxRida  < ptRoPunkt.Y )
+                    if(nMinVeerg > ptLahter.X || nMaxVeerg < ptLahter.X ||
+                       nMinRida  > ptLahter.Y || nMaxRida  < ptLahter.Y )
                     {
-                        c.m_nVeerg = ptRoPunkt.X;
-                        c.m_nRida  = ptRoPunkt.Y;
+                        c.m_nVeerg = ptLahter.X;
+                        c.m_nRida  = ptLahter.Y;
                         c.Värskenda(true,false,false);
                     }
                 }
@@ -226,7 +226,7 @@ namespace PDF_Builder.diagramm
         Point TooKursoridPunktis(Point ptPunkt)
         {
             Point ptTulem =  new Point(-1, -1);
-            Size zSize = ClientSize;
+            Size sSuurus = ClientSize;
             DiagrammÜmbris c = this.Parent as DiagrammÜmbris;
             HScrollBar cRiba = (this.Parent as DiagrammÜmbris).m_cHoriKerija;
             VScrollBar cKerija = (this.Parent as DiagrammÜmbris).m_cVertKerija;
@@ -249,14 +249,14 @@ namespace PDF_Builder.diagramm
                         ptTulem = new Point(nVeerg, nRida);
                     }
 
-                    if(nX > zSize.Width)
+                    if(nX > sSuurus.Width)
                     {
                         break;
                     }
 
                     nX += cVeerg.m_nLaius + 1;
                 }
-                if(nY > zSize.Height)
+                if(nY > sSuurus.Height)
                 {
                     break;
                 }
@@ -280,7 +280,7 @@ namespace PDF_Builder.diagramm
             // Tausta joonistamine
             g.FillRectangle(SystemBrushes.Window, this.ClientRectangle);
 
-            Size zSize = ClientSize;
+            Size sSuurus = ClientSize;
             DiagrammÜmbris c = this.Parent as DiagrammÜmbris;
             HScrollBar cRiba = (this.Parent as DiagrammÜmbris).m_cHoriKerija;
             VScrollBar cKerija = (this.Parent as DiagrammÜmbris).m_cVertKerija;
@@ -313,14 +313,14 @@ namespace PDF_Builder.diagramm
                     using (Pen pJoon = new Pen(Color.FromArgb(196, 196, 196)))
                         g.DrawLines(pJoon, pArray);
               
-                    if(nX > zSize.Width)
+                    if(nX > sSuurus.Width)
                     {
                         break;
                     }
 
                     nX += cVeerg.m_nLaius + 1;
                 }
-                if(nY > zSize.Height)
+                if(nY > sSuurus.Height)
                 {
                     break;
                 }

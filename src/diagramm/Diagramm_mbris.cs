@@ -195,21 +195,21 @@ namespace PDF_Builder.diagramm
         {
             if (m_rRedigeeri.Width < nMaksLaius)
             {
-                int iRecord = 0;
-                int iRecordWidth = 0;
+                int nViimaneVeerg = 0;
+                int nVeergudeLaius = 0;
                 for (int a = m_cHoriKerija.Value; a < m_arrVEERUD.Length; a++)
                 {
                     DVEERUD cVeerg = m_arrVEERUD[a];
 
-                    iRecordWidth += cVeerg.m_nLaius + 1;
-                    if (iRecordWidth > m_cVaade.ClientSize.Width)
+                    nVeergudeLaius += cVeerg.m_nLaius + 1;
+                    if (nVeergudeLaius > m_cVaade.ClientSize.Width)
                     {
-                        iRecord = a - 1;
+                        nViimaneVeerg = a - 1;
                         break;
                     }
                 }
 
-                if (m_nShiftVeerg + 1 <= iRecord)
+                if (m_nShiftVeerg + 1 <= nViimaneVeerg)
                 {
                     m_nShiftVeerg++;
 
@@ -291,18 +291,18 @@ namespace PDF_Builder.diagramm
 
         private void Küljenda()
         {
-            Size cFormaadse = ClientSize;
+            Size cSuurus = ClientSize;
             int nVeerudKõrgus = m_cVeerud.TooKõrgus();
             int nReadLaius = m_cRead.TooLaius();
             int nHoriKerijaKõrgus = SystemInformation.HorizontalScrollBarHeight;
             int nVertKerijaLaius = SystemInformation.VerticalScrollBarWidth;
 
             // KUJUNDAN KOMPONENTIDE POSITSIOONID
-            m_cVeerud.SetBounds(nReadLaius, 0, cFormaadse.Width - nReadLaius, nVeerudKõrgus);
-            m_cRead.SetBounds(0, nVeerudKõrgus, nReadLaius, cFormaadse.Height - nVeerudKõrgus);
-            m_cVaade.SetBounds(nReadLaius, nVeerudKõrgus, cFormaadse.Width - (nReadLaius + nVertKerijaLaius), cFormaadse.Height - (nVeerudKõrgus + nHoriKerijaKõrgus));
-            m_cHoriKerija.SetBounds(nReadLaius, cFormaadse.Height - nHoriKerijaKõrgus, cFormaadse.Width - (nReadLaius + nVertKerijaLaius), nHoriKerijaKõrgus);
-            m_cVertKerija.SetBounds(cFormaadse.Width - nVertKerijaLaius, nVeerudKõrgus, nVertKerijaLaius, cFormaadse.Height - (nVeerudKõrgus + nHoriKerijaKõrgus));
+            m_cVeerud.SetBounds(nReadLaius, 0, cSuurus.Width - nReadLaius, nVeerudKõrgus);
+            m_cRead.SetBounds(0, nVeerudKõrgus, nReadLaius, cSuurus.Height - nVeerudKõrgus);
+            m_cVaade.SetBounds(nReadLaius, nVeerudKõrgus, cSuurus.Width - (nReadLaius + nVertKerijaLaius), cSuurus.Height - (nVeerudKõrgus + nHoriKerijaKõrgus));
+            m_cHoriKerija.SetBounds(nReadLaius, cSuurus.Height - nHoriKerijaKõrgus, cSuurus.Width - (nReadLaius + nVertKerijaLaius), nHoriKerijaKõrgus);
+            m_cVertKerija.SetBounds(cSuurus.Width - nVertKerijaLaius, nVeerudKõrgus, nVertKerijaLaius, cSuurus.Height - (nVeerudKõrgus + nHoriKerijaKõrgus));
         }
 
         public void ReastaVeerudÜle(int nVeerg)
@@ -351,7 +351,7 @@ namespace PDF_Builder.diagramm
             // KERIAN EXCELI FOKUSSEL OLEVA ELEMENDI NÄHTAVALE ALALE
             if (bNäitaLahter == true)
             {
-                Size cFormaadse = m_cVaade.ClientSize;
+                Size cSuurus = m_cVaade.ClientSize;
 
                 // HORISONTAALNE KERIMINE
                 int iHoriValue = 0;
@@ -365,12 +365,12 @@ namespace PDF_Builder.diagramm
                     int iSuurus = 0;
                     for (int a = m_cHoriKerija.Value; a < m_arrVEERUD.Length; a++)
                     {
-                        DVEERUD cVERG = m_arrVEERUD[a];
-                        if ((iSuurus + cVERG.m_nLaius) > cFormaadse.Width)
+                        DVEERUD cVeerg = m_arrVEERUD[a];
+                        if ((iSuurus + cVeerg.m_nLaius) > cSuurus.Width)
                         {
                             break;
                         }
-                        iSuurus += cVERG.m_nLaius + 1;
+                        iSuurus += cVeerg.m_nLaius + 1;
                     }
 
                     // ARVUTAN VAJALIKU MUUTUJA VÄÄRTUSE
@@ -378,13 +378,13 @@ namespace PDF_Builder.diagramm
                     int iNihkesuurus = 0;
                     for (int a = m_cHoriKerija.Value; a < m_arrVEERUD.Length; a++)
                     {
-                        DVEERUD cVERG = m_arrVEERUD[a];
-                        if ((iNihkesuurus + cVERG.m_nLaius) > iSuurus)
+                        DVEERUD cVeerg = m_arrVEERUD[a];
+                        if ((iNihkesuurus + cVeerg.m_nLaius) > iSuurus)
                         {
                             iUusValue++;
                         }
                         if (a == m_nVeerg) break;
-                        iNihkesuurus += cVERG.m_nLaius + 1;
+                        iNihkesuurus += cVeerg.m_nLaius + 1;
                     }
                     iHoriValue = m_cHoriKerija.Value + iUusValue;
                 }
@@ -405,7 +405,7 @@ namespace PDF_Builder.diagramm
                     {
                         DREAD cRIDA = m_arrREAD[a];
 
-                        if ((iRecordHeight + cRIDA.m_nKõrgus) > cFormaadse.Height)
+                        if ((iRecordHeight + cRIDA.m_nKõrgus) > cSuurus.Height)
                         {
                             break;
                         }

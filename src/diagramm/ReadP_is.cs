@@ -69,7 +69,7 @@ namespace PDF_Builder.diagramm
 
         private void ReadPäis_MouseMove(object sender, MouseEventArgs e)
         {
-            Cursor craCursor = Cursors.Default;
+            Cursor cKursor = Cursors.Default;
 
             Size cs = ClientSize;
             
@@ -77,25 +77,25 @@ namespace PDF_Builder.diagramm
             
             VScrollBar cVertKerija = cÜmbris.m_cVertKerija;
             
-            int nRido = 0;
+            int nRidaY = 0;
             for (int n = cVertKerija.Value; n < cÜmbris.m_arrREAD.Length; n++)
             {
                 DREAD rd = cÜmbris.m_arrREAD[n];
                 
-                Rectangle ra = new Rectangle(0, nRido, cs.Width, rd.m_nKõrgus);
+                Rectangle ra = new Rectangle(0, nRidaY, cs.Width, rd.m_nKõrgus);
                 
                 if (ra.Bottom - 3 <= e.Location.Y &&
                     ra.Bottom + 3 >= e.Location.Y)
                 {
-                    craCursor = Cursors.SizeNS;
+                    cKursor = Cursors.SizeNS;
                     break;
                 }
 
-                if (nRido > cs.Height) break;
-                nRido += rd.m_nKõrgus + 1;
+                if (nRidaY > cs.Height) break;
+                nRidaY += rd.m_nKõrgus + 1;
             }
 
-            Cursor = craCursor;
+            Cursor = cKursor;
             if (m_bLohista)
             {
                 int nUusSuurus = m_nLohiAlgSuurus + (e.Location.Y - m_ptLohiPunkt.Y);
@@ -126,12 +126,12 @@ namespace PDF_Builder.diagramm
             
             VScrollBar cVertKerija = cÜmbris.m_cVertKerija;
             
-            int nRido = 0;
+            int nRidaY = 0;
             for (int n = cVertKerija.Value; n < cÜmbris.m_arrREAD.Length; n++)
             {
                 DREAD rd = cÜmbris.m_arrREAD[n];
                 
-                Rectangle ra = new Rectangle(0, nRido, cs.Width, rd.m_nKõrgus);
+                Rectangle ra = new Rectangle(0, nRidaY, cs.Width, rd.m_nKõrgus);
                 
                 if (ra.Bottom - 3 <= e.Location.Y &&
                     ra.Bottom + 3 >= e.Location.Y)
@@ -144,8 +144,8 @@ namespace PDF_Builder.diagramm
                     return;
                 }
 
-                if (nRido > cs.Height) break;
-                nRido += rd.m_nKõrgus + 1;
+                if (nRidaY > cs.Height) break;
+                nRidaY += rd.m_nKõrgus + 1;
             }
         }
 
@@ -170,12 +170,12 @@ namespace PDF_Builder.diagramm
 
             VScrollBar cVertKerija = cÜmbris.m_cVertKerija;
             
-            int nRido = 0;
+            int nRidaY = 0;
             for (int n = cVertKerija.Value; n < cÜmbris.m_arrREAD.Length; n++)
             {
                 DREAD rd = cÜmbris.m_arrREAD[n];
                 
-                Rectangle ra = new Rectangle(0, nRido, cs.Width, rd.m_nKõrgus);
+                Rectangle ra = new Rectangle(0, nRidaY, cs.Width, rd.m_nKõrgus);
                 using (SolidBrush bPäis = new SolidBrush(Color.FromArgb(220, 220, 220)))
                     g.FillRectangle(bPäis, ra);
                 
@@ -199,8 +199,8 @@ namespace PDF_Builder.diagramm
                             ra.Top + (ra.Height - (int)(sfRDSuurus.Height)) / 2),
                             sf);
 
-                if (nRido > cs.Height) break;
-                nRido += rd.m_nKõrgus + 1;
+                if (nRidaY > cs.Height) break;
+                nRidaY += rd.m_nKõrgus + 1;
             }
 
             cRead.Dispose();
@@ -225,16 +225,16 @@ namespace PDF_Builder.diagramm
 
             VScrollBar cVertKerija = cÜmbris.m_cVertKerija;
 
-            int nRido = 0;
+            int nRidaY = 0;
             for (int n = cVertKerija.Value; n < cÜmbris.m_arrREAD.Length; n++)
             {
                 DREAD rd = cÜmbris.m_arrREAD[n];
 
                 SizeF sfRDSuurus = g.MeasureString((n + 1).ToString(), cRead, 0, sf);
 
-                if (nRido > cs.Height) break;
+                if (nRidaY > cs.Height) break;
                 if (nLai < (int)sfRDSuurus.Width + 10) nLai = (int)sfRDSuurus.Width + 10;
-                nRido += rd.m_nKõrgus + 1;
+                nRidaY += rd.m_nKõrgus + 1;
             }
 
             cRead.Dispose();

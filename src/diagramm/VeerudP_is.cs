@@ -66,7 +66,7 @@ namespace PDF_Builder.diagramm
 
         private void VeerudPäis_MouseMove(object sender, MouseEventArgs e)
         {
-            Cursor craCursor = Cursors.Default;
+            Cursor cKursor = Cursors.Default;
 
             Size cs = ClientSize;
 
@@ -82,7 +82,7 @@ namespace PDF_Builder.diagramm
                 Rectangle ra = new Rectangle(nVeerg, 0, vd.m_nLaius, cs.Height);
                 if (ra.Right - 3 <= e.Location.X && ra.Right + 3 >= e.Location.X)
                 {
-                    craCursor = Cursors.SizeWE;
+                    cKursor = Cursors.SizeWE;
                     break;
                 }
 
@@ -90,7 +90,7 @@ namespace PDF_Builder.diagramm
                 nVeerg += vd.m_nLaius + 1;
             }
 
-            Cursor = craCursor;
+            Cursor = cKursor;
             if (m_bLohista)
             {
                 int nUusSuurus = m_nLohiAlgSuurus + (e.Location.X - m_ptLohiPunkt.X);
