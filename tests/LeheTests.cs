@@ -205,7 +205,7 @@ namespace PDF_Builder.Tests
             Abi.Dialoogis<SuumiDlg>(dlg =>
             {
                 Abi.Vali(dlg, "Protsent200Valik");
-                ((Button)Abi.Leia(dlg, "button1")).PerformClick();
+                ((Button)Abi.Leia(dlg, "OKNupp")).PerformClick();
             });
             Abi.Menüü(raam, "View", "Zoom...").PerformClick();
             Assert.Equal(200, dok.m_nSuum);

@@ -146,23 +146,23 @@ namespace PDF_Builder.dialoog
             // See on siin, et me exept ühe Tab vajutuse, ei teeks muutust ilma mõjuta
             if (KirjalaadLiitboks.Focused == true)
             {
-                string stringKirjalaad = KirjalaadLiitboks.SelectedItem.ToString();
-                if (stringKirjalaad.Equals("Regular", StringComparison.OrdinalIgnoreCase) == true)
+                string strKirjalaad = KirjalaadLiitboks.SelectedItem.ToString();
+                if (strKirjalaad.Equals("Regular", StringComparison.OrdinalIgnoreCase) == true)
                 {
                     m_KIRI.m_bPaks = false;
                     m_KIRI.m_bKaldkiri = false;
                 }
-                else if (stringKirjalaad.Equals("Bold", StringComparison.OrdinalIgnoreCase) == true)
+                else if (strKirjalaad.Equals("Bold", StringComparison.OrdinalIgnoreCase) == true)
                 {
                     m_KIRI.m_bPaks = true;
                     m_KIRI.m_bKaldkiri = false;
                 }
-                else if (stringKirjalaad.Equals("Italic", StringComparison.OrdinalIgnoreCase) == true)
+                else if (strKirjalaad.Equals("Italic", StringComparison.OrdinalIgnoreCase) == true)
                 {
                     m_KIRI.m_bPaks = false;
                     m_KIRI.m_bKaldkiri = true;
                 }
-                else if (stringKirjalaad.Equals("Bold italic", StringComparison.OrdinalIgnoreCase) == true)
+                else if (strKirjalaad.Equals("Bold italic", StringComparison.OrdinalIgnoreCase) == true)
                 {
                     m_KIRI.m_bPaks = true;
                     m_KIRI.m_bKaldkiri = true;
@@ -176,23 +176,23 @@ namespace PDF_Builder.dialoog
         {
             if (e.KeyCode == System.Windows.Forms.Keys.Enter)
             {
-                string stringKirjalaad = KirjalaadLiitboks.Text;
-                if (stringKirjalaad.Equals("Regular", StringComparison.OrdinalIgnoreCase) == true)
+                string strKirjalaad = KirjalaadLiitboks.Text;
+                if (strKirjalaad.Equals("Regular", StringComparison.OrdinalIgnoreCase) == true)
                 {
                     m_KIRI.m_bPaks = false;
                     m_KIRI.m_bKaldkiri = false;
                 }
-                else if (stringKirjalaad.Equals("Bold", StringComparison.OrdinalIgnoreCase) == true)
+                else if (strKirjalaad.Equals("Bold", StringComparison.OrdinalIgnoreCase) == true)
                 {
                     m_KIRI.m_bPaks = true;
                     m_KIRI.m_bKaldkiri = false;
                 }
-                else if (stringKirjalaad.Equals("Italic", StringComparison.OrdinalIgnoreCase) == true)
+                else if (strKirjalaad.Equals("Italic", StringComparison.OrdinalIgnoreCase) == true)
                 {
                     m_KIRI.m_bPaks = false;
                     m_KIRI.m_bKaldkiri = true;
                 }
-                else if (stringKirjalaad.Equals("Bold italic", StringComparison.OrdinalIgnoreCase) == true)
+                else if (strKirjalaad.Equals("Bold italic", StringComparison.OrdinalIgnoreCase) == true)
                 {
                     m_KIRI.m_bPaks = true;
                     m_KIRI.m_bKaldkiri = true;

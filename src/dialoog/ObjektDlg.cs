@@ -28,12 +28,12 @@ namespace PDF_Builder.dialoog {
       m_cSuurus100 = cSuurus100;
       m_VaikeMõõtühik = VaikeMõõtühik;
       
-      MÕÕT tmp = new MÕÕT();
-      tmp.m_nMõõt = m_cSuurus100.Width;
-      LaiusBoks.Text = tmp.TooMõõtühik(m_VaikeMõõtühik);
-      MÕÕT tmp1 = new MÕÕT();
-      tmp1.m_nMõõt = m_cSuurus100.Height;
-      KõrgusBoks.Text = tmp1.TooMõõtühik(m_VaikeMõõtühik);
+      MÕÕT mLai = new MÕÕT();
+      mLai.m_nMõõt = m_cSuurus100.Width;
+      LaiusBoks.Text = mLai.TooMõõtühik(m_VaikeMõõtühik);
+      MÕÕT mKõrg = new MÕÕT();
+      mKõrg.m_nMõõt = m_cSuurus100.Height;
+      KõrgusBoks.Text = mKõrg.TooMõõtühik(m_VaikeMõõtühik);
     }
     #endregion
 

@@ -68,7 +68,7 @@ namespace PDF_Builder.dialoog
 
         #region Sündmused
         //OKNupu tekitat sündmus
-        private void button1_Click(object sender, EventArgs e)
+        private void OKNupp_Click(object sender, EventArgs e)
         {
             //Otsime millise valiku peale vajutati
             if (Protsent10Valik.Checked)
@@ -138,8 +138,8 @@ namespace PDF_Builder.dialoog
             this.Protsent40Valik = new RadioButton();
             this.Protsent20Valik = new RadioButton();
             this.Protsent10Valik = new RadioButton();
-            this.button1 = new Button();
-            this.button2 = new Button();
+            this.OKNupp = new Button();
+            this.LoobuNupp = new Button();
             this.Grupp1.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -267,35 +267,35 @@ namespace PDF_Builder.dialoog
             this.Protsent10Valik.Text = "10%";
             this.Protsent10Valik.UseVisualStyleBackColor = true;
             // 
-            // button1
+            // OKNupp
             // 
-            this.button1.Location = new Point(284, 13);
-            this.button1.Margin = new Padding(4);
-            this.button1.Name = "button1";
-            this.button1.Size = new Size(100, 28);
-            this.button1.TabIndex = 1;
-            this.button1.Text = "OK";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new EventHandler(this.button1_Click);
+            this.OKNupp.Location = new Point(284, 13);
+            this.OKNupp.Margin = new Padding(4);
+            this.OKNupp.Name = "OKNupp";
+            this.OKNupp.Size = new Size(100, 28);
+            this.OKNupp.TabIndex = 1;
+            this.OKNupp.Text = "OK";
+            this.OKNupp.UseVisualStyleBackColor = true;
+            this.OKNupp.Click += new EventHandler(this.OKNupp_Click);
             // 
-            // button2
+            // LoobuNupp
             // 
-            this.button2.DialogResult = DialogResult.Cancel;
-            this.button2.Location = new Point(284, 49);
-            this.button2.Margin = new Padding(4);
-            this.button2.Name = "button2";
-            this.button2.Size = new Size(100, 28);
-            this.button2.TabIndex = 2;
-            this.button2.Text = "Cancel";
-            this.button2.UseVisualStyleBackColor = true;
+            this.LoobuNupp.DialogResult = DialogResult.Cancel;
+            this.LoobuNupp.Location = new Point(284, 49);
+            this.LoobuNupp.Margin = new Padding(4);
+            this.LoobuNupp.Name = "LoobuNupp";
+            this.LoobuNupp.Size = new Size(100, 28);
+            this.LoobuNupp.TabIndex = 2;
+            this.LoobuNupp.Text = "Cancel";
+            this.LoobuNupp.UseVisualStyleBackColor = true;
             // 
             // SuumiDlg
             // 
             this.AutoScaleDimensions = new SizeF(8F, 16F);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(396, 397);
-            this.Controls.Add(this.button2);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.LoobuNupp);
+            this.Controls.Add(this.OKNupp);
             this.Controls.Add(this.Grupp1);
             this.Font = new Font("Microsoft Sans Serif", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(186)));
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -321,8 +321,8 @@ namespace PDF_Builder.dialoog
         private RadioButton Protsent40Valik;
         private RadioButton Protsent20Valik;
         private RadioButton Protsent10Valik;
-        private Button button1;
-        private Button button2;
+        private Button OKNupp;
+        private Button LoobuNupp;
         /// <summary>
         /// The constructor replaces 100 with the given value.
         /// </summary>

@@ -42,8 +42,8 @@ namespace PDF_Builder.dialoog
             TabelduskohtLiitboks.Items.Clear();
             for (int i = 0; i < m_PARAGRAAF.m_arrTAB.Count; i++)
             {
-                PARTAB partmp = (PARTAB)m_PARAGRAAF.m_arrTAB[i];
-                TabelduskohtLiitboks.Items.Add(partmp.m_mVÄÄRTUS.TooMõõtühik(m_Mõõtühik));
+                PARTAB cTab = m_PARAGRAAF.m_arrTAB[i];
+                TabelduskohtLiitboks.Items.Add(cTab.m_mVÄÄRTUS.TooMõõtühik(m_Mõõtühik));
             }
         }
 
@@ -56,11 +56,11 @@ namespace PDF_Builder.dialoog
             if (!cMõõt.SätiMõõt(strMõõt, m_Mõõtühik))
                 return;
 
-            PARTAB partmp = new PARTAB();
-            partmp.m_mVÄÄRTUS = cMõõt;
+            PARTAB cUusTab = new PARTAB();
+            cUusTab.m_mVÄÄRTUS = cMõõt;
 
             // lisa mõõt
-            m_PARAGRAAF.m_arrTAB.Add(partmp);
+            m_PARAGRAAF.m_arrTAB.Add(cUusTab);
 
             // järjesta mõõdud
             m_PARAGRAAF.m_arrTAB.Sort(delegate (PARTAB p1, PARTAB p2)
@@ -93,12 +93,12 @@ namespace PDF_Builder.dialoog
             TabelduskohtLiitboks.Items.Clear();
             for (int i = 0; i < m_PARAGRAAF.m_arrTAB.Count; i++)
             {
-                PARTAB partmp2 = (PARTAB)m_PARAGRAAF.m_arrTAB[i];
-                TabelduskohtLiitboks.Items.Add(partmp2.m_mVÄÄRTUS.TooMõõtühik(m_Mõõtühik));
+                PARTAB cTab = m_PARAGRAAF.m_arrTAB[i];
+                TabelduskohtLiitboks.Items.Add(cTab.m_mVÄÄRTUS.TooMõõtühik(m_Mõõtühik));
 
                 // After merging, only one entry can equal the new value, so this selects the stop
                 // just added.
-                if (cMõõt.m_nMõõt == partmp2.m_mVÄÄRTUS.m_nMõõt)
+                if (cMõõt.m_nMõõt == cTab.m_mVÄÄRTUS.m_nMõõt)
                     TabelduskohtLiitboks.SelectedIndex = i;
             }
         }
@@ -115,8 +115,8 @@ namespace PDF_Builder.dialoog
                 TabelduskohtLiitboks.Items.Clear();
                 for (int i = 0; i < m_PARAGRAAF.m_arrTAB.Count; i++)
                 {
-                    PARTAB partmp = (PARTAB)m_PARAGRAAF.m_arrTAB[i];
-                    TabelduskohtLiitboks.Items.Add(partmp.m_mVÄÄRTUS.TooMõõtühik(m_Mõõtühik));
+                    PARTAB cTab = m_PARAGRAAF.m_arrTAB[i];
+                    TabelduskohtLiitboks.Items.Add(cTab.m_mVÄÄRTUS.TooMõõtühik(m_Mõõtühik));
                     // Setting the selection on every pass leaves the last stop selected, or none
                     // when the list is now empty.
                     TabelduskohtLiitboks.SelectedIndex = i;
@@ -163,11 +163,11 @@ namespace PDF_Builder.dialoog
                 if (!cMõõt.SätiMõõt(strMõõt, m_Mõõtühik))
                     return;
 
-                PARTAB partmp = new PARTAB();
-                partmp.m_mVÄÄRTUS = cMõõt;
+                PARTAB cUusTab = new PARTAB();
+                cUusTab.m_mVÄÄRTUS = cMõõt;
 
                 // lisa mõõt
-                m_PARAGRAAF.m_arrTAB.Add(partmp);
+                m_PARAGRAAF.m_arrTAB.Add(cUusTab);
 
                 // järjesta mõõdud
                 m_PARAGRAAF.m_arrTAB.Sort(delegate (PARTAB p1, PARTAB p2)
@@ -197,10 +197,10 @@ namespace PDF_Builder.dialoog
                 TabelduskohtLiitboks.Items.Clear();
                 for (int i = 0; i < m_PARAGRAAF.m_arrTAB.Count; i++)
                 {
-                    PARTAB partmp2 = (PARTAB)m_PARAGRAAF.m_arrTAB[i];
-                    TabelduskohtLiitboks.Items.Add(partmp2.m_mVÄÄRTUS.TooMõõtühik(m_Mõõtühik));
+                    PARTAB cTab = m_PARAGRAAF.m_arrTAB[i];
+                    TabelduskohtLiitboks.Items.Add(cTab.m_mVÄÄRTUS.TooMõõtühik(m_Mõõtühik));
 
-                    if (cMõõt.m_nMõõt == partmp2.m_mVÄÄRTUS.m_nMõõt)
+                    if (cMõõt.m_nMõõt == cTab.m_mVÄÄRTUS.m_nMõõt)
                         TabelduskohtLiitboks.SelectedIndex = i;
                 }
 
