@@ -189,23 +189,23 @@ namespace PDF_Builder.element
                         // Joonistame rõngad
 
                         SARI rea = m_arrSARI[0];
-                        double dTotalum = 0;
+                        double dSumma = 0;
                         for (int j = 0; j < rea.m_arrVäärtus.Count; j++) {
-                            dTotalum += rea.m_arrVäärtus[j];
+                            dSumma += rea.m_arrVäärtus[j];
                         }
-                        int nSUMangle = 0;
+                        int nNurkSumma = 0;
                         for (int i = 0; i < m_arrSILDID.Count; i++) {
-                            int nAngle = (int)(((100.0 * rea.m_arrVäärtus[i]) / dTotalum) * 360.0 / 100.0);
+                            int nAngle = (int)(((100.0 * rea.m_arrVäärtus[i]) / dSumma) * 360.0 / 100.0);
                             if (i == m_arrSILDID.Count - 1) {
-                                nAngle = 360 - nSUMangle;
+                                nAngle = 360 - nNurkSumma;
                             }
 
-                            float sA = (float)-nSUMangle;
-                            float eA = (float)-nAngle;
-                            g.FillPie(new SolidBrush(m_arrVÄRVID[i]), new Rectangle(rc.Left, rc.Top, rc.Width, rc.Height), sA, eA);
-                            g.DrawPie(new Pen(Color.FromArgb(255, 255, 255)), new Rectangle(rc.Left, rc.Top, rc.Width, rc.Height), sA, eA);
+                            float fAlgusNurk = (float)-nNurkSumma;
+                            float fNurk = (float)-nAngle;
+                            g.FillPie(new SolidBrush(m_arrVÄRVID[i]), new Rectangle(rc.Left, rc.Top, rc.Width, rc.Height), fAlgusNurk, fNurk);
+                            g.DrawPie(new Pen(Color.FromArgb(255, 255, 255)), new Rectangle(rc.Left, rc.Top, rc.Width, rc.Height), fAlgusNurk, fNurk);
 
-                            nSUMangle += nAngle;
+                            nNurkSumma += nAngle;
                         }
                     }
                 }
@@ -219,15 +219,15 @@ namespace PDF_Builder.element
 
                         // Calculate total length
 
-                        int siltLenTotal = 0;
+                        int nSiltTotal = 0;
                         for (int i = 0; i < m_arrSARI.Count; i++) {
                             SizeF szfText = g.MeasureString(m_arrSARI[i].m_strPealdis, fontS);
-                            siltLenTotal += (int)szfText.Width;
+                            nSiltTotal += (int)szfText.Width;
                             if (i < m_arrSARI.Count - 1) {
-                                siltLenTotal += nZoomSilt;
+                                nSiltTotal += nZoomSilt;
                             }
                         }
-                        int nSiltX = (rcDiagramm.Width - siltLenTotal) / 2;
+                        int nSiltX = (rcDiagramm.Width - nSiltTotal) / 2;
 
                         for (int i = 0; i < m_arrSARI.Count; i++) {
                             // Silt
@@ -316,15 +316,15 @@ namespace PDF_Builder.element
 
                             // Joonistame ühe annuse tulbad
 
-                            int annuseX = nSiltX;
+                            int nAlaX = nSiltX;
                             for (int j = 0; j < m_arrSARI.Count; j++) {
-                                int annuseH = nY0 - nY1;
-                                int annuseV = (int)(((100.0 * m_arrSARI[j].m_arrVäärtus[i]) / nJärg) * annuseH / 100.0);
+                                int nAlaKõrgus = nY0 - nY1;
+                                int nVäärtusPikkus = (int)(((100.0 * m_arrSARI[j].m_arrVäärtus[i]) / nJärg) * nAlaKõrgus / 100.0);
 
-                                Rectangle rc2 = new Rectangle(annuseX, nY0 - annuseV, nTulbaLaius, annuseV);
+                                Rectangle rc2 = new Rectangle(nAlaX, nY0 - nVäärtusPikkus, nTulbaLaius, nVäärtusPikkus);
                                 g.FillRectangle(new SolidBrush(m_arrVÄRVID[j]), rc2);
 
-                                annuseX += nTulbaLaius + nTulbaVahe;
+                                nAlaX += nTulbaLaius + nTulbaVahe;
                             }
 
                             // Silt alla
@@ -451,31 +451,31 @@ namespace PDF_Builder.element
                         nSiltX = rc.Left + nAlgus + (int)szfNewNumbers.Width;
 
                         for (int i = 0; i < m_arrSARI.Count; i++) {
-                            int nedelineX = 0;
-                            int nedelineV = 0;
-                            int annuseX = nSiltX;
+                            int nEelmineX = 0;
+                            int nEelmineY = 0;
+                            int nAlaX = nSiltX;
                             for (int j = 0; j < m_arrSILDID.Count; j++) {
-                                int annuseH = nY0 - nY1;
-                                int annuseV = (int)(((100.0 * m_arrSARI[i].m_arrVäärtus[j]) / nJärg) * annuseH / 100.0);
+                                int nAlaKõrgus = nY0 - nY1;
+                                int nVäärtusPikkus = (int)(((100.0 * m_arrSARI[i].m_arrVäärtus[j]) / nJärg) * nAlaKõrgus / 100.0);
 
                                 // Joonistame ühe annuse tulbad
 
-                                if (nedelineX != 0) {
-                                    g.DrawLine(new Pen(m_arrVÄRVID[i]), new Point(nedelineX + nSilt / 2, nedelineV), new Point(annuseX + nSilt / 2, nY0 - annuseV));
+                                if (nEelmineX != 0) {
+                                    g.DrawLine(new Pen(m_arrVÄRVID[i]), new Point(nEelmineX + nSilt / 2, nEelmineY), new Point(nAlaX + nSilt / 2, nY0 - nVäärtusPikkus));
                                 }
 
                                 // Silt alla
 
                                 SizeF sSizeV = g.MeasureString(m_arrSILDID[j].m_strSilt, fontL);
-                                g.DrawString(m_arrSILDID[j].m_strSilt, fontL, new SolidBrush(colTekst), new Point(annuseX + (nSilt - (int)sSizeV.Width) / 2, nY0 + nZoom1));
+                                g.DrawString(m_arrSILDID[j].m_strSilt, fontL, new SolidBrush(colTekst), new Point(nAlaX + (nSilt - (int)sSizeV.Width) / 2, nY0 + nZoom1));
 
                                 // Liigutame järegmisele annusele
                                 // aga vaja panna ka vahe
 
-                                nedelineX = annuseX;
-                                nedelineV = nY0 - annuseV;
+                                nEelmineX = nAlaX;
+                                nEelmineY = nY0 - nVäärtusPikkus;
 
-                                annuseX += nSilt + nTühi;
+                                nAlaX += nSilt + nTühi;
 
                             }
                         }
@@ -584,29 +584,29 @@ namespace PDF_Builder.element
                         }
                         //teeme lindi 8
                         int nLindiLaius = nZoomSilt;
-                        int nLindiLai = nLindiLaius * m_arrSARI.Count;
-                        int nUusMin = (rc.Height - nZoomAlla - (m_arrSILDID.Count * nLindiLai))/Math.Max(1, m_arrSILDID.Count-1);
+                        int nRühmaLaius = nLindiLaius * m_arrSARI.Count;
+                        int nUusMin = (rc.Height - nZoomAlla - (m_arrSILDID.Count * nRühmaLaius))/Math.Max(1, m_arrSILDID.Count-1);
                         // joonistame ühe annuse lindi        
 
                         SizeF szfSpace = g.MeasureString(" ", fontL);
-                        int nIslaY = rc.Top + nZoomV + (nLindiLai - (int)szfSpace.Height) / 2;
-                        int nIslaY2 = rc.Top + nZoomV;
+                        int nSiltY = rc.Top + nZoomV + (nRühmaLaius - (int)szfSpace.Height) / 2;
+                        int nLintY = rc.Top + nZoomV;
                         for (int i = 0; i < m_arrSILDID.Count; i++) {
-                            g.DrawString(m_arrSILDID[i].m_strSilt, fontL, new SolidBrush(colTekst), new Point(rc.Left, nIslaY));
-                            int annuseX = rc.Left + nLintide;
-                            int annuseY = nIslaY2;
+                            g.DrawString(m_arrSILDID[i].m_strSilt, fontL, new SolidBrush(colTekst), new Point(rc.Left, nSiltY));
+                            int nAlaX = rc.Left + nLintide;
+                            int nAlaY = nLintY;
                             for (int j = 0; j < m_arrSARI.Count; j++) {
-                                int annuseL = nX1 - nX0;
-                                int annuseV = (int)(((100.0 * m_arrSARI[j].m_arrVäärtus[i]) / nJärg) * annuseL / 100.0);
+                                int nAlaLaius = nX1 - nX0;
+                                int nVäärtusPikkus = (int)(((100.0 * m_arrSARI[j].m_arrVäärtus[i]) / nJärg) * nAlaLaius / 100.0);
 
-                                Rectangle rc2 = new Rectangle(annuseX, annuseY, annuseV, nLindiLaius);
+                                Rectangle rc2 = new Rectangle(nAlaX, nAlaY, nVäärtusPikkus, nLindiLaius);
                                 g.FillRectangle(new SolidBrush(m_arrVÄRVID[j]), rc2);
-                                annuseY += nLindiLaius;
+                                nAlaY += nLindiLaius;
                             }
                            // Liigutame järegmisele annusele
                            // aga vaja panna ka vahe
-                            nIslaY += nLindiLai + nUusMin;
-                            nIslaY2 += nLindiLai + nUusMin;
+                            nSiltY += nRühmaLaius + nUusMin;
+                            nLintY += nRühmaLaius + nUusMin;
                         }
                     }
                 }

@@ -108,43 +108,43 @@ namespace PDF_Builder.element
 
         public List<BPARAGRAAF> TeeKoopia()
         {
-            List<BPARAGRAAF> m_arrPARAGRAAF_Tagasi = new List<BPARAGRAAF>();
+            List<BPARAGRAAF> arrPARAGRAAF = new List<BPARAGRAAF>();
             for (int i = 0; i < m_arrPARAGRAAF.Count; i++)
             {
-                BPARAGRAAF m_PARAGRAAF = m_arrPARAGRAAF[i];
-                BPARAGRAAF m_PARAGRAAF_Uus = new BPARAGRAAF();
-                m_PARAGRAAF_Uus.m_bMurraRida = m_PARAGRAAF.m_bMurraRida;
-                m_PARAGRAAF_Uus.m_Joondus = m_PARAGRAAF.m_Joondus;
+                BPARAGRAAF cParagraaf = m_arrPARAGRAAF[i];
+                BPARAGRAAF cUusParagraaf = new BPARAGRAAF();
+                cUusParagraaf.m_bMurraRida = cParagraaf.m_bMurraRida;
+                cUusParagraaf.m_Joondus = cParagraaf.m_Joondus;
                 //Paragraaf koosneb kirjadest ja elementidest
-                for (int j = 0; j < m_PARAGRAAF.m_arrELEMENT.Count; j++)
+                for (int j = 0; j < cParagraaf.m_arrELEMENT.Count; j++)
                 {
-                    BELEMENT ELEMENT = m_PARAGRAAF.m_arrELEMENT[j];
-                    if (ELEMENT.GetType() == typeof(BELENTER))
+                    BELEMENT cElement = cParagraaf.m_arrELEMENT[j];
+                    if (cElement.GetType() == typeof(BELENTER))
                     {
-                        BELENTER ELEMENT_Uus = new BELENTER();
-                        ELEMENT_Uus.m_KIRI = ELEMENT.m_KIRI.Klooni();
-                        ELEMENT_Uus.m_nEsiletõst = ELEMENT.m_nEsiletõst;
-                        m_PARAGRAAF_Uus.m_arrELEMENT.Add(ELEMENT_Uus);
+                        BELENTER cUusElement = new BELENTER();
+                        cUusElement.m_KIRI = cElement.m_KIRI.Klooni();
+                        cUusElement.m_nEsiletõst = cElement.m_nEsiletõst;
+                        cUusParagraaf.m_arrELEMENT.Add(cUusElement);
                     }
-                    if (ELEMENT.GetType() == typeof(BELTAB))
+                    if (cElement.GetType() == typeof(BELTAB))
                     {
-                        BELTAB ELEMENT_Uus = new BELTAB();
-                        ELEMENT_Uus.m_KIRI = ELEMENT.m_KIRI.Klooni();
-                        ELEMENT_Uus.m_nEsiletõst = ELEMENT.m_nEsiletõst;
-                        m_PARAGRAAF_Uus.m_arrELEMENT.Add(ELEMENT_Uus);
+                        BELTAB cUusElement = new BELTAB();
+                        cUusElement.m_KIRI = cElement.m_KIRI.Klooni();
+                        cUusElement.m_nEsiletõst = cElement.m_nEsiletõst;
+                        cUusParagraaf.m_arrELEMENT.Add(cUusElement);
                     }
-                    if (ELEMENT.GetType() == typeof(BELMÄRK))
+                    if (cElement.GetType() == typeof(BELMÄRK))
                     {
-                        BELMÄRK ELEMENT_Uus = new BELMÄRK();
-                        ELEMENT_Uus.m_sMärk = (ELEMENT as BELMÄRK).m_sMärk;
-                        ELEMENT_Uus.m_KIRI = ELEMENT.m_KIRI.Klooni();
-                        ELEMENT_Uus.m_nEsiletõst = ELEMENT.m_nEsiletõst;
-                        m_PARAGRAAF_Uus.m_arrELEMENT.Add(ELEMENT_Uus);
+                        BELMÄRK cUusElement = new BELMÄRK();
+                        cUusElement.m_sMärk = (cElement as BELMÄRK).m_sMärk;
+                        cUusElement.m_KIRI = cElement.m_KIRI.Klooni();
+                        cUusElement.m_nEsiletõst = cElement.m_nEsiletõst;
+                        cUusParagraaf.m_arrELEMENT.Add(cUusElement);
                     }
                 }
-                m_arrPARAGRAAF_Tagasi.Add(m_PARAGRAAF_Uus);
+                arrPARAGRAAF.Add(cUusParagraaf);
             }
-            return m_arrPARAGRAAF_Tagasi;
+            return arrPARAGRAAF;
         }
 
         public void Joonista(Point ptElementNihe, System.Drawing.Graphics g, int nReaKõrgus, bool bValitud, int nSuum, bool bPDF)
@@ -165,13 +165,13 @@ namespace PDF_Builder.element
             Font font = kiri.TooKiri(m_nSuum, true);
             int esiletõst = m_arrRIDA[0].m_arrELEMENT[0].m_nEsiletõst;
             //Summa
-            int NihkeY = 0;
+            int nNiheY = 0;
             //Loes read
-            int Element_Summa = 0;
+            int nElemendiLoendur = 0;
             for (int i = 0; i < m_arrRIDA.Count; i++)
             {
                 BRIDA rida = m_arrRIDA[i];
-                Point ptJoonistuspunkt = new Point(elementKast.Left + m_cServ.Width, elementKast.Top + m_cServ.Height + NihkeY);
+                Point ptJoonistuspunkt = new Point(elementKast.Left + m_cServ.Width, elementKast.Top + m_cServ.Height + nNiheY);
                 //Mine elementide juurde
                 for (int j = 0; j < rida.m_arrELEMENT.Count; j++)
                 {
@@ -204,9 +204,9 @@ namespace PDF_Builder.element
                         ((BELENTER)element).Joonista(ptJoonistuspunkt, g, rida.m_nKõrgus, false);
                     }
                     //Suurenda elementide summa
-                    Element_Summa++;
+                    nElemendiLoendur++;
                 }
-                NihkeY += rida.m_nKõrgus;
+                nNiheY += rida.m_nKõrgus;
             }
             //Kui valitud element
             if (bValitud)
@@ -224,71 +224,71 @@ namespace PDF_Builder.element
                 //Käsk
                 if (strSisu[0] == '<')
                 {
-                    int nLuku = strSisu.IndexOf('>', 0);
-                    if (nLuku == -1) return;
-                    string sKaib = strSisu.Substring(1, nLuku - 1);
+                    int nElemendiLõpp = strSisu.IndexOf('>', 0);
+                    if (nElemendiLõpp == -1) return;
+                    string strMärksõna = strSisu.Substring(1, nElemendiLõpp - 1);
                     //Uus lõik
-                    if (sKaib.Contains("#TSECTION"))
+                    if (strMärksõna.Contains("#TSECTION"))
                     {
-                        String[] strS = sKaib.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
                         BPARAGRAAF lõik = new BPARAGRAAF();
-                        lõik.m_Joondus = (BPARAGRAAF.HoriJoondus)Enum.Parse(typeof(BPARAGRAAF.HoriJoondus), strS[1]);
+                        lõik.m_Joondus = (BPARAGRAAF.HoriJoondus)Enum.Parse(typeof(BPARAGRAAF.HoriJoondus), arrParameter[1]);
                         this.m_arrPARAGRAAF.Add(lõik);
                         m_JooksevLõik = lõik;
                     }
                     //Kiri
-                    else if (sKaib.Contains("#TFONT"))
+                    else if (strMärksõna.Contains("#TFONT"))
                     {
-                        String[] strS = sKaib.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
                         BKIRI kiri = new BKIRI();
-                        byte[] strDecode = Convert.FromBase64String(strS[1]);
-                        string strKirjatüüp = System.Text.Encoding.UTF8.GetString(strDecode);
+                        byte[] arrBaidid = Convert.FromBase64String(arrParameter[1]);
+                        string strKirjatüüp = System.Text.Encoding.UTF8.GetString(arrBaidid);
                         kiri.m_strKirjatüüp = strKirjatüüp;
-                        kiri.m_nSuurus = int.Parse(strS[2]);
-                        kiri.m_bPaks = ((strS[3] == "1") ? true : false);
-                        kiri.m_bKaldkiri = ((strS[4] == "1") ? true : false);
-                        kiri.m_bAllakriipsutatud = ((strS[5] == "1") ? true : false);
-                        kiri.m_bLäbikriipsutatud = ((strS[6] == "1") ? true : false);
-                        kiri.m_bÜlaindeks = ((strS[7] == "1") ? true : false);
-                        kiri.m_bAlaindeks = ((strS[8] == "1") ? true : false);
-                        kiri.m_nKirjavärv = int.Parse(strS[9]);
+                        kiri.m_nSuurus = int.Parse(arrParameter[2]);
+                        kiri.m_bPaks = ((arrParameter[3] == "1") ? true : false);
+                        kiri.m_bKaldkiri = ((arrParameter[4] == "1") ? true : false);
+                        kiri.m_bAllakriipsutatud = ((arrParameter[5] == "1") ? true : false);
+                        kiri.m_bLäbikriipsutatud = ((arrParameter[6] == "1") ? true : false);
+                        kiri.m_bÜlaindeks = ((arrParameter[7] == "1") ? true : false);
+                        kiri.m_bAlaindeks = ((arrParameter[8] == "1") ? true : false);
+                        kiri.m_nKirjavärv = int.Parse(arrParameter[9]);
                         m_JooksevKiri = kiri;
                     }
                     //Värv esiletõst
-                    else if (sKaib.Contains("#THIGHLIGHT"))
+                    else if (strMärksõna.Contains("#THIGHLIGHT"))
                     {
-                        String[] strS = sKaib.Split(' ');
-                        int nEsiletõstmine = int.Parse(strS[1]);
+                        String[] arrParameter = strMärksõna.Split(' ');
+                        int nEsiletõstmine = int.Parse(arrParameter[1]);
                         this.m_nJooksevEsiletõst = nEsiletõstmine;
                     }
                     //Enter
-                    else if (sKaib.Contains("#TENTER"))
+                    else if (strMärksõna.Contains("#TENTER"))
                     {
-                        BELENTER m_BELENTER = new BELENTER();
-                        m_BELENTER.m_KIRI = m_JooksevKiri.Klooni();
-                        m_BELENTER.m_nEsiletõst = m_nJooksevEsiletõst;
-                        this.m_JooksevLõik.m_arrELEMENT.Add(m_BELENTER);
+                        BELENTER cEnter = new BELENTER();
+                        cEnter.m_KIRI = m_JooksevKiri.Klooni();
+                        cEnter.m_nEsiletõst = m_nJooksevEsiletõst;
+                        this.m_JooksevLõik.m_arrELEMENT.Add(cEnter);
                     }
                     //Tab
-                    else if (sKaib.Contains("#TTAB"))
+                    else if (strMärksõna.Contains("#TTAB"))
                     {
-                        BELTAB m_BELTAB = new BELTAB();
-                        m_BELTAB.m_KIRI = m_JooksevKiri.Klooni();
-                        m_BELTAB.m_nEsiletõst = m_nJooksevEsiletõst;
-                        this.m_JooksevLõik.m_arrELEMENT.Add(m_BELTAB);
+                        BELTAB cTab = new BELTAB();
+                        cTab.m_KIRI = m_JooksevKiri.Klooni();
+                        cTab.m_nEsiletõst = m_nJooksevEsiletõst;
+                        this.m_JooksevLõik.m_arrELEMENT.Add(cTab);
                     }
                     //Märk
-                    else if (sKaib.Contains("#TMARK"))
+                    else if (strMärksõna.Contains("#TMARK"))
                     {
-                        String[] strS = sKaib.Split(' ');
+                        String[] arrParameter = strMärksõna.Split(' ');
                         BELMÄRK elemMärk = new BELMÄRK();
-                        elemMärk.m_sMärk = (char)int.Parse(strS[1]);
+                        elemMärk.m_sMärk = (char)int.Parse(arrParameter[1]);
                         elemMärk.m_KIRI = m_JooksevKiri.Klooni();
                         elemMärk.m_nEsiletõst = m_nJooksevEsiletõst;
                         m_JooksevLõik.m_arrELEMENT.Add(elemMärk);
                     }
                     //Tavaline Käsk
-                    strSisu = strSisu.Substring(nLuku + 1);
+                    strSisu = strSisu.Substring(nElemendiLõpp + 1);
                     continue;
                 }
                 //Käskude vahel olev märk jäetakse vahele

@@ -668,10 +668,10 @@ namespace PDF_Builder.element
 				for (int i = 0; i < strBoks.Length; i++)
 				{
 					//Дістати знак
-					char c3 = strBoks[i];
+					char cMärk = strBoks[i];
 
 					//Слідкувати за сестемкою [ ... ]
-					if (c3 == '[')
+					if (cMärk == '[')
 					{
 						//Уточнення, чи визначений верхній рівень програвання
 						if (nSügavus == 0)
@@ -683,7 +683,7 @@ namespace PDF_Builder.element
 						//Нарощувати програвання
 						nSügavus++;
 					}
-					else if (c3 == ']')
+					else if (cMärk == ']')
 					{
 						//Приостановити програвання
 						nSügavus--;
@@ -740,49 +740,49 @@ namespace PDF_Builder.element
 					}
 
 					//Видобути з сегменту слід
-					string strVKIRI1 = strSisu.Substring(1, nINDEX - 1);
-					if (strVKIRI1.Contains("#VFONT"))
+					string strMärksõna = strSisu.Substring(1, nINDEX - 1);
+					if (strMärksõna.Contains("#VFONT"))
 					{
 						//Це слід символу
-						string[] arrSisu = strVKIRI1.Split(new char[] { ' ' });
+						string[] arrSisu = strMärksõna.Split(new char[] { ' ' });
 
 						//Створити елемент і задати властивості
-						VKIRI cVKIRI1 = new VKIRI();
+						VKIRI cUusKiri = new VKIRI();
 
 						//Задати кирилицю
-						byte[] bytes1 = System.Convert.FromBase64String(arrSisu[1]);
-						string str1 = System.Text.Encoding.UTF8.GetString(bytes1);
-						cVKIRI1.m_strKirjatüüp = str1;
-						cVKIRI1.m_nSuurus = Convert.ToInt32(arrSisu[2]);
-						cVKIRI1.m_bPaks = (arrSisu[3] == "1");
-						cVKIRI1.m_bKaldkiri = (arrSisu[4] == "1");
-						cVKIRI1.m_bAllaJoonitud = (arrSisu[5] == "1");
-						cVKIRI1.m_bLäbiJoonitud = (arrSisu[6] == "1");
-						cVKIRI1.m_nKirjavärv = Convert.ToInt32(arrSisu[7]);
+						byte[] arrBaidid = System.Convert.FromBase64String(arrSisu[1]);
+						string strKirjatüüp = System.Text.Encoding.UTF8.GetString(arrBaidid);
+						cUusKiri.m_strKirjatüüp = strKirjatüüp;
+						cUusKiri.m_nSuurus = Convert.ToInt32(arrSisu[2]);
+						cUusKiri.m_bPaks = (arrSisu[3] == "1");
+						cUusKiri.m_bKaldkiri = (arrSisu[4] == "1");
+						cUusKiri.m_bAllaJoonitud = (arrSisu[5] == "1");
+						cUusKiri.m_bLäbiJoonitud = (arrSisu[6] == "1");
+						cUusKiri.m_nKirjavärv = Convert.ToInt32(arrSisu[7]);
 
 						//Визначити кирилицю формули
-						cVKIRI = cVKIRI1;
+						cVKIRI = cUusKiri;
 					}
-					else if (strVKIRI1.Contains("#VENTER"))
+					else if (strMärksõna.Contains("#VENTER"))
 					{
 						//Це слід символу переходу
 						VELENTER cVELENTER = new VELENTER();
 						cVELENTER.m_KIRI = cVKIRI.Klooni();
 						m_arrELEMENT1.Add(cVELENTER);
 					}
-					else if (strVKIRI1.Contains("#VMARK"))
+					else if (strMärksõna.Contains("#VMARK"))
 					{
 						//Це слід символу
-						string[] arrSisu = strVKIRI1.Split(new char[] { ' ' });
+						string[] arrSisu = strMärksõna.Split(new char[] { ' ' });
 						VELMÄRK cVELMÄRK = new VELMÄRK();
 						cVELMÄRK.m_sMärk = (char)Convert.ToInt32(arrSisu[1]);
 						cVELMÄRK.m_KIRI = cVKIRI.Klooni();
 						m_arrELEMENT1.Add(cVELMÄRK);
 					}
-					else if (strVKIRI1.Contains("#VCHARACTER"))
+					else if (strMärksõna.Contains("#VCHARACTER"))
 					{
 						//Це слід символу-фігури
-						string[] arrSisu = strVKIRI1.Split(new char[] { ' ' });
+						string[] arrSisu = strMärksõna.Split(new char[] { ' ' });
 
 						//Задати форму
 						VELTEHTEMÄRK cVELTEHTEMÄRK = new VELTEHTEMÄRK();
@@ -790,80 +790,80 @@ namespace PDF_Builder.element
 						cVELTEHTEMÄRK.m_KIRI = cVKIRI.Klooni();
 						m_arrELEMENT1.Add(cVELTEHTEMÄRK);
 					}
-					else if (strVKIRI1.Contains("#VDEGREE"))
+					else if (strMärksõna.Contains("#VDEGREE"))
 					{
 						//Це слід ступені
-						string[] arrSisu = strVKIRI1.Split(new char[] { ' ' });
+						string[] arrSisu = strMärksõna.Split(new char[] { ' ' });
 
 						//Декодувати текст
-						byte[] bytes1 = System.Convert.FromBase64String(arrSisu[1]);
-						string str1 = System.Text.Encoding.UTF8.GetString(bytes1);
+						byte[] arrBaidid = System.Convert.FromBase64String(arrSisu[1]);
+						string strTekst = System.Text.Encoding.UTF8.GetString(arrBaidid);
 
 						//Задати ступінь
 						VelASTE cVelASTE = new VelASTE();
-						cVelASTE.AvaSõnest(str1);
+						cVelASTE.AvaSõnest(strTekst);
 						cVelASTE.m_KIRI = cVKIRI.Klooni();
 						m_arrELEMENT1.Add(cVelASTE);
 					}
-					else if (strVKIRI1.Contains("#VROOT"))
+					else if (strMärksõna.Contains("#VROOT"))
 					{
 						//Це слід кореня
-						string[] arrSisu = strVKIRI1.Split(new char[] { ' ' });
+						string[] arrSisu = strMärksõna.Split(new char[] { ' ' });
 
 						//Декодувати текст
-						byte[] bytes1 = System.Convert.FromBase64String(arrSisu[1]);
-						string str1 = System.Text.Encoding.UTF8.GetString(bytes1);
+						byte[] arrBaidid = System.Convert.FromBase64String(arrSisu[1]);
+						string strTekst = System.Text.Encoding.UTF8.GetString(arrBaidid);
 
 						//Задати корінь
 						VelJUUR cVelJUUR = new VelJUUR();
-						cVelJUUR.AvaSõnest(str1);
+						cVelJUUR.AvaSõnest(strTekst);
 						cVelJUUR.m_KIRI = cVKIRI.Klooni();
 						m_arrELEMENT1.Add(cVelJUUR);
 					}
-					else if (strVKIRI1.Contains("#VFRACTURE"))
+					else if (strMärksõna.Contains("#VFRACTURE"))
 					{
 						//Це слід дробу
-						string[] arrSisu = strVKIRI1.Split(new char[] { ' ' });
+						string[] arrSisu = strMärksõna.Split(new char[] { ' ' });
 
 						//Декодувати текст
-						byte[] bytes1 = System.Convert.FromBase64String(arrSisu[1]);
-						string str1 = System.Text.Encoding.UTF8.GetString(bytes1);
+						byte[] arrBaidid = System.Convert.FromBase64String(arrSisu[1]);
+						string strTekst = System.Text.Encoding.UTF8.GetString(arrBaidid);
 
 						//Задати дріб
 						VelMURD cVelMURD = new VelMURD();
-						cVelMURD.AvaSõnest(str1);
+						cVelMURD.AvaSõnest(strTekst);
 						cVelMURD.m_KIRI = cVKIRI.Klooni();
 						m_arrELEMENT1.Add(cVelMURD);
 					}
-					else if (strVKIRI1.Contains("#VSQUARE"))
+					else if (strMärksõna.Contains("#VSQUARE"))
 					{
 						//Це слід кореня квадратного
-						string[] arrSisu = strVKIRI1.Split(new char[] { ' ' });
+						string[] arrSisu = strMärksõna.Split(new char[] { ' ' });
 
 						//Декодувати текст
-						byte[] bytes1 = System.Convert.FromBase64String(arrSisu[1]);
-						string str1 = System.Text.Encoding.UTF8.GetString(bytes1);
+						byte[] arrBaidid = System.Convert.FromBase64String(arrSisu[1]);
+						string strTekst = System.Text.Encoding.UTF8.GetString(arrBaidid);
 
 						//Задати корінь квадратний
 						VelRUUTJUUR cVelRUUTJUUR = new VelRUUTJUUR();
-						cVelRUUTJUUR.AvaSõnest(str1);
+						cVelRUUTJUUR.AvaSõnest(strTekst);
 						cVelRUUTJUUR.m_KIRI = cVKIRI.Klooni();
 						m_arrELEMENT1.Add(cVelRUUTJUUR);
 					}
-					else if (strVKIRI1.Contains("#VBRACKET"))
+					else if (strMärksõna.Contains("#VBRACKET"))
 					{
 						//Це слід дужок
-						string[] arrSisu = strVKIRI1.Split(new char[] { ' ' });
+						string[] arrSisu = strMärksõna.Split(new char[] { ' ' });
 
 						//Задати тип дужок
 						VelSULG cVelSULG = new VelSULG();
 						cVelSULG.m_TUUP = (VelSULG.SÄTE)Enum.Parse(typeof(VelSULG.SÄTE), arrSisu[1]);
 
 						//Декодувати текст
-						byte[] bytes1 = System.Convert.FromBase64String(arrSisu[2]);
-						string str1 = System.Text.Encoding.UTF8.GetString(bytes1);
+						byte[] arrBaidid = System.Convert.FromBase64String(arrSisu[2]);
+						string strTekst = System.Text.Encoding.UTF8.GetString(arrBaidid);
 
-						cVelSULG.AvaSõnest(str1);
+						cVelSULG.AvaSõnest(strTekst);
 						cVelSULG.m_KIRI = cVKIRI.Klooni();
 						m_arrELEMENT1.Add(cVelSULG);
 					}

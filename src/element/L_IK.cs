@@ -74,7 +74,7 @@ namespace PDF_Builder.element
             }
 
             // uuendatav - -lõigu read
-            List<PARRIDA> arrMASS = new List<PARRIDA>();
+            List<PARRIDA> arrUUSRIDA = new List<PARRIDA>();
 
             // loendi suurus
             m_LOEND.ArvutaSuurus(nSuum);
@@ -159,7 +159,7 @@ namespace PDF_Builder.element
                 // uus rida
                 if (lELEMENT.GetType() != typeof(ELENTER) && nReaAlgus < i && nVeerisLaius + nReaLaius + lELEMENT.m_cSuurus100.Width > nLaius100)
                 {
-                    JoondaRida(nReaAlgus, i - 1, arrMASS, false, nLaius, bEsimeneRida, nSuum);
+                    JoondaRida(nReaAlgus, i - 1, arrUUSRIDA, false, nLaius, bEsimeneRida, nSuum);
 
                     nReaLaius = nLoendiLaius;
                     nReaAlgus = i;
@@ -171,23 +171,23 @@ namespace PDF_Builder.element
                 nReaLaius += lELEMENT.m_cSuurus100.Width;
                 if (lELEMENT.GetType() == typeof(ELTÜHIK) || (lELEMENT.GetType() == typeof(ELTAB)))
                 {
-                    int nTÜHIK = 0;
+                    int nSõnaLaius = 0;
                     for (int j = i + 1; j < m_arrELEMENT.Count; j++)
                     {
                         // järgmise sõna pikkus
-                        ELEMENT lPAELEMENT = m_arrELEMENT[j];
-                        nTÜHIK += lPAELEMENT.m_cSuurus100.Width;
+                        ELEMENT lJärgmineELEMENT = m_arrELEMENT[j];
+                        nSõnaLaius += lJärgmineELEMENT.m_cSuurus100.Width;
                         // enne TÜHIKUID
-                        if (lPAELEMENT.GetType() == typeof(ELTÜHIK) || (lPAELEMENT.GetType() == typeof(ELTAB)))
+                        if (lJärgmineELEMENT.GetType() == typeof(ELTÜHIK) || (lJärgmineELEMENT.GetType() == typeof(ELTAB)))
                         {
                             break;
                         }
                     }
 
                     // siis, et järgneks, ei tuleks sõna
-                    if (nReaLaius + nVeerisLaius + nTÜHIK > nLaius100)
+                    if (nReaLaius + nVeerisLaius + nSõnaLaius > nLaius100)
                     {
-                        JoondaRida(nReaAlgus, i, arrMASS, false, nLaius, bEsimeneRida, nSuum);
+                        JoondaRida(nReaAlgus, i, arrUUSRIDA, false, nLaius, bEsimeneRida, nSuum);
 
                         nReaLaius = nLoendiLaius;
                         nReaAlgus = i + 1;
@@ -197,15 +197,15 @@ namespace PDF_Builder.element
                 }
             }
 
-            JoondaRida(nReaAlgus, m_arrELEMENT.Count - 1, arrMASS, true, nLaius, bEsimeneRida, nSuum);
+            JoondaRida(nReaAlgus, m_arrELEMENT.Count - 1, arrUUSRIDA, true, nLaius, bEsimeneRida, nSuum);
 
             m_arrRIDA.Clear();
 
             // kas on lisamine või kohale kopeerimine
-            for (int i = 0; i < arrMASS.Count; i++)
+            for (int i = 0; i < arrUUSRIDA.Count; i++)
             {
-                arrRIDA.Insert(i + nJrk, arrMASS[i]);
-                m_arrRIDA.Add(arrMASS[i]);
+                arrRIDA.Insert(i + nJrk, arrUUSRIDA[i]);
+                m_arrRIDA.Add(arrUUSRIDA[i]);
             }
         }
         /// <summary>
@@ -289,8 +289,8 @@ namespace PDF_Builder.element
             if (m_LÕIK.m_JOONDUS == PARLÕIK.JOONDUS.RÖÖBITI && !bViimaneRida)
             {
                 // loetakse vahed 
-                int nVaheALLAdekkuv = nLaius - nReaPikkus;
-                if (nVaheALLAdekkuv > 0)
+                int nValge = nLaius - nReaPikkus;
+                if (nValge > 0)
                 {
                     // vahed: sõna sõnalt - loetakse vahed
                     int nVahesidKokku = 0;
@@ -324,12 +324,12 @@ namespace PDF_Builder.element
 
                                 if (nVahesidTehtud == nVahesidKokku)
                                 {
-                                    lELEMENT.m_cSuurus.Width += (nVaheALLAdekkuv - nSuurendatud);
+                                    lELEMENT.m_cSuurus.Width += (nValge - nSuurendatud);
                                 }
                                 else
                                 {
-                                    lELEMENT.m_cSuurus.Width += nVaheALLAdekkuv / nVahesidKokku;
-                                    nSuurendatud += nVaheALLAdekkuv / nVahesidKokku;
+                                    lELEMENT.m_cSuurus.Width += nValge / nVahesidKokku;
+                                    nSuurendatud += nValge / nVahesidKokku;
                                 }
                             }
                         }

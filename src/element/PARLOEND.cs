@@ -60,8 +60,8 @@ namespace PDF_Builder.element
         /// <param name="nSuum">suuruse astmetes</param>
         public void ArvutaSuurus(int nSuum)
         {
-            Bitmap btmp = new Bitmap(1, 1);
-            Graphics g = Graphics.FromImage(btmp);
+            Bitmap bm = new Bitmap(1, 1);
+            Graphics g = Graphics.FromImage(bm);
 
             m_lSuurus.m_cSuurus = new Size(0, 0);                              //vaikeseade - loendit ei ole
             m_lSuurus.m_cSuurus100 = new Size(0, 0);
@@ -95,7 +95,7 @@ namespace PDF_Builder.element
             }
 
             g.Dispose();
-            btmp.Dispose();
+            bm.Dispose();
         }
         
         #endregion //ArvutaSuurus
