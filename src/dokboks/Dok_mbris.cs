@@ -297,14 +297,14 @@ namespace PDF_Builder.dokboks
         {
             Size m_tempSize = this.ClientSize;
 
-            int m_nJoonlaudSuurus = m_cHoriJoonlaud.TooKõrgus();
+            int nJoonlaudSuurus = m_cHoriJoonlaud.TooKõrgus();
 
-            m_cHoriJoonlaud.SetBounds(m_nJoonlaudSuurus, 0, m_tempSize.Width - m_nJoonlaudSuurus, m_nJoonlaudSuurus);
-            m_cVertJoonlaud.SetBounds(0, m_nJoonlaudSuurus, m_nJoonlaudSuurus, m_tempSize.Height - m_nJoonlaudSuurus);
-            m_cVaade.SetBounds(m_nJoonlaudSuurus, m_nJoonlaudSuurus, m_tempSize.Width - (m_nJoonlaudSuurus + SystemInformation.VerticalScrollBarWidth), m_tempSize.Height - (m_nJoonlaudSuurus + SystemInformation.HorizontalScrollBarHeight));
+            m_cHoriJoonlaud.SetBounds(nJoonlaudSuurus, 0, m_tempSize.Width - nJoonlaudSuurus, nJoonlaudSuurus);
+            m_cVertJoonlaud.SetBounds(0, nJoonlaudSuurus, nJoonlaudSuurus, m_tempSize.Height - nJoonlaudSuurus);
+            m_cVaade.SetBounds(nJoonlaudSuurus, nJoonlaudSuurus, m_tempSize.Width - (nJoonlaudSuurus + SystemInformation.VerticalScrollBarWidth), m_tempSize.Height - (nJoonlaudSuurus + SystemInformation.HorizontalScrollBarHeight));
 
-            m_cHoriKerija.SetBounds(m_nJoonlaudSuurus, m_tempSize.Height - SystemInformation.HorizontalScrollBarHeight, m_tempSize.Width - (m_nJoonlaudSuurus + SystemInformation.VerticalScrollBarWidth), SystemInformation.HorizontalScrollBarHeight);
-            m_cVertKerija.SetBounds(m_tempSize.Width - SystemInformation.VerticalScrollBarWidth, m_nJoonlaudSuurus, SystemInformation.VerticalScrollBarWidth, m_tempSize.Height - (m_nJoonlaudSuurus + SystemInformation.HorizontalScrollBarHeight));
+            m_cHoriKerija.SetBounds(nJoonlaudSuurus, m_tempSize.Height - SystemInformation.HorizontalScrollBarHeight, m_tempSize.Width - (nJoonlaudSuurus + SystemInformation.VerticalScrollBarWidth), SystemInformation.HorizontalScrollBarHeight);
+            m_cVertKerija.SetBounds(m_tempSize.Width - SystemInformation.VerticalScrollBarWidth, nJoonlaudSuurus, SystemInformation.VerticalScrollBarWidth, m_tempSize.Height - (nJoonlaudSuurus + SystemInformation.HorizontalScrollBarHeight));
 
             if (m_cVaade.Width > 0 && m_cVaade.Height > 0)
             {
@@ -352,9 +352,9 @@ namespace PDF_Builder.dokboks
         {
             g.FillRectangle(SystemBrushes.AppWorkspace, m_cVaade.ClientRectangle);
 
-            int m_nKursor1 = (m_nKursor < m_nShiftKursor) ?
+            int nKursor1 = (m_nKursor < m_nShiftKursor) ?
                              m_nKursor : m_nShiftKursor;
-            int m_nKursor2 = (m_nKursor > m_nShiftKursor) ?
+            int nKursor2 = (m_nKursor > m_nShiftKursor) ?
                              m_nKursor : m_nShiftKursor;
 
             Rectangle m_tempRect = this.ClientRectangle;
@@ -465,7 +465,7 @@ namespace PDF_Builder.dokboks
                         (m_tempTextLineRect.Bottom >= m_tempRect.Bottom
                             && m_tempTextLineRect.Top <= m_tempRect.Bottom))
                     {
-                        bool m_bIsSelectedElement = false;
+                        bool bValitudElement = false;
 
                         for (int k = 0; k < m_tempTextLine.m_arrELEMENT.Count; k++)
                         {
@@ -482,10 +482,10 @@ namespace PDF_Builder.dokboks
                                 m_nEsiletõst = m_tempElement.m_nEsiletõst;
                             }
 
-                            m_bIsSelectedElement = false;
-                            if ((m_nElement >= m_nKursor1 && m_nElement < m_nKursor2))
+                            bValitudElement = false;
+                            if ((m_nElement >= nKursor1 && m_nElement < nKursor2))
                             {
-                                m_bIsSelectedElement = true;
+                                bValitudElement = true;
                             }
 
                             if (m_tempElement.GetType() == typeof(ELMÄRK))
@@ -496,7 +496,7 @@ namespace PDF_Builder.dokboks
                                                                     m_tempTextLine.m_fTõus,
                                                                     m_tempTextLine.m_nKõrgus,
                                                                     m_tempTextLine.m_nTekstiKõrgus,
-                                                                    m_bIsSelectedElement,
+                                                                    bValitudElement,
                                                                     m_tempFont);
                             }
                             else if (m_tempElement.GetType() == typeof(ELTÜHIK))
@@ -507,7 +507,7 @@ namespace PDF_Builder.dokboks
                                                                     m_tempTextLine.m_fTõus,
                                                                     m_tempTextLine.m_nKõrgus,
                                                                     m_tempTextLine.m_nTekstiKõrgus,
-                                                                    m_bIsSelectedElement);
+                                                                    bValitudElement);
                             }
                             else if (m_tempElement.GetType() == typeof(ELTAB))
                             {
@@ -517,7 +517,7 @@ namespace PDF_Builder.dokboks
                                                                     m_tempTextLine.m_fTõus,
                                                                     m_tempTextLine.m_nKõrgus,
                                                                     m_tempTextLine.m_nTekstiKõrgus,
-                                                                    m_bIsSelectedElement);
+                                                                    bValitudElement);
                             }
                             else if (m_tempElement.GetType() == typeof(ELENTER))
                             {
@@ -527,7 +527,7 @@ namespace PDF_Builder.dokboks
                                                                     m_tempTextLine.m_fTõus,
                                                                     m_tempTextLine.m_nKõrgus,
                                                                     m_tempTextLine.m_nTekstiKõrgus,
-                                                                    m_bIsSelectedElement);
+                                                                    bValitudElement);
                             }
                             else if (m_tempElement.GetType() == typeof(ELPILT))
                             {
@@ -535,7 +535,7 @@ namespace PDF_Builder.dokboks
                                                                     m_tempPoint,
                                                                     g,
                                                                     m_tempTextLine.m_nKõrgus,
-                                                                    m_bIsSelectedElement);
+                                                                    bValitudElement);
                             }
                             else if (m_tempElement.GetType() == typeof(ELTEKSTIBOKS))
                             {
@@ -543,7 +543,7 @@ namespace PDF_Builder.dokboks
                                                                         m_tempPoint,
                                                                         g,
                                                                         m_tempTextLine.m_nKõrgus,
-                                                                        m_bIsSelectedElement,
+                                                                        bValitudElement,
                                                                         m_nSuum,
                                                                         false);
                             }
@@ -553,7 +553,7 @@ namespace PDF_Builder.dokboks
                                                                     m_tempPoint,
                                                                     g,
                                                                     m_tempTextLine.m_nKõrgus,
-                                                                    m_bIsSelectedElement,
+                                                                    bValitudElement,
                                                                     m_nSuum,
                                                                     false);
                             }
@@ -563,7 +563,7 @@ namespace PDF_Builder.dokboks
                                                                         m_tempPoint,
                                                                         g,
                                                                         m_tempTextLine.m_nKõrgus,
-                                                                        m_bIsSelectedElement,
+                                                                        bValitudElement,
                                                                         m_nSuum,
                                                                         false);
                             }
@@ -650,71 +650,71 @@ namespace PDF_Builder.dokboks
                                     m_tempElement.GetType() == typeof(ELVALEM) ||
                                     m_tempElement.GetType() == typeof(ELTEKSTIBOKS))
                                 {
-                                    Rectangle m_tempRect9 =
+                                    Rectangle rRaam =
                                         new
                                         Rectangle(
                                                    m_tempElement.m_ptPositsioon.X + m_tempPoint.X - 1,
                                                    m_tempElement.m_ptPositsioon.Y + m_tempPoint.Y - 1,
                                                    m_tempElement.m_cSuurus.Width + 1,
                                                    m_tempElement.m_cSuurus.Height + 1);
-                                    m_tempRect9.Offset(0, m_tempTextLine.m_nKõrgus - m_tempElement.m_cSuurus.Height);
+                                    rRaam.Offset(0, m_tempTextLine.m_nKõrgus - m_tempElement.m_cSuurus.Height);
 
                                     float[] m_tempFloat = { 1, 1 };
                                     Pen m_tempPen = new Pen(Color.FromArgb(32, 32, 32), 1);
                                     m_tempPen.DashPattern = m_tempFloat;
 
-                                    g.DrawRectangle(m_tempPen, m_tempRect9);
+                                    g.DrawRectangle(m_tempPen, rRaam);
 
-                                    int nMeevrud = 9;
+                                    int nPidemeSuurus = 9;
 
-                                    Rectangle m_tempDrag1 = new Rectangle(m_tempRect9.Left - nMeevrud, m_tempRect9.Top - nMeevrud, nMeevrud, nMeevrud);
-                                    Rectangle m_tempDrag2 = new Rectangle(m_tempRect9.Right, m_tempRect9.Top - nMeevrud, nMeevrud, nMeevrud);
-                                    Rectangle m_tempDrag3 = new Rectangle(m_tempRect9.Right, m_tempRect9.Bottom, nMeevrud, nMeevrud);
-                                    Rectangle m_tempDrag4 = new Rectangle(m_tempRect9.Left - nMeevrud, m_tempRect9.Bottom, nMeevrud, nMeevrud);
+                                    Rectangle rPideÜlaVasak = new Rectangle(rRaam.Left - nPidemeSuurus, rRaam.Top - nPidemeSuurus, nPidemeSuurus, nPidemeSuurus);
+                                    Rectangle rPideÜlaParem = new Rectangle(rRaam.Right, rRaam.Top - nPidemeSuurus, nPidemeSuurus, nPidemeSuurus);
+                                    Rectangle rPideAlaParem = new Rectangle(rRaam.Right, rRaam.Bottom, nPidemeSuurus, nPidemeSuurus);
+                                    Rectangle rPideAlaVasak = new Rectangle(rRaam.Left - nPidemeSuurus, rRaam.Bottom, nPidemeSuurus, nPidemeSuurus);
 
-                                    Rectangle m_tempDrag5 = Rectangle.Empty;
-                                    Rectangle m_tempDrag6 = Rectangle.Empty;
-                                    Rectangle m_tempDrag7 = Rectangle.Empty;
-                                    Rectangle m_tempDrag8 = Rectangle.Empty;
+                                    Rectangle rPideÜla = Rectangle.Empty;
+                                    Rectangle rPideParem = Rectangle.Empty;
+                                    Rectangle rPideAla = Rectangle.Empty;
+                                    Rectangle rPideVasak = Rectangle.Empty;
 
-                                    if (m_tempRect9.Width - (2 * nMeevrud + 12) >= 0)
+                                    if (rRaam.Width - (2 * nPidemeSuurus + 12) >= 0)
                                     {
-                                        m_tempDrag5 = new Rectangle(m_tempRect9.Left + ((m_tempRect9.Width - nMeevrud) / 2), m_tempRect9.Top - nMeevrud, nMeevrud, nMeevrud);
-                                        m_tempDrag7 = new Rectangle(m_tempRect9.Left + ((m_tempRect9.Width - nMeevrud) / 2), m_tempRect9.Bottom, nMeevrud, nMeevrud);
+                                        rPideÜla = new Rectangle(rRaam.Left + ((rRaam.Width - nPidemeSuurus) / 2), rRaam.Top - nPidemeSuurus, nPidemeSuurus, nPidemeSuurus);
+                                        rPideAla = new Rectangle(rRaam.Left + ((rRaam.Width - nPidemeSuurus) / 2), rRaam.Bottom, nPidemeSuurus, nPidemeSuurus);
                                     }
-                                    if (m_tempRect9.Height - (2 * nMeevrud + 12) >= 0)
+                                    if (rRaam.Height - (2 * nPidemeSuurus + 12) >= 0)
                                     {
-                                        m_tempDrag6 = new Rectangle(m_tempRect9.Right, m_tempRect9.Top + ((m_tempRect9.Height - nMeevrud) / 2), nMeevrud, nMeevrud);
-                                        m_tempDrag8 = new Rectangle(m_tempRect9.Left - nMeevrud, m_tempRect9.Top + ((m_tempRect9.Height - nMeevrud) / 2), nMeevrud, nMeevrud);
+                                        rPideParem = new Rectangle(rRaam.Right, rRaam.Top + ((rRaam.Height - nPidemeSuurus) / 2), nPidemeSuurus, nPidemeSuurus);
+                                        rPideVasak = new Rectangle(rRaam.Left - nPidemeSuurus, rRaam.Top + ((rRaam.Height - nPidemeSuurus) / 2), nPidemeSuurus, nPidemeSuurus);
                                     }
 
-                                    g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), m_tempDrag1);
-                                    g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), m_tempDrag1);
-                                    g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), m_tempDrag2);
-                                    g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), m_tempDrag2);
-                                    g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), m_tempDrag3);
-                                    g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), m_tempDrag3);
-                                    g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), m_tempDrag4);
-                                    g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), m_tempDrag4);
-                                    if (m_tempDrag5 != Rectangle.Empty)
+                                    g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), rPideÜlaVasak);
+                                    g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), rPideÜlaVasak);
+                                    g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), rPideÜlaParem);
+                                    g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), rPideÜlaParem);
+                                    g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), rPideAlaParem);
+                                    g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), rPideAlaParem);
+                                    g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), rPideAlaVasak);
+                                    g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), rPideAlaVasak);
+                                    if (rPideÜla != Rectangle.Empty)
                                     {
-                                        g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), m_tempDrag5);
-                                        g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), m_tempDrag5);
+                                        g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), rPideÜla);
+                                        g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), rPideÜla);
                                     }
-                                    if (m_tempDrag6 != Rectangle.Empty)
+                                    if (rPideParem != Rectangle.Empty)
                                     {
-                                        g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), m_tempDrag6);
-                                        g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), m_tempDrag6);
+                                        g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), rPideParem);
+                                        g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), rPideParem);
                                     }
-                                    if (m_tempDrag7 != Rectangle.Empty)
+                                    if (rPideAla != Rectangle.Empty)
                                     {
-                                        g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), m_tempDrag7);
-                                        g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), m_tempDrag7);
+                                        g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), rPideAla);
+                                        g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), rPideAla);
                                     }
-                                    if (m_tempDrag8 != Rectangle.Empty)
+                                    if (rPideVasak != Rectangle.Empty)
                                     {
-                                        g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), m_tempDrag8);
-                                        g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), m_tempDrag8);
+                                        g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), rPideVasak);
+                                        g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), rPideVasak);
                                     }
                                 }
                                 else
@@ -770,9 +770,9 @@ namespace PDF_Builder.dokboks
         {
             g.FillRectangle(SystemBrushes.Window, m_cVaade.ClientRectangle);
 
-            int m_nKursor1 = (m_nKursor < m_nShiftKursor) ?
+            int nKursor1 = (m_nKursor < m_nShiftKursor) ?
                              m_nKursor : m_nShiftKursor;
-            int m_nKursor2 = (m_nKursor > m_nShiftKursor) ?
+            int nKursor2 = (m_nKursor > m_nShiftKursor) ?
                              m_nKursor : m_nShiftKursor;
 
             Rectangle m_tempRect = this.ClientRectangle;
@@ -863,7 +863,7 @@ namespace PDF_Builder.dokboks
                         (m_tempTextLineRect.Bottom >= m_tempRect.Bottom
                             && m_tempTextLineRect.Top <= m_tempRect.Bottom))
                     {
-                        bool m_bIsSelectedElement = false;
+                        bool bValitudElement = false;
 
                         for (int k = 0; k < m_tempTextLine.m_arrELEMENT.Count; k++)
                         {
@@ -880,10 +880,10 @@ namespace PDF_Builder.dokboks
                                 m_nEsiletõst = m_tempElement.m_nEsiletõst;
                             }
 
-                            m_bIsSelectedElement = false;
-                            if ((m_nElement >= m_nKursor1 && m_nElement < m_nKursor2))
+                            bValitudElement = false;
+                            if ((m_nElement >= nKursor1 && m_nElement < nKursor2))
                             {
-                                m_bIsSelectedElement = true;
+                                bValitudElement = true;
                             }
 
                             if (m_tempElement.GetType() == typeof(ELMÄRK))
@@ -894,7 +894,7 @@ namespace PDF_Builder.dokboks
                                                                     m_tempTextLine.m_fTõus,
                                                                     m_tempTextLine.m_nKõrgus,
                                                                     m_tempTextLine.m_nTekstiKõrgus,
-                                                                    m_bIsSelectedElement,
+                                                                    bValitudElement,
                                                                     m_tempFont);
                             }
                             else if (m_tempElement.GetType() == typeof(ELTÜHIK))
@@ -905,7 +905,7 @@ namespace PDF_Builder.dokboks
                                                                     m_tempTextLine.m_fTõus,
                                                                     m_tempTextLine.m_nKõrgus,
                                                                     m_tempTextLine.m_nTekstiKõrgus,
-                                                                    m_bIsSelectedElement);
+                                                                    bValitudElement);
                             }
                             else if (m_tempElement.GetType() == typeof(ELTAB))
                             {
@@ -915,7 +915,7 @@ namespace PDF_Builder.dokboks
                                                                     m_tempTextLine.m_fTõus,
                                                                     m_tempTextLine.m_nKõrgus,
                                                                     m_tempTextLine.m_nTekstiKõrgus,
-                                                                    m_bIsSelectedElement);
+                                                                    bValitudElement);
                             }
                             else if (m_tempElement.GetType() == typeof(ELENTER))
                             {
@@ -925,7 +925,7 @@ namespace PDF_Builder.dokboks
                                                                     m_tempTextLine.m_fTõus,
                                                                     m_tempTextLine.m_nKõrgus,
                                                                     m_tempTextLine.m_nTekstiKõrgus,
-                                                                    m_bIsSelectedElement);
+                                                                    bValitudElement);
                             }
                             else if (m_tempElement.GetType() == typeof(ELPILT))
                             {
@@ -933,7 +933,7 @@ namespace PDF_Builder.dokboks
                                                                     m_tempPoint,
                                                                     g,
                                                                     m_tempTextLine.m_nKõrgus,
-                                                                    m_bIsSelectedElement);
+                                                                    bValitudElement);
                             }
                             else if (m_tempElement.GetType() == typeof(ELTEKSTIBOKS))
                             {
@@ -941,7 +941,7 @@ namespace PDF_Builder.dokboks
                                                                         m_tempPoint,
                                                                         g,
                                                                         m_tempTextLine.m_nKõrgus,
-                                                                        m_bIsSelectedElement,
+                                                                        bValitudElement,
                                                                         m_nSuum,
                                                                         false);
                             }
@@ -951,7 +951,7 @@ namespace PDF_Builder.dokboks
                                                                     m_tempPoint,
                                                                     g,
                                                                     m_tempTextLine.m_nKõrgus,
-                                                                    m_bIsSelectedElement,
+                                                                    bValitudElement,
                                                                     m_nSuum,
                                                                     false);
                             }
@@ -961,7 +961,7 @@ namespace PDF_Builder.dokboks
                                                                         m_tempPoint,
                                                                         g,
                                                                         m_tempTextLine.m_nKõrgus,
-                                                                        m_bIsSelectedElement,
+                                                                        bValitudElement,
                                                                         m_nSuum,
                                                                         false);
                             }
@@ -1021,71 +1021,71 @@ namespace PDF_Builder.dokboks
                                     m_tempElement.GetType() == typeof(ELVALEM) ||
                                     m_tempElement.GetType() == typeof(ELTEKSTIBOKS))
                                 {
-                                    Rectangle m_tempRect9 =
+                                    Rectangle rRaam =
                                         new
                                         Rectangle(
                                                    m_tempElement.m_ptPositsioon.X + m_tempPoint.X - 1,
                                                    m_tempElement.m_ptPositsioon.Y + m_tempPoint.Y - 1,
                                                    m_tempElement.m_cSuurus.Width + 1,
                                                    m_tempElement.m_cSuurus.Height + 1);
-                                    m_tempRect9.Offset(0, m_tempTextLine.m_nKõrgus - m_tempElement.m_cSuurus.Height);
+                                    rRaam.Offset(0, m_tempTextLine.m_nKõrgus - m_tempElement.m_cSuurus.Height);
 
                                     float[] m_tempFloat = { 1, 1 };
                                     Pen m_tempPen = new Pen(Color.FromArgb(32, 32, 32), 1);
                                     m_tempPen.DashPattern = m_tempFloat;
 
-                                    g.DrawRectangle(m_tempPen, m_tempRect9);
+                                    g.DrawRectangle(m_tempPen, rRaam);
 
-                                    int nMeevrud = 9;
+                                    int nPidemeSuurus = 9;
 
-                                    Rectangle m_tempDrag1 = new Rectangle(m_tempRect9.Left - nMeevrud, m_tempRect9.Top - nMeevrud, nMeevrud, nMeevrud);
-                                    Rectangle m_tempDrag2 = new Rectangle(m_tempRect9.Right, m_tempRect9.Top - nMeevrud, nMeevrud, nMeevrud);
-                                    Rectangle m_tempDrag3 = new Rectangle(m_tempRect9.Right, m_tempRect9.Bottom, nMeevrud, nMeevrud);
-                                    Rectangle m_tempDrag4 = new Rectangle(m_tempRect9.Left - nMeevrud, m_tempRect9.Bottom, nMeevrud, nMeevrud);
+                                    Rectangle rPideÜlaVasak = new Rectangle(rRaam.Left - nPidemeSuurus, rRaam.Top - nPidemeSuurus, nPidemeSuurus, nPidemeSuurus);
+                                    Rectangle rPideÜlaParem = new Rectangle(rRaam.Right, rRaam.Top - nPidemeSuurus, nPidemeSuurus, nPidemeSuurus);
+                                    Rectangle rPideAlaParem = new Rectangle(rRaam.Right, rRaam.Bottom, nPidemeSuurus, nPidemeSuurus);
+                                    Rectangle rPideAlaVasak = new Rectangle(rRaam.Left - nPidemeSuurus, rRaam.Bottom, nPidemeSuurus, nPidemeSuurus);
 
-                                    Rectangle m_tempDrag5 = Rectangle.Empty;
-                                    Rectangle m_tempDrag6 = Rectangle.Empty;
-                                    Rectangle m_tempDrag7 = Rectangle.Empty;
-                                    Rectangle m_tempDrag8 = Rectangle.Empty;
+                                    Rectangle rPideÜla = Rectangle.Empty;
+                                    Rectangle rPideParem = Rectangle.Empty;
+                                    Rectangle rPideAla = Rectangle.Empty;
+                                    Rectangle rPideVasak = Rectangle.Empty;
 
-                                    if (m_tempRect9.Width - (2 * nMeevrud + 12) >= 0)
+                                    if (rRaam.Width - (2 * nPidemeSuurus + 12) >= 0)
                                     {
-                                        m_tempDrag5 = new Rectangle(m_tempRect9.Left + ((m_tempRect9.Width - nMeevrud) / 2), m_tempRect9.Top - nMeevrud, nMeevrud, nMeevrud);
-                                        m_tempDrag7 = new Rectangle(m_tempRect9.Left + ((m_tempRect9.Width - nMeevrud) / 2), m_tempRect9.Bottom, nMeevrud, nMeevrud);
+                                        rPideÜla = new Rectangle(rRaam.Left + ((rRaam.Width - nPidemeSuurus) / 2), rRaam.Top - nPidemeSuurus, nPidemeSuurus, nPidemeSuurus);
+                                        rPideAla = new Rectangle(rRaam.Left + ((rRaam.Width - nPidemeSuurus) / 2), rRaam.Bottom, nPidemeSuurus, nPidemeSuurus);
                                     }
-                                    if (m_tempRect9.Height - (2 * nMeevrud + 12) >= 0)
+                                    if (rRaam.Height - (2 * nPidemeSuurus + 12) >= 0)
                                     {
-                                        m_tempDrag6 = new Rectangle(m_tempRect9.Right, m_tempRect9.Top + ((m_tempRect9.Height - nMeevrud) / 2), nMeevrud, nMeevrud);
-                                        m_tempDrag8 = new Rectangle(m_tempRect9.Left - nMeevrud, m_tempRect9.Top + ((m_tempRect9.Height - nMeevrud) / 2), nMeevrud, nMeevrud);
+                                        rPideParem = new Rectangle(rRaam.Right, rRaam.Top + ((rRaam.Height - nPidemeSuurus) / 2), nPidemeSuurus, nPidemeSuurus);
+                                        rPideVasak = new Rectangle(rRaam.Left - nPidemeSuurus, rRaam.Top + ((rRaam.Height - nPidemeSuurus) / 2), nPidemeSuurus, nPidemeSuurus);
                                     }
 
-                                    g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), m_tempDrag1);
-                                    g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), m_tempDrag1);
-                                    g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), m_tempDrag2);
-                                    g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), m_tempDrag2);
-                                    g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), m_tempDrag3);
-                                    g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), m_tempDrag3);
-                                    g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), m_tempDrag4);
-                                    g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), m_tempDrag4);
-                                    if (m_tempDrag5 != Rectangle.Empty)
+                                    g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), rPideÜlaVasak);
+                                    g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), rPideÜlaVasak);
+                                    g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), rPideÜlaParem);
+                                    g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), rPideÜlaParem);
+                                    g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), rPideAlaParem);
+                                    g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), rPideAlaParem);
+                                    g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), rPideAlaVasak);
+                                    g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), rPideAlaVasak);
+                                    if (rPideÜla != Rectangle.Empty)
                                     {
-                                        g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), m_tempDrag5);
-                                        g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), m_tempDrag5);
+                                        g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), rPideÜla);
+                                        g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), rPideÜla);
                                     }
-                                    if (m_tempDrag6 != Rectangle.Empty)
+                                    if (rPideParem != Rectangle.Empty)
                                     {
-                                        g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), m_tempDrag6);
-                                        g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), m_tempDrag6);
+                                        g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), rPideParem);
+                                        g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), rPideParem);
                                     }
-                                    if (m_tempDrag7 != Rectangle.Empty)
+                                    if (rPideAla != Rectangle.Empty)
                                     {
-                                        g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), m_tempDrag7);
-                                        g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), m_tempDrag7);
+                                        g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), rPideAla);
+                                        g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), rPideAla);
                                     }
-                                    if (m_tempDrag8 != Rectangle.Empty)
+                                    if (rPideVasak != Rectangle.Empty)
                                     {
-                                        g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), m_tempDrag8);
-                                        g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), m_tempDrag8);
+                                        g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), rPideVasak);
+                                        g.DrawRectangle(new Pen(Color.FromArgb(32, 32, 32)), rPideVasak);
                                     }
                                 }
                                 else
@@ -1155,9 +1155,9 @@ namespace PDF_Builder.dokboks
             if (bMuutus)
                 m_bSalvestatud = false;
 
-            int m_nLeheLaius = m_LEHT.m_mLaius.TooMõõt(m_nSuum);
+            int nLeheLaius = m_LEHT.m_mLaius.TooMõõt(m_nSuum);
 
-            m_nX0punkt = (this.ClientSize.Width - m_nLeheLaius) / 2;
+            m_nX0punkt = (this.ClientSize.Width - nLeheLaius) / 2;
             if (m_nX0punkt < 10 * m_nSuum / 100)
                 m_nX0punkt = 10 * m_nSuum / 100;
 
@@ -1172,9 +1172,9 @@ namespace PDF_Builder.dokboks
             int m_nKElement = 0;
             int m_nPosY = m_nLeheNiheÜlevalt + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
             int m_nKõrgus = 0;
-            int m_nKlõik = 0;
-            int m_nKtextLine = 0;
-            int m_nKpage = 1;
+            int nLõik = 0;
+            int nRida = 0;
+            int nLeht = 1;
 
             Rectangle m_tempPage = new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), m_nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum));
             m_arrLEHTPOSITSIOON.Add(m_tempPage);
@@ -1183,13 +1183,13 @@ namespace PDF_Builder.dokboks
             {
                 LÕIK m_tempParagraph = m_arrLÕIK[i];
 
-                m_tempParagraph.m_nLoendur = m_nKlõik;
+                m_tempParagraph.m_nLoendur = nLõik;
 
                 m_nKõrgus += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(100);
                 if (m_nKõrgus > m_LEHT.TooKõrgus(100))
                 {
-                    m_nKpage++;
-                    m_nPosY = m_nLeheNiheÜlevalt + (m_nKpage - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
+                    nLeht++;
+                    m_nPosY = m_nLeheNiheÜlevalt + (nLeht - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
                     m_nKõrgus = 0;
 
                     m_tempPage = new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), m_nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum));
@@ -1204,8 +1204,8 @@ namespace PDF_Builder.dokboks
 
                     if (m_nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100) > m_LEHT.TooKõrgus(100))
                     {
-                        m_nKpage++;
-                        m_nPosY = m_nLeheNiheÜlevalt + (m_nKpage - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
+                        nLeht++;
+                        m_nPosY = m_nLeheNiheÜlevalt + (nLeht - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
                         m_nKõrgus = 0;
 
                         m_tempPage = new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), m_nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum));
@@ -1240,8 +1240,8 @@ namespace PDF_Builder.dokboks
                         m_tempElementPosition.m_rElementKogu = m_tempSelectionRect;
                         m_tempElementPosition.m_ELEMENT = m_tempElement;
                         m_tempElementPosition.m_nVeerg = k;
-                        m_tempElementPosition.m_nRida = m_nKtextLine;
-                        m_tempElementPosition.m_nLehekülg = m_nKpage;
+                        m_tempElementPosition.m_nRida = nRida;
+                        m_tempElementPosition.m_nLehekülg = nLeht;
                         m_tempElementPosition.m_nLeht = m_arrLEHTPOSITSIOON.Count - 1;
 
                         m_arrEPOSITSIOON.Add(m_tempElementPosition);
@@ -1252,14 +1252,14 @@ namespace PDF_Builder.dokboks
                     m_nPosY = m_nPosY + m_tempTextLine.m_nKõrgus + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus);
                     m_nKõrgus = m_nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100);
 
-                    m_nKtextLine++;
+                    nRida++;
                 }
 
                 m_nKõrgus += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(100);
                 if (m_nKõrgus > m_LEHT.TooKõrgus(100))
                 {
-                    m_nKpage++;
-                    m_nPosY = m_nLeheNiheÜlevalt + (m_nKpage - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
+                    nLeht++;
+                    m_nPosY = m_nLeheNiheÜlevalt + (nLeht - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
                     m_nKõrgus = 0;
 
                     m_tempPage = new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), m_nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum));
@@ -1268,7 +1268,7 @@ namespace PDF_Builder.dokboks
                 else
                     m_nPosY += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(m_nSuum);
 
-                m_nKlõik++;
+                nLõik++;
             }
 
             MÕÕT m_tempVasakpoole = new MÕÕT();
@@ -1322,8 +1322,8 @@ namespace PDF_Builder.dokboks
             m_cRaam.VõimetusMenüü(m_tempKursor.m_ELEMENT, m_MÕÕTÜHIK, m_VAADE);
             m_cRaam.OlekuribaMuutus(m_tempKursor);
 
-            Size m_tempSize2 = new Size(m_nLeheLaius + (int)(60 * (float)m_nSuum / 100),
-            m_nLeheNiheÜlevalt + (m_nKpage * m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + (m_nKpage * m_nLehtedeVahe)));
+            Size m_tempSize2 = new Size(nLeheLaius + (int)(60 * (float)m_nSuum / 100),
+            m_nLeheNiheÜlevalt + (nLeht * m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + (nLeht * m_nLehtedeVahe)));
 
             Rectangle m_tempRect2 = m_arrEPOSITSIOON[m_nKursor].m_rElementKoguReaga;
 
@@ -1404,22 +1404,22 @@ namespace PDF_Builder.dokboks
             int m_nKElement = 0;
             int m_nPosY = 0;
             int m_nKõrgus = 0;
-            int m_nKlõik = 0;
-            int m_nKtextLine = 0;
-            int m_nKpage = 1;
+            int nLõik = 0;
+            int nRida = 0;
+            int nLeht = 1;
 
             for (int i = 0; i < m_arrLÕIK.Count; i++)
             {
                 LÕIK m_tempParagraph = m_arrLÕIK[i];
 
-                m_tempParagraph.m_nLoendur = m_nKlõik;
+                m_tempParagraph.m_nLoendur = nLõik;
 
                 m_nPosY += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(m_nSuum);
                 m_nKõrgus += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(100);
 
                 if (m_nKõrgus > m_LEHT.TooKõrgus(100))
                 {
-                    m_nKpage++;
+                    nLeht++;
                     m_nKõrgus = 0;
                 }
 
@@ -1429,7 +1429,7 @@ namespace PDF_Builder.dokboks
 
                     if (m_nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100) > m_LEHT.TooKõrgus(100))
                     {
-                        m_nKpage++;
+                        nLeht++;
                         m_nKõrgus = 0;
                     }
 
@@ -1464,8 +1464,8 @@ namespace PDF_Builder.dokboks
                         m_tempElementPosition.m_rElementKogu = m_tempSelectionRect;
                         m_tempElementPosition.m_ELEMENT = m_tempElement;
                         m_tempElementPosition.m_nVeerg = k;
-                        m_tempElementPosition.m_nRida = m_nKtextLine;
-                        m_tempElementPosition.m_nLehekülg = m_nKpage;
+                        m_tempElementPosition.m_nRida = nRida;
+                        m_tempElementPosition.m_nLehekülg = nLeht;
 
                         m_arrEPOSITSIOON.Add(m_tempElementPosition);
 
@@ -1475,7 +1475,7 @@ namespace PDF_Builder.dokboks
                     m_nPosY = m_nPosY + m_tempTextLine.m_nKõrgus + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus);
                     m_nKõrgus = m_nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100);
 
-                    m_nKtextLine++;
+                    nRida++;
                 }
 
                 m_nPosY += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(m_nSuum);
@@ -1483,11 +1483,11 @@ namespace PDF_Builder.dokboks
 
                 if (m_nKõrgus > m_LEHT.TooKõrgus(100))
                 {
-                    m_nKpage++;
+                    nLeht++;
                     m_nKõrgus = 0;
                 }
 
-                m_nKlõik++;
+                nLõik++;
             }
 
             MÕÕT m_tempVasakpoole = new MÕÕT();
@@ -1696,18 +1696,18 @@ namespace PDF_Builder.dokboks
 
         private bool KustutaValitudElemendid()
         {
-            int m_nKursor1 = (m_nKursor < m_nShiftKursor) ?
+            int nKursor1 = (m_nKursor < m_nShiftKursor) ?
                              m_nKursor : m_nShiftKursor;
-            int m_nKursor2 = (m_nKursor > m_nShiftKursor) ?
+            int nKursor2 = (m_nKursor > m_nShiftKursor) ?
                              m_nKursor : m_nShiftKursor;
-            if (m_nKursor1 != m_nKursor2)
+            if (nKursor1 != nKursor2)
             {
-                for (int i = m_nKursor1; i < m_nKursor2; i++)
+                for (int i = nKursor1; i < nKursor2; i++)
                 {
-                    this.KustutaElement(m_nKursor1);
+                    this.KustutaElement(nKursor1);
                 }
                 this.ReastaElemendid();
-                m_nKursor = m_nKursor1;
+                m_nKursor = nKursor1;
                 m_nShiftKursor = m_nKursor;
                 this.Värskenda(true, false, false, true);
                 return true;
@@ -1737,21 +1737,21 @@ namespace PDF_Builder.dokboks
                                 LÕIK m_tempParagraph2 = m_arrLÕIK[i + 1];
                                 m_tempParagraph.m_arrELEMENT.AddRange(m_tempParagraph2.m_arrELEMENT.GetRange(0, m_tempParagraph2.m_arrELEMENT.Count));
 
-                                bool m_bDel;
+                                bool bKustuta;
                                 do
                                 {
-                                    m_bDel = false;
+                                    bKustuta = false;
                                     for (int k = 0; k < m_arrRIDA.Count; k++)
                                     {
                                         if (m_arrRIDA[k].m_Lõik == m_tempParagraph2)
                                         {
                                             m_arrRIDA.RemoveAt(k);
-                                            m_bDel = true;
+                                            bKustuta = true;
                                             break;
                                         }
                                     }
                                 }
-                                while (m_bDel);
+                                while (bKustuta);
 
                                 m_arrLÕIK.RemoveAt(i + 1);
 
@@ -1860,17 +1860,17 @@ namespace PDF_Builder.dokboks
                         else
                         {
                             int m_nKElement = 0;
-                            int m_nFirstIndex;
+                            int nEsimeneIndeks;
                             for (int i = 0; i < m_arrRIDA.Count; i++)
                             {
                                 PARRIDA m_tempTextLine = m_arrRIDA[i];
-                                m_nFirstIndex = m_nKElement;
+                                nEsimeneIndeks = m_nKElement;
                                 for (int j = 0; j < m_tempTextLine.m_arrELEMENT.Count; j++)
                                 {
                                     ELEMENT m_tempElement = m_tempTextLine.m_arrELEMENT[j];
                                     if (m_nKElement == m_nKursor)
                                     {
-                                        m_nKursor = m_nFirstIndex;
+                                        m_nKursor = nEsimeneIndeks;
                                         this.Värskenda(true, false, bShiftAll, false);
                                         return;
                                     }
@@ -1890,17 +1890,17 @@ namespace PDF_Builder.dokboks
                         else
                         {
                             int m_nKElement = 0;
-                            int m_nFirstIndex;
+                            int nEsimeneIndeks;
                             for (int i = 0; i < m_arrRIDA.Count; i++)
                             {
                                 PARRIDA m_tempTextLine = m_arrRIDA[i];
-                                m_nFirstIndex = m_nKElement;
+                                nEsimeneIndeks = m_nKElement;
                                 for (int j = 0; j < m_tempTextLine.m_arrELEMENT.Count; j++)
                                 {
                                     ELEMENT m_tempElement = m_tempTextLine.m_arrELEMENT[j];
                                     if (m_nKElement == m_nKursor)
                                     {
-                                        m_nKursor = m_nFirstIndex + (m_tempTextLine.m_arrELEMENT.Count - 1);
+                                        m_nKursor = nEsimeneIndeks + (m_tempTextLine.m_arrELEMENT.Count - 1);
                                         this.Värskenda(true, false, bShiftAll, false);
                                         return;
                                     }
@@ -2340,65 +2340,65 @@ namespace PDF_Builder.dokboks
                         m_tempElement.GetType() == typeof(ELVALEM) ||
                         m_tempElement.GetType() == typeof(ELTEKSTIBOKS))
                     {
-                        Rectangle m_tempRect9 = m_arrEPOSITSIOON[m_nKursor].m_rElementKogu;
+                        Rectangle rRaam = m_arrEPOSITSIOON[m_nKursor].m_rElementKogu;
 
-                        int nMeevrud = 9;
+                        int nPidemeSuurus = 9;
 
-                        Rectangle m_tempDrag1 = new Rectangle(m_tempRect9.Left - nMeevrud, m_tempRect9.Top - nMeevrud, nMeevrud, nMeevrud);
-                        Rectangle m_tempDrag2 = new Rectangle(m_tempRect9.Right, m_tempRect9.Top - nMeevrud, nMeevrud, nMeevrud);
-                        Rectangle m_tempDrag3 = new Rectangle(m_tempRect9.Right, m_tempRect9.Bottom, nMeevrud, nMeevrud);
-                        Rectangle m_tempDrag4 = new Rectangle(m_tempRect9.Left - nMeevrud, m_tempRect9.Bottom, nMeevrud, nMeevrud);
+                        Rectangle rPideÜlaVasak = new Rectangle(rRaam.Left - nPidemeSuurus, rRaam.Top - nPidemeSuurus, nPidemeSuurus, nPidemeSuurus);
+                        Rectangle rPideÜlaParem = new Rectangle(rRaam.Right, rRaam.Top - nPidemeSuurus, nPidemeSuurus, nPidemeSuurus);
+                        Rectangle rPideAlaParem = new Rectangle(rRaam.Right, rRaam.Bottom, nPidemeSuurus, nPidemeSuurus);
+                        Rectangle rPideAlaVasak = new Rectangle(rRaam.Left - nPidemeSuurus, rRaam.Bottom, nPidemeSuurus, nPidemeSuurus);
 
-                        Rectangle m_tempDrag5 = Rectangle.Empty;
-                        Rectangle m_tempDrag6 = Rectangle.Empty;
-                        Rectangle m_tempDrag7 = Rectangle.Empty;
-                        Rectangle m_tempDrag8 = Rectangle.Empty;
+                        Rectangle rPideÜla = Rectangle.Empty;
+                        Rectangle rPideParem = Rectangle.Empty;
+                        Rectangle rPideAla = Rectangle.Empty;
+                        Rectangle rPideVasak = Rectangle.Empty;
 
-                        if (m_tempRect9.Width - (2 * nMeevrud + 12) >= 0)
+                        if (rRaam.Width - (2 * nPidemeSuurus + 12) >= 0)
                         {
-                            m_tempDrag5 = new Rectangle(m_tempRect9.Left + ((m_tempRect9.Width - nMeevrud) / 2), m_tempRect9.Top - nMeevrud, nMeevrud, nMeevrud);
-                            m_tempDrag7 = new Rectangle(m_tempRect9.Left + ((m_tempRect9.Width - nMeevrud) / 2), m_tempRect9.Bottom, nMeevrud, nMeevrud);
+                            rPideÜla = new Rectangle(rRaam.Left + ((rRaam.Width - nPidemeSuurus) / 2), rRaam.Top - nPidemeSuurus, nPidemeSuurus, nPidemeSuurus);
+                            rPideAla = new Rectangle(rRaam.Left + ((rRaam.Width - nPidemeSuurus) / 2), rRaam.Bottom, nPidemeSuurus, nPidemeSuurus);
                         }
-                        if (m_tempRect9.Height - (2 * nMeevrud + 12) >= 0)
+                        if (rRaam.Height - (2 * nPidemeSuurus + 12) >= 0)
                         {
-                            m_tempDrag6 = new Rectangle(m_tempRect9.Right, m_tempRect9.Top + ((m_tempRect9.Height - nMeevrud) / 2), nMeevrud, nMeevrud);
-                            m_tempDrag8 = new Rectangle(m_tempRect9.Left - nMeevrud, m_tempRect9.Top + ((m_tempRect9.Height - nMeevrud) / 2), nMeevrud, nMeevrud);
+                            rPideParem = new Rectangle(rRaam.Right, rRaam.Top + ((rRaam.Height - nPidemeSuurus) / 2), nPidemeSuurus, nPidemeSuurus);
+                            rPideVasak = new Rectangle(rRaam.Left - nPidemeSuurus, rRaam.Top + ((rRaam.Height - nPidemeSuurus) / 2), nPidemeSuurus, nPidemeSuurus);
                         }
 
                         Point m_tempClickPoint = e.Location;
                         m_tempClickPoint.Offset(m_cHoriKerija.Value, m_cVertKerija.Value);
                         int nDrag = 0;
-                        if (m_tempDrag1.Contains(m_tempClickPoint))
+                        if (rPideÜlaVasak.Contains(m_tempClickPoint))
                             nDrag = 1;
-                        else if (m_tempDrag2.Contains(m_tempClickPoint))
+                        else if (rPideÜlaParem.Contains(m_tempClickPoint))
                             nDrag = 3;
-                        else if (m_tempDrag3.Contains(m_tempClickPoint))
+                        else if (rPideAlaParem.Contains(m_tempClickPoint))
                             nDrag = 5;
-                        else if (m_tempDrag4.Contains(m_tempClickPoint))
+                        else if (rPideAlaVasak.Contains(m_tempClickPoint))
                             nDrag = 7;
-                        else if (m_tempDrag5 != Rectangle.Empty && m_tempDrag5.Contains(m_tempClickPoint))
+                        else if (rPideÜla != Rectangle.Empty && rPideÜla.Contains(m_tempClickPoint))
                             nDrag = 2;
-                        else if (m_tempDrag6 != Rectangle.Empty && m_tempDrag6.Contains(m_tempClickPoint))
+                        else if (rPideParem != Rectangle.Empty && rPideParem.Contains(m_tempClickPoint))
                             nDrag = 4;
-                        else if (m_tempDrag7 != Rectangle.Empty && m_tempDrag7.Contains(m_tempClickPoint))
+                        else if (rPideAla != Rectangle.Empty && rPideAla.Contains(m_tempClickPoint))
                             nDrag = 6;
-                        else if (m_tempDrag8 != Rectangle.Empty && m_tempDrag8.Contains(m_tempClickPoint))
+                        else if (rPideVasak != Rectangle.Empty && rPideVasak.Contains(m_tempClickPoint))
                             nDrag = 8;
 
                         if (nDrag != 0)
                         {
                             m_nVedaja = nDrag; // (1=NW, 2=N, 3=NE, 4=E, 5=SE, 6=S, 7=SW, 8=W)
                             m_ptVedaja = m_tempClickPoint;
-                            m_rVedaja = m_tempRect9;
-                            m_rUusVedaja = m_tempRect9;
+                            m_rVedaja = rRaam;
+                            m_rUusVedaja = rRaam;
                             return;
                         }
                     }
                 }
 
-                int m_tempEID = TooKursorPunktist(e.Location);
+                int nKursor = TooKursorPunktist(e.Location);
 
-                m_nKursor = m_tempEID;
+                m_nKursor = nKursor;
                 if (Control.ModifierKeys != Keys.Shift)
                 {
                     m_nShiftKursor = m_nKursor;
@@ -2407,14 +2407,14 @@ namespace PDF_Builder.dokboks
             }
             else if (e.Button == MouseButtons.Right)
             {
-                int m_nKursor1 = (m_nKursor < m_nShiftKursor) ?
+                int nKursor1 = (m_nKursor < m_nShiftKursor) ?
                                  m_nKursor : m_nShiftKursor;
-                int m_nKursor2 = (m_nKursor > m_nShiftKursor) ?
+                int nKursor2 = (m_nKursor > m_nShiftKursor) ?
                                  m_nKursor : m_nShiftKursor;
-                int m_tempEID = TooKursorPunktist(e.Location);
-                if (m_tempEID < m_nKursor1 || m_tempEID > m_nKursor2)
+                int nKursor = TooKursorPunktist(e.Location);
+                if (nKursor < nKursor1 || nKursor > nKursor2)
                 {
-                    m_nKursor = m_tempEID;
+                    m_nKursor = nKursor;
                     m_nShiftKursor = m_nKursor;
                     this.Värskenda(true, false, false, false);
                 }
@@ -2484,11 +2484,10 @@ namespace PDF_Builder.dokboks
                     ELEMENT m_tempElement = m_tempTextLine.m_arrELEMENT[j];
                     if (m_nKursor == m_nKElement)
                     {
-                        PARRIDA m_Klone = m_tempTextLine;
                         n1 = nFirstElementIndex;
                         for (int k = j - 1; k >= 0; k--)
                         {
-                            ELEMENT m_tempElement2 = m_Klone.m_arrELEMENT[k];
+                            ELEMENT m_tempElement2 = m_tempTextLine.m_arrELEMENT[k];
                             if (m_tempElement2.GetType() == typeof(ELTÜHIK) ||
                                m_tempElement2.GetType() == typeof(ELTAB))
                             {
@@ -2497,10 +2496,10 @@ namespace PDF_Builder.dokboks
                             }
                         }
 
-                        n2 = nFirstElementIndex + m_Klone.m_arrELEMENT.Count - 1;
-                        for (int k = j + 1; k < m_Klone.m_arrELEMENT.Count; k++)
+                        n2 = nFirstElementIndex + m_tempTextLine.m_arrELEMENT.Count - 1;
+                        for (int k = j + 1; k < m_tempTextLine.m_arrELEMENT.Count; k++)
                         {
-                            ELEMENT m_tempElement2 = m_Klone.m_arrELEMENT[k];
+                            ELEMENT m_tempElement2 = m_tempTextLine.m_arrELEMENT[k];
                             if (m_tempElement2.GetType() == typeof(ELTÜHIK) ||
                                m_tempElement2.GetType() == typeof(ELTAB))
                             {
@@ -2519,7 +2518,7 @@ namespace PDF_Builder.dokboks
         }
         public void HiirLiiguta(MouseEventArgs e)
         {
-            Cursor m_tempcPtr = Cursors.IBeam;
+            Cursor cKursor = Cursors.IBeam;
 
             if (m_arrEPOSITSIOON.Count != 0)
             {
@@ -2532,49 +2531,49 @@ namespace PDF_Builder.dokboks
                         m_tempElement.GetType() == typeof(ELTEKSTIBOKS))
                     {
 
-                        Rectangle m_tempRect9 = m_arrEPOSITSIOON[m_nKursor].m_rElementKogu;
+                        Rectangle rRaam = m_arrEPOSITSIOON[m_nKursor].m_rElementKogu;
 
-                        int nMeevrud = 9;
+                        int nPidemeSuurus = 9;
 
-                        Rectangle m_tempDrag1 = new Rectangle(m_tempRect9.Left - nMeevrud, m_tempRect9.Top - nMeevrud, nMeevrud, nMeevrud);
-                        Rectangle m_tempDrag2 = new Rectangle(m_tempRect9.Right, m_tempRect9.Top - nMeevrud, nMeevrud, nMeevrud);
-                        Rectangle m_tempDrag3 = new Rectangle(m_tempRect9.Right, m_tempRect9.Bottom, nMeevrud, nMeevrud);
-                        Rectangle m_tempDrag4 = new Rectangle(m_tempRect9.Left - nMeevrud, m_tempRect9.Bottom, nMeevrud, nMeevrud);
+                        Rectangle rPideÜlaVasak = new Rectangle(rRaam.Left - nPidemeSuurus, rRaam.Top - nPidemeSuurus, nPidemeSuurus, nPidemeSuurus);
+                        Rectangle rPideÜlaParem = new Rectangle(rRaam.Right, rRaam.Top - nPidemeSuurus, nPidemeSuurus, nPidemeSuurus);
+                        Rectangle rPideAlaParem = new Rectangle(rRaam.Right, rRaam.Bottom, nPidemeSuurus, nPidemeSuurus);
+                        Rectangle rPideAlaVasak = new Rectangle(rRaam.Left - nPidemeSuurus, rRaam.Bottom, nPidemeSuurus, nPidemeSuurus);
 
-                        Rectangle m_tempDrag5 = Rectangle.Empty;
-                        Rectangle m_tempDrag6 = Rectangle.Empty;
-                        Rectangle m_tempDrag7 = Rectangle.Empty;
-                        Rectangle m_tempDrag8 = Rectangle.Empty;
+                        Rectangle rPideÜla = Rectangle.Empty;
+                        Rectangle rPideParem = Rectangle.Empty;
+                        Rectangle rPideAla = Rectangle.Empty;
+                        Rectangle rPideVasak = Rectangle.Empty;
 
-                        if (m_tempRect9.Width - (2 * nMeevrud + 12) >= 0)
+                        if (rRaam.Width - (2 * nPidemeSuurus + 12) >= 0)
                         {
-                            m_tempDrag5 = new Rectangle(m_tempRect9.Left + ((m_tempRect9.Width - nMeevrud) / 2), m_tempRect9.Top - nMeevrud, nMeevrud, nMeevrud);
-                            m_tempDrag7 = new Rectangle(m_tempRect9.Left + ((m_tempRect9.Width - nMeevrud) / 2), m_tempRect9.Bottom, nMeevrud, nMeevrud);
+                            rPideÜla = new Rectangle(rRaam.Left + ((rRaam.Width - nPidemeSuurus) / 2), rRaam.Top - nPidemeSuurus, nPidemeSuurus, nPidemeSuurus);
+                            rPideAla = new Rectangle(rRaam.Left + ((rRaam.Width - nPidemeSuurus) / 2), rRaam.Bottom, nPidemeSuurus, nPidemeSuurus);
                         }
-                        if (m_tempRect9.Height - (2 * nMeevrud + 12) >= 0)
+                        if (rRaam.Height - (2 * nPidemeSuurus + 12) >= 0)
                         {
-                            m_tempDrag6 = new Rectangle(m_tempRect9.Right, m_tempRect9.Top + ((m_tempRect9.Height - nMeevrud) / 2), nMeevrud, nMeevrud);
-                            m_tempDrag8 = new Rectangle(m_tempRect9.Left - nMeevrud, m_tempRect9.Top + ((m_tempRect9.Height - nMeevrud) / 2), nMeevrud, nMeevrud);
+                            rPideParem = new Rectangle(rRaam.Right, rRaam.Top + ((rRaam.Height - nPidemeSuurus) / 2), nPidemeSuurus, nPidemeSuurus);
+                            rPideVasak = new Rectangle(rRaam.Left - nPidemeSuurus, rRaam.Top + ((rRaam.Height - nPidemeSuurus) / 2), nPidemeSuurus, nPidemeSuurus);
                         }
 
                         Point m_tempClickPoint = e.Location;
                         m_tempClickPoint.Offset(m_cHoriKerija.Value, m_cVertKerija.Value);
-                        if (m_tempDrag1.Contains(m_tempClickPoint))
-                            m_tempcPtr = Cursors.SizeNWSE;
-                        else if (m_tempDrag2.Contains(m_tempClickPoint))
-                            m_tempcPtr = Cursors.SizeNESW;
-                        else if (m_tempDrag3.Contains(m_tempClickPoint))
-                            m_tempcPtr = Cursors.SizeNWSE;
-                        else if (m_tempDrag4.Contains(m_tempClickPoint))
-                            m_tempcPtr = Cursors.SizeNESW;
-                        else if (m_tempDrag5 != Rectangle.Empty && m_tempDrag5.Contains(m_tempClickPoint))
-                            m_tempcPtr = Cursors.SizeNS;
-                        else if (m_tempDrag6 != Rectangle.Empty && m_tempDrag6.Contains(m_tempClickPoint))
-                            m_tempcPtr = Cursors.SizeWE;
-                        else if (m_tempDrag7 != Rectangle.Empty && m_tempDrag7.Contains(m_tempClickPoint))
-                            m_tempcPtr = Cursors.SizeNS;
-                        else if (m_tempDrag8 != Rectangle.Empty && m_tempDrag8.Contains(m_tempClickPoint))
-                            m_tempcPtr = Cursors.SizeWE;
+                        if (rPideÜlaVasak.Contains(m_tempClickPoint))
+                            cKursor = Cursors.SizeNWSE;
+                        else if (rPideÜlaParem.Contains(m_tempClickPoint))
+                            cKursor = Cursors.SizeNESW;
+                        else if (rPideAlaParem.Contains(m_tempClickPoint))
+                            cKursor = Cursors.SizeNWSE;
+                        else if (rPideAlaVasak.Contains(m_tempClickPoint))
+                            cKursor = Cursors.SizeNESW;
+                        else if (rPideÜla != Rectangle.Empty && rPideÜla.Contains(m_tempClickPoint))
+                            cKursor = Cursors.SizeNS;
+                        else if (rPideParem != Rectangle.Empty && rPideParem.Contains(m_tempClickPoint))
+                            cKursor = Cursors.SizeWE;
+                        else if (rPideAla != Rectangle.Empty && rPideAla.Contains(m_tempClickPoint))
+                            cKursor = Cursors.SizeNS;
+                        else if (rPideVasak != Rectangle.Empty && rPideVasak.Contains(m_tempClickPoint))
+                            cKursor = Cursors.SizeWE;
                     }
                 }
             }
@@ -2589,14 +2588,14 @@ namespace PDF_Builder.dokboks
                     int y = m_tempClickPoint.Y - m_ptVedaja.Y;
                     m_rUusVedaja = new Rectangle(m_rVedaja.X + x, m_rVedaja.Y + y, m_rVedaja.Width - x, m_rVedaja.Height - y);
                     this.Värskenda(true, true, false, true);
-                    m_tempcPtr = Cursors.SizeNWSE;
+                    cKursor = Cursors.SizeNWSE;
                 }
                 else if (m_nVedaja == 2)
                 {
                     int y = m_tempClickPoint.Y - m_ptVedaja.Y;
                     m_rUusVedaja = new Rectangle(m_rVedaja.X, m_rVedaja.Y + y, m_rVedaja.Width, m_rVedaja.Height - y);
                     this.Värskenda(true, true, false, true);
-                    m_tempcPtr = Cursors.SizeNS;
+                    cKursor = Cursors.SizeNS;
                 }
                 else if (m_nVedaja == 3)
                 {
@@ -2604,14 +2603,14 @@ namespace PDF_Builder.dokboks
                     int y = m_tempClickPoint.Y - m_ptVedaja.Y;
                     m_rUusVedaja = new Rectangle(m_rVedaja.X, m_rVedaja.Y + y, m_rVedaja.Width + x, m_rVedaja.Height - y);
                     this.Värskenda(true, true, false, true);
-                    m_tempcPtr = Cursors.SizeNESW;
+                    cKursor = Cursors.SizeNESW;
                 }
                 else if (m_nVedaja == 4)
                 {
                     int x = m_tempClickPoint.X - m_ptVedaja.X;
                     m_rUusVedaja = new Rectangle(m_rVedaja.X, m_rVedaja.Y, m_rVedaja.Width + x, m_rVedaja.Height);
                     this.Värskenda(true, true, false, true);
-                    m_tempcPtr = Cursors.SizeWE;
+                    cKursor = Cursors.SizeWE;
                 }
                 else if (m_nVedaja == 5)
                 {
@@ -2619,14 +2618,14 @@ namespace PDF_Builder.dokboks
                     int y = m_tempClickPoint.Y - m_ptVedaja.Y;
                     m_rUusVedaja = new Rectangle(m_rVedaja.X, m_rVedaja.Y, m_rVedaja.Width + x, m_rVedaja.Height + y);
                     this.Värskenda(true, true, false, true);
-                    m_tempcPtr = Cursors.SizeNWSE;
+                    cKursor = Cursors.SizeNWSE;
                 }
                 else if (m_nVedaja == 6)
                 {
                     int y = m_tempClickPoint.Y - m_ptVedaja.Y;
                     m_rUusVedaja = new Rectangle(m_rVedaja.X, m_rVedaja.Y, m_rVedaja.Width, m_rVedaja.Height + y);
                     this.Värskenda(true, true, false, true);
-                    m_tempcPtr = Cursors.SizeNS;
+                    cKursor = Cursors.SizeNS;
                 }
                 else if (m_nVedaja == 7)
                 {
@@ -2634,24 +2633,24 @@ namespace PDF_Builder.dokboks
                     int y = m_tempClickPoint.Y - m_ptVedaja.Y;
                     m_rUusVedaja = new Rectangle(m_rVedaja.X + x, m_rVedaja.Y, m_rVedaja.Width - x, m_rVedaja.Height + y);
                     this.Värskenda(true, true, false, true);
-                    m_tempcPtr = Cursors.SizeNESW;
+                    cKursor = Cursors.SizeNESW;
                 }
                 else if (m_nVedaja == 8)
                 {
                     int x = m_tempClickPoint.X - m_ptVedaja.X;
                     m_rUusVedaja = new Rectangle(m_rVedaja.X + x, m_rVedaja.Y, m_rVedaja.Width - x, m_rVedaja.Height);
                     this.Värskenda(true, true, false, true);
-                    m_tempcPtr = Cursors.SizeWE;
+                    cKursor = Cursors.SizeWE;
                 }
                 else
                 {
-                    int m_tempEID = TooKursorPunktist(e.Location);
-                    m_nKursor = m_tempEID;
+                    int nKursor = TooKursorPunktist(e.Location);
+                    m_nKursor = nKursor;
                     this.Värskenda(true, true, false, false);
                 }
             }
 
-            m_cVaade.Cursor = m_tempcPtr;
+            m_cVaade.Cursor = cKursor;
         }
         public void LõikKustutaTabulaator(int nIndeks)
         {
@@ -2728,10 +2727,10 @@ namespace PDF_Builder.dokboks
                         return p1.m_mVÄÄRTUS.m_nMõõt.CompareTo(p2.m_mVÄÄRTUS.m_nMõõt);
                     }
                     );
-                bool m_bDel;
+                bool bKustuta;
                 do
                 {
-                    m_bDel = false;
+                    bKustuta = false;
                     for (int j = 0; j < m_tempParagraph.m_arrTAB.Count; j++)
                     {
                         if (j + 1 < m_tempParagraph.m_arrTAB.Count)
@@ -2739,20 +2738,20 @@ namespace PDF_Builder.dokboks
                             if (m_tempParagraph.m_arrTAB[j].m_mVÄÄRTUS.m_nMõõt == m_tempParagraph.m_arrTAB[j + 1].m_mVÄÄRTUS.m_nMõõt)
                             {
                                 m_tempParagraph.m_arrTAB.RemoveAt(j);
-                                m_bDel = true;
+                                bKustuta = true;
                                 break;
                             }
                         }
                     }
                 }
-                while (m_bDel);
+                while (bKustuta);
             }
         }
         public void VormindaParagraaf(PVORMINDA vorminda)
         {
-            int m_nKursor1 = (m_nKursor < m_nShiftKursor) ?
+            int nKursor1 = (m_nKursor < m_nShiftKursor) ?
                              m_nKursor : m_nShiftKursor;
-            int m_nKursor2 = (m_nKursor > m_nShiftKursor) ?
+            int nKursor2 = (m_nKursor > m_nShiftKursor) ?
                              m_nKursor : m_nShiftKursor;
             int m_nKElement = 0;
 
@@ -2764,7 +2763,7 @@ namespace PDF_Builder.dokboks
                 {
                     ELEMENT m_tempElement = m_tempParagraph.m_arrELEMENT[j];
 
-                    if (m_nKursor1 <= m_nKElement && m_nKursor2 >= m_nKElement)
+                    if (nKursor1 <= m_nKElement && nKursor2 >= m_nKElement)
                     {
                         switch (vorminda.m_TÜÜP)
                         {
@@ -2820,12 +2819,12 @@ namespace PDF_Builder.dokboks
 
         public void LõikLisaTabulaator(int nVäärtus)
         {
-            int m_nKursor1 = (m_nKursor < m_nShiftKursor) ?
+            int nKursor1 = (m_nKursor < m_nShiftKursor) ?
                              m_nKursor : m_nShiftKursor;
-            int m_nKursor2 = (m_nKursor > m_nShiftKursor) ?
+            int nKursor2 = (m_nKursor > m_nShiftKursor) ?
                              m_nKursor : m_nShiftKursor;
             List<LÕIK> vPar = new List<LÕIK>();
-            for (int i = m_nKursor1; i <= m_nKursor2; i++)
+            for (int i = nKursor1; i <= nKursor2; i++)
             {
                 ELEMENT m_tempElement = m_arrEPOSITSIOON[i].m_ELEMENT;
                 if (vPar.Contains(m_tempElement.m_PARRIDA.m_Lõik) == false)
@@ -2857,14 +2856,14 @@ namespace PDF_Builder.dokboks
         {
             ELEMENT oElement = TooValitudElement();
 
-            FontDlg m_dlgFont = new FontDlg(oElement.m_KIRI);
+            FontDlg dlgKiri = new FontDlg(oElement.m_KIRI);
 
-            if (m_dlgFont.ShowDialog() == DialogResult.OK)
+            if (dlgKiri.ShowDialog() == DialogResult.OK)
             {
-                EVORMINDA m_Vorminda = new EVORMINDA();
-                m_Vorminda.m_TÜÜP = EVORMINDA.TÜÜP.KIRI;
-                m_Vorminda.m_oVäärtus = m_dlgFont.UusKiri;
-                this.VormindaElement(m_Vorminda);
+                EVORMINDA vorminda = new EVORMINDA();
+                vorminda.m_TÜÜP = EVORMINDA.TÜÜP.KIRI;
+                vorminda.m_oVäärtus = dlgKiri.UusKiri;
+                this.VormindaElement(vorminda);
             }
             this.Focus();
         }
@@ -2876,9 +2875,9 @@ namespace PDF_Builder.dokboks
         }
         public void VormindaElement(EVORMINDA vorminda)
         {
-            int m_nKursor1;
-            int m_nKursor2;
-            TooValitudIndeksid(out m_nKursor1, out m_nKursor2);
+            int nKursor1;
+            int nKursor2;
+            TooValitudIndeksid(out nKursor1, out nKursor2);
 
             int m_nKElement = 0;
 
@@ -2890,7 +2889,7 @@ namespace PDF_Builder.dokboks
                 {
                     ELEMENT m_tempElement = m_tempParagraph.m_arrELEMENT[j];
 
-                    if (m_nKursor1 <= m_nKElement && m_nKursor2 > m_nKElement)
+                    if (nKursor1 <= m_nKElement && nKursor2 > m_nKElement)
                     {
                         switch (vorminda.m_TÜÜP)
                         {
@@ -2944,39 +2943,39 @@ namespace PDF_Builder.dokboks
         }
         public void VormindaParagraaf()
         {
-            LõikDlg m_dlgParagraph = new LõikDlg(this.TooValitudLõik(), m_MÕÕTÜHIK, m_LEHT, m_mTABULAATOR);
+            LõikDlg dlgLõik = new LõikDlg(this.TooValitudLõik(), m_MÕÕTÜHIK, m_LEHT, m_mTABULAATOR);
 
-            if (m_dlgParagraph.ShowDialog() == DialogResult.OK)
+            if (dlgLõik.ShowDialog() == DialogResult.OK)
             {
-                PVORMINDA m_Vorminda = new PVORMINDA();
-                m_Vorminda.m_TÜÜP = PVORMINDA.TÜÜP.LÕIK;
-                m_Vorminda.m_oVäärtus = m_dlgParagraph.Paragraaf.m_LÕIK;
-                this.VormindaParagraaf(m_Vorminda);
+                PVORMINDA vorminda = new PVORMINDA();
+                vorminda.m_TÜÜP = PVORMINDA.TÜÜP.LÕIK;
+                vorminda.m_oVäärtus = dlgLõik.Paragraaf.m_LÕIK;
+                this.VormindaParagraaf(vorminda);
 
-                PVORMINDA m_Vorminda1 = new PVORMINDA();
-                m_Vorminda1.m_TÜÜP = PVORMINDA.TÜÜP.TABULAATOR;
-                m_Vorminda1.m_oVäärtus = m_dlgParagraph.Paragraaf.m_arrTAB;
-                this.VormindaParagraaf(m_Vorminda1);
+                PVORMINDA vormindaTab = new PVORMINDA();
+                vormindaTab.m_TÜÜP = PVORMINDA.TÜÜP.TABULAATOR;
+                vormindaTab.m_oVäärtus = dlgLõik.Paragraaf.m_arrTAB;
+                this.VormindaParagraaf(vormindaTab);
             }
             this.Focus();
         }
         public void VormindaLoendNumber()
         {
-            LoendNumberDlg m_dlgNumber = new LoendNumberDlg();
+            LoendNumberDlg dlgNumber = new LoendNumberDlg();
 
-            if (m_dlgNumber.ShowDialog() == DialogResult.OK)
+            if (dlgNumber.ShowDialog() == DialogResult.OK)
             {
                 PARLOEND m_tempNumber = new PARLOEND();
                 m_tempNumber.m_TÜÜP = PARLOEND.TÜÜP.NUMBER;
-                if (m_dlgNumber.AlgusNumber == 1)
+                if (dlgNumber.AlgusNumber == 1)
                     m_tempNumber.m_nAlgusNumber = -1;
                 else
-                    m_tempNumber.m_nAlgusNumber = m_dlgNumber.AlgusNumber;
+                    m_tempNumber.m_nAlgusNumber = dlgNumber.AlgusNumber;
 
-                PVORMINDA m_Vorminda1 = new PVORMINDA();
-                m_Vorminda1.m_TÜÜP = PVORMINDA.TÜÜP.LOEND;
-                m_Vorminda1.m_oVäärtus = m_tempNumber;
-                this.VormindaParagraaf(m_Vorminda1);
+                PVORMINDA vorminda = new PVORMINDA();
+                vorminda.m_TÜÜP = PVORMINDA.TÜÜP.LOEND;
+                vorminda.m_oVäärtus = m_tempNumber;
+                this.VormindaParagraaf(vorminda);
             }
             this.Focus();
         }
@@ -3177,19 +3176,19 @@ namespace PDF_Builder.dokboks
         {
             if (m_arrEPOSITSIOON[m_nRediKursor].m_ELEMENT != null && m_arrEPOSITSIOON[m_nRediKursor].m_ELEMENT.GetType() == typeof(ELDIAGRAMM))
             {
-                ELDIAGRAMM m_Diagramm = ((m_arrEPOSITSIOON[m_nRediKursor].m_ELEMENT) as ELDIAGRAMM);
+                ELDIAGRAMM cDiagramm = ((m_arrEPOSITSIOON[m_nRediKursor].m_ELEMENT) as ELDIAGRAMM);
 
                 m_cDiagrammRaam.m_cÜmbris.PuhastaVäärtused();
 
-                for (int i = 0; i < m_Diagramm.m_arrSILDID.Count; i++)
+                for (int i = 0; i < cDiagramm.m_arrSILDID.Count; i++)
                 {
-                    SILDID m_tempChartTags = m_Diagramm.m_arrSILDID[i];
+                    SILDID m_tempChartTags = cDiagramm.m_arrSILDID[i];
                     m_cDiagrammRaam.m_cÜmbris.SätiVäärtus(m_tempChartTags.m_strSilt, 0, i + 1);
                 }
 
-                for (int i = 0; i < m_Diagramm.m_arrSARI.Count; i++)
+                for (int i = 0; i < cDiagramm.m_arrSARI.Count; i++)
                 {
-                    SARI m_tempChartRow = m_Diagramm.m_arrSARI[i];
+                    SARI m_tempChartRow = cDiagramm.m_arrSARI[i];
                     m_cDiagrammRaam.m_cÜmbris.SätiVäärtus(m_tempChartRow.m_strPealdis, i + 1, 0);
                     for (int j = 0; j < m_tempChartRow.m_arrVäärtus.Count; j++)
                     {
@@ -3242,11 +3241,11 @@ namespace PDF_Builder.dokboks
         }
         public void LisaDiagramm()
         {
-            DiagrammDlg m_dlgChart = new DiagrammDlg();
+            DiagrammDlg dlgDiagramm = new DiagrammDlg();
 
-            if (m_dlgChart.ShowDialog() == DialogResult.OK)
+            if (dlgDiagramm.ShowDialog() == DialogResult.OK)
             {
-                int nTüüp = m_dlgChart.Tüüp;
+                int nTüüp = dlgDiagramm.Tüüp;
 
                 if (nTüüp == 0)
                 {
@@ -3429,10 +3428,10 @@ namespace PDF_Builder.dokboks
             {
                 ELPILT m_tempPicture = m_tempElement as ELPILT;
 
-                PiltDlg m_dlgPicture = new PiltDlg(m_tempPicture.m_cOrginaalSuurus, m_tempPicture.m_cSuurus100, m_MÕÕTÜHIK);
-                if (m_dlgPicture.ShowDialog() == DialogResult.OK)
+                PiltDlg dlgPilt = new PiltDlg(m_tempPicture.m_cOrginaalSuurus, m_tempPicture.m_cSuurus100, m_MÕÕTÜHIK);
+                if (dlgPilt.ShowDialog() == DialogResult.OK)
                 {
-                    m_tempPicture.m_cOrginaalSuurus = m_dlgPicture.UusSuurus;
+                    m_tempPicture.m_cOrginaalSuurus = dlgPilt.UusSuurus;
                     m_tempPicture.ArvutaSuurus(m_nSuum);
 
                     this.ReastaElemendid();
@@ -3450,13 +3449,13 @@ namespace PDF_Builder.dokboks
             {
                 ELDIAGRAMM m_tempChart = m_tempElement as ELDIAGRAMM;
 
-                VormingDiagrammDlg m_dlgChartProperties = new VormingDiagrammDlg(
+                VormingDiagrammDlg dlgVormingDiagramm = new VormingDiagrammDlg(
                             m_tempChart.m_strPealkiri,
                             m_tempChart.m_cOrginaalSuurus, m_tempChart.m_cSuurus100, m_MÕÕTÜHIK);
-                if (m_dlgChartProperties.ShowDialog() == DialogResult.OK)
+                if (dlgVormingDiagramm.ShowDialog() == DialogResult.OK)
                 {
-                    m_tempChart.m_strPealkiri = m_dlgChartProperties.UusPealkiri;
-                    m_tempChart.m_cOrginaalSuurus = m_dlgChartProperties.UusSuurus;
+                    m_tempChart.m_strPealkiri = dlgVormingDiagramm.UusPealkiri;
+                    m_tempChart.m_cOrginaalSuurus = dlgVormingDiagramm.UusSuurus;
                     m_tempChart.ArvutaSuurus(m_nSuum);
 
                     this.ReastaElemendid();
@@ -3473,10 +3472,10 @@ namespace PDF_Builder.dokboks
             {
                 ELVALEM m_tempMath = m_tempElement as ELVALEM;
 
-                ObjektDlg m_dlgObjectProperties = new ObjektDlg(m_tempMath.m_cSuurus100, m_MÕÕTÜHIK);
-                if (m_dlgObjectProperties.ShowDialog() == DialogResult.OK)
+                ObjektDlg dlgObjekt = new ObjektDlg(m_tempMath.m_cSuurus100, m_MÕÕTÜHIK);
+                if (dlgObjekt.ShowDialog() == DialogResult.OK)
                 {
-                    m_tempMath.m_cOrginaalSuurus = m_dlgObjectProperties.UusSuurus;
+                    m_tempMath.m_cOrginaalSuurus = dlgObjekt.UusSuurus;
                     m_tempMath.ArvutaSuurus(m_nSuum);
                     m_tempMath.ValmistaEtteValem();
 
@@ -3489,10 +3488,10 @@ namespace PDF_Builder.dokboks
             {
                 ELTEKSTIBOKS m_tempTextbox = m_tempElement as ELTEKSTIBOKS;
 
-                ObjektDlg m_dlgObjectProperties = new ObjektDlg(m_tempTextbox.m_cSuurus100, m_MÕÕTÜHIK);
-                if (m_dlgObjectProperties.ShowDialog() == DialogResult.OK)
+                ObjektDlg dlgObjekt = new ObjektDlg(m_tempTextbox.m_cSuurus100, m_MÕÕTÜHIK);
+                if (dlgObjekt.ShowDialog() == DialogResult.OK)
                 {
-                    m_tempTextbox.m_cOrginaalSuurus = m_dlgObjectProperties.UusSuurus;
+                    m_tempTextbox.m_cOrginaalSuurus = dlgObjekt.UusSuurus;
                     m_tempTextbox.ArvutaSuurus(m_nSuum);
                     m_tempTextbox.ValmistaBoksEtte();
 
@@ -3515,7 +3514,7 @@ namespace PDF_Builder.dokboks
         {
             List<ELMÄRK> m_arrMärk = new List<ELMÄRK>();
             List<ELTÜHIK> m_arrTühik = new List<ELTÜHIK>();
-            List<ELENTER> m_arrPilduvrk = new List<ELENTER>();
+            List<ELENTER> arrArvutatudEnter = new List<ELENTER>();
             m_nSuum = nSuum;
 
             for (int i = 0; i < m_arrLÕIK.Count; i++)
@@ -3528,7 +3527,7 @@ namespace PDF_Builder.dokboks
 
                     if (m_tempElement.GetType() == typeof(ELMÄRK))
                     {
-                        bool m_bFound = false;
+                        bool bLeitud = false;
                         for (int m = 0; m < m_arrMärk.Count; m++)
                         {
                             ELMÄRK m_tempMark = m_arrMärk[m];
@@ -3539,10 +3538,10 @@ namespace PDF_Builder.dokboks
                                 (m_tempElement as ELMÄRK).m_cSuurus100 = m_tempMark.m_cSuurus100;
                                 (m_tempElement as ELMÄRK).m_fTõus = m_tempMark.m_fTõus;
                                 (m_tempElement as ELMÄRK).m_nIndeksKõrgus = m_tempMark.m_nIndeksKõrgus;
-                                m_bFound = true;
+                                bLeitud = true;
                             }
                         }
-                        if (m_bFound == false)
+                        if (bLeitud == false)
                         {
                             (m_tempElement as ELMÄRK).ArvutaSuurus(nSuum);
                             m_arrMärk.Add(m_tempElement as ELMÄRK);
@@ -3550,7 +3549,7 @@ namespace PDF_Builder.dokboks
                     }
                     else if (m_tempElement.GetType() == typeof(ELTÜHIK))
                     {
-                        bool m_bFound = false;
+                        bool bLeitud = false;
                         for (int m = 0; m < m_arrTühik.Count; m++)
                         {
                             ELTÜHIK m_tempSpace = m_arrTühik[m];
@@ -3560,10 +3559,10 @@ namespace PDF_Builder.dokboks
                                 (m_tempElement as ELTÜHIK).m_cSuurus100 = m_tempSpace.m_cSuurus100;
                                 (m_tempElement as ELTÜHIK).m_fTõus = m_tempSpace.m_fTõus;
                                 (m_tempElement as ELTÜHIK).m_nLaius = m_tempSpace.m_nLaius;
-                                m_bFound = true;
+                                bLeitud = true;
                             }
                         }
-                        if (m_bFound == false)
+                        if (bLeitud == false)
                         {
                             (m_tempElement as ELTÜHIK).ArvutaSuurus(nSuum);
                             m_arrTühik.Add(m_tempElement as ELTÜHIK);
@@ -3571,22 +3570,22 @@ namespace PDF_Builder.dokboks
                     }
                     else if (m_tempElement.GetType() == typeof(ELENTER))
                     {
-                        bool m_bFound = false;
-                        for (int m = 0; m < m_arrPilduvrk.Count; m++)
+                        bool bLeitud = false;
+                        for (int m = 0; m < arrArvutatudEnter.Count; m++)
                         {
-                            ELENTER m_tempPilduvrk = m_arrPilduvrk[m];
-                            if (m_tempPilduvrk.m_KIRI.OnSama(m_tempElement.m_KIRI))
+                            ELENTER cArvutatudEnter = arrArvutatudEnter[m];
+                            if (cArvutatudEnter.m_KIRI.OnSama(m_tempElement.m_KIRI))
                             {
-                                (m_tempElement as ELENTER).m_cSuurus = m_tempPilduvrk.m_cSuurus;
-                                (m_tempElement as ELENTER).m_cSuurus100 = m_tempPilduvrk.m_cSuurus100;
-                                (m_tempElement as ELENTER).m_fTõus = m_tempPilduvrk.m_fTõus;
-                                m_bFound = true;
+                                (m_tempElement as ELENTER).m_cSuurus = cArvutatudEnter.m_cSuurus;
+                                (m_tempElement as ELENTER).m_cSuurus100 = cArvutatudEnter.m_cSuurus100;
+                                (m_tempElement as ELENTER).m_fTõus = cArvutatudEnter.m_fTõus;
+                                bLeitud = true;
                             }
                         }
-                        if (m_bFound == false)
+                        if (bLeitud == false)
                         {
                             (m_tempElement as ELENTER).ArvutaSuurus(nSuum);
-                            m_arrPilduvrk.Add(m_tempElement as ELENTER);
+                            arrArvutatudEnter.Add(m_tempElement as ELENTER);
                         }
                     }
                     else if (m_tempElement.GetType() == typeof(ELTAB))
@@ -3643,7 +3642,7 @@ namespace PDF_Builder.dokboks
                     }
                 }
 
-                bool m_bOnlyText = true;
+                bool bAinultTekst = true;
                 for (int i = 0; i < m_arrEPOSITSIOON.Count; i++)
                 {
                     if (nIndeks <= i && nIndeks2 > i)
@@ -3655,14 +3654,14 @@ namespace PDF_Builder.dokboks
                             m_tempElement1.GetType() != typeof(ELTAB) &&
                             m_tempElement1.GetType() != typeof(ELTÜHIK))
                         {
-                            m_bOnlyText = false;
+                            bAinultTekst = false;
                             break;
                         }
                     }
                 }
-                if (m_bOnlyText)
+                if (bAinultTekst)
                 {
-                    string m_sText = "";
+                    string strTekst = "";
                     for (int i = 0; i < m_arrEPOSITSIOON.Count; i++)
                     {
                         if (nIndeks <= i && nIndeks2 > i)
@@ -3671,32 +3670,32 @@ namespace PDF_Builder.dokboks
 
                             if (m_tempElement1.GetType() == typeof(ELENTER))
                             {
-                                m_sText = m_sText + '\n';
+                                strTekst = strTekst + '\n';
                             }
                             else if (m_tempElement1.GetType() == typeof(ELTAB))
                             {
-                                m_sText = m_sText + '\t';
+                                strTekst = strTekst + '\t';
                             }
                             else if (m_tempElement1.GetType() == typeof(ELMÄRK))
                             {
-                                m_sText = m_sText + (m_tempElement1 as ELMÄRK).m_sMärk;
+                                strTekst = strTekst + (m_tempElement1 as ELMÄRK).m_sMärk;
                             }
                             else if (m_tempElement1.GetType() == typeof(ELTÜHIK))
                             {
-                                m_sText = m_sText + ' ';
+                                strTekst = strTekst + ' ';
                             }
                         }
                     }
-                    if(m_sText != "")
+                    if(strTekst != "")
                     {
                         Clipboard.Clear();
-                        Clipboard.SetText(m_sText);
+                        Clipboard.SetText(strTekst);
                         return;
                     }
                 }
                 else
                 {
-                    LÕIKELAUD m_arrClipBoard = new LÕIKELAUD();
+                    LÕIKELAUD arrLõikelaud = new LÕIKELAUD();
                     for (int i = 0; i < m_arrEPOSITSIOON.Count; i++)
                     {
                         if (nIndeks <= i && nIndeks2 > i)
@@ -3705,48 +3704,48 @@ namespace PDF_Builder.dokboks
 
                             if (m_tempElement1.GetType() == typeof(ELENTER))
                             {
-                                m_arrClipBoard.Lisa('\n');
+                                arrLõikelaud.Lisa('\n');
                             }
                             else if (m_tempElement1.GetType() == typeof(ELTAB))
                             {
-                                m_arrClipBoard.Lisa('\t');
+                                arrLõikelaud.Lisa('\t');
                             }
                             else if (m_tempElement1.GetType() == typeof(ELMÄRK))
                             {
-                                m_arrClipBoard.Lisa((m_tempElement1 as ELMÄRK).m_sMärk);
+                                arrLõikelaud.Lisa((m_tempElement1 as ELMÄRK).m_sMärk);
                             }
                             else if (m_tempElement1.GetType() == typeof(ELTÜHIK))
                             {
-                                m_arrClipBoard.Lisa(' ');
+                                arrLõikelaud.Lisa(' ');
                             }
                             else if (m_tempElement1.GetType() == typeof(ELPILT))
                             {
-                                m_arrClipBoard.Lisa((m_tempElement1 as ELPILT).m_bmKujutis);
+                                arrLõikelaud.Lisa((m_tempElement1 as ELPILT).m_bmKujutis);
                             }
                             else if (m_tempElement1.GetType() == typeof(ELDIAGRAMM))
                             {
-                                LÕIKDIAGRAMM m_Chart = new LÕIKDIAGRAMM();
-                                m_Chart.SätiKoopia(m_tempElement1 as ELDIAGRAMM);
-                                m_arrClipBoard.Lisa(m_Chart);
+                                LÕIKDIAGRAMM cLõikDiagramm = new LÕIKDIAGRAMM();
+                                cLõikDiagramm.SätiKoopia(m_tempElement1 as ELDIAGRAMM);
+                                arrLõikelaud.Lisa(cLõikDiagramm);
                             }
                             else if (m_tempElement1.GetType() == typeof(ELVALEM))
                             {
-                                LÕIKVALEM m_Math = new LÕIKVALEM();
-                                m_Math.m_arrELEMENT1 = (m_tempElement1 as ELVALEM).TeeKoopia();
-                                m_arrClipBoard.Lisa(m_Math);
+                                LÕIKVALEM cLõikValem = new LÕIKVALEM();
+                                cLõikValem.m_arrELEMENT1 = (m_tempElement1 as ELVALEM).TeeKoopia();
+                                arrLõikelaud.Lisa(cLõikValem);
                             }
                             else if (m_tempElement1.GetType() == typeof(ELTEKSTIBOKS))
                             {
-                                LÕIKTEKSTIBOKS m_Textbox = new LÕIKTEKSTIBOKS();
-                                m_Textbox.m_arrPARAGRAAF = (m_tempElement1 as ELTEKSTIBOKS).TeeKoopia();
-                                m_arrClipBoard.Lisa(m_Textbox);
+                                LÕIKTEKSTIBOKS cLõikTekstiboks = new LÕIKTEKSTIBOKS();
+                                cLõikTekstiboks.m_arrPARAGRAAF = (m_tempElement1 as ELTEKSTIBOKS).TeeKoopia();
+                                arrLõikelaud.Lisa(cLõikTekstiboks);
                             }
                         }
                     }
-                    if (m_arrClipBoard.Üldarv != 0)
+                    if (arrLõikelaud.Üldarv != 0)
                     {
                         Clipboard.Clear();
-                        Clipboard.SetData("PDFBUILDER", m_arrClipBoard);
+                        Clipboard.SetData("PDFBUILDER", arrLõikelaud);
                     }
                 }
             }
@@ -3802,7 +3801,7 @@ namespace PDF_Builder.dokboks
             {
                 this.KustutaValitudElemendid();
 
-                LÕIKELAUD m_arrClipBoard = (LÕIKELAUD)Clipboard.GetData("PDFBUILDER");
+                LÕIKELAUD arrLõikelaud = (LÕIKELAUD)Clipboard.GetData("PDFBUILDER");
 
                 int nKursor = m_nKursor;
 
@@ -3822,11 +3821,11 @@ namespace PDF_Builder.dokboks
                             int ni = i;
                             LÕIK m_tempParagraph1 = m_tempParagraph;
 
-                            for (int n = 0; n < m_arrClipBoard.Üldarv; n++)
+                            for (int n = 0; n < arrLõikelaud.Üldarv; n++)
                             {
-                                if (m_arrClipBoard.TooObjekt(n).GetType() == typeof(char))
+                                if (arrLõikelaud.TooObjekt(n).GetType() == typeof(char))
                                 {
-                                    char cChar = (char)m_arrClipBoard.TooObjekt(n);
+                                    char cChar = (char)arrLõikelaud.TooObjekt(n);
                                     if (cChar == '\n')
                                     {
                                         ELEMENT m_tempElement1 = m_tempParagraph1.m_arrELEMENT[nj];
@@ -3893,7 +3892,7 @@ namespace PDF_Builder.dokboks
                                         m_tempSpace2.m_KIRI = (KIRI)m_tempElement1.m_KIRI.Clone();
                                         m_tempSpace2.m_nEsiletõst = m_tempElement1.m_nEsiletõst;
 
-                                        bool m_bFound = false;
+                                        bool bLeitud = false;
                                         for (int m = 0; m < m_arrTühik.Count; m++)
                                         {
                                             ELTÜHIK m_tempSpace = m_arrTühik[m];
@@ -3903,10 +3902,10 @@ namespace PDF_Builder.dokboks
                                                 m_tempSpace2.m_cSuurus100 = m_tempSpace.m_cSuurus100;
                                                 m_tempSpace2.m_fTõus = m_tempSpace.m_fTõus;
                                                 m_tempSpace2.m_nLaius = m_tempSpace.m_nLaius;
-                                                m_bFound = true;
+                                                bLeitud = true;
                                             }
                                         }
-                                        if (m_bFound == false)
+                                        if (bLeitud == false)
                                         {
                                             m_tempSpace2.ArvutaSuurus(m_nSuum);
                                             m_arrTühik.Add(m_tempSpace2);
@@ -3926,7 +3925,7 @@ namespace PDF_Builder.dokboks
                                         m_tempMark.m_KIRI = (KIRI)m_tempElement1.m_KIRI.Clone();
                                         m_tempMark.m_nEsiletõst = m_tempElement1.m_nEsiletõst;
 
-                                        bool m_bFound = false;
+                                        bool bLeitud = false;
                                         for (int m = 0; m < m_arrMärk.Count; m++)
                                         {
                                             ELMÄRK m_tempMark1 = m_arrMärk[m];
@@ -3937,10 +3936,10 @@ namespace PDF_Builder.dokboks
                                                 m_tempMark.m_cSuurus100 = m_tempMark1.m_cSuurus100;
                                                 m_tempMark.m_fTõus = m_tempMark1.m_fTõus;
                                                 m_tempMark.m_nIndeksKõrgus = m_tempMark1.m_nIndeksKõrgus;
-                                                m_bFound = true;
+                                                bLeitud = true;
                                             }
                                         }
-                                        if (m_bFound == false)
+                                        if (bLeitud == false)
                                         {
                                             m_tempMark.ArvutaSuurus(m_nSuum);
                                             m_arrMärk.Add(m_tempMark);
@@ -3952,9 +3951,9 @@ namespace PDF_Builder.dokboks
                                         nKursor++;
                                     }
                                 }
-                                else if (m_arrClipBoard.TooObjekt(n).GetType() == typeof(string))
+                                else if (arrLõikelaud.TooObjekt(n).GetType() == typeof(string))
                                 {
-                                    string m_tempString = (string)m_arrClipBoard.TooObjekt(n);
+                                    string m_tempString = (string)arrLõikelaud.TooObjekt(n);
                                     for (int m = 0; m < m_tempString.Length; m++)
                                     {
                                         ELEMENT m_tempElement1 = m_tempParagraph1.m_arrELEMENT[nj];
@@ -3973,9 +3972,9 @@ namespace PDF_Builder.dokboks
                                         nKursor++;
                                     }
                                 }
-                                else if (m_arrClipBoard.TooObjekt(n).GetType() == typeof(Bitmap))
+                                else if (arrLõikelaud.TooObjekt(n).GetType() == typeof(Bitmap))
                                 {
-                                    Bitmap tempBitmap = (Bitmap)m_arrClipBoard.TooObjekt(n);
+                                    Bitmap tempBitmap = (Bitmap)arrLõikelaud.TooObjekt(n);
                                     RectangleF recBm = new RectangleF(0, 0, tempBitmap.Width, tempBitmap.Height);
                                     PixelFormat pfBm = tempBitmap.PixelFormat;
                                     Bitmap bmMuudetud = tempBitmap.Clone(recBm, pfBm);
@@ -3993,15 +3992,15 @@ namespace PDF_Builder.dokboks
                                     nj++;
                                     nKursor++;
                                 }
-                                else if (m_arrClipBoard.TooObjekt(n).GetType() == typeof(LÕIKDIAGRAMM))
+                                else if (arrLõikelaud.TooObjekt(n).GetType() == typeof(LÕIKDIAGRAMM))
                                 {
                                     ELEMENT m_tempElement1 = m_tempParagraph1.m_arrELEMENT[nj];
 
-                                    LÕIKDIAGRAMM m_Chart =
-                                        ((LÕIKDIAGRAMM)(m_arrClipBoard.TooObjekt(n)));
+                                    LÕIKDIAGRAMM cLõikDiagramm =
+                                        ((LÕIKDIAGRAMM)(arrLõikelaud.TooObjekt(n)));
                                     ELDIAGRAMM m_tempChart2 = new ELDIAGRAMM();
                                     m_tempChart2.Loo();
-                                    m_Chart.TooKoopia(m_tempChart2);
+                                    cLõikDiagramm.TooKoopia(m_tempChart2);
                                     m_tempChart2.m_KIRI = (KIRI)m_tempElement1.m_KIRI.Clone();
                                     m_tempChart2.m_nEsiletõst = m_tempElement1.m_nEsiletõst;
                                     m_tempChart2.ArvutaSuurus(m_nSuum);
@@ -4011,7 +4010,7 @@ namespace PDF_Builder.dokboks
                                     nj++;
                                     nKursor++;
                                 }
-                                else if (m_arrClipBoard.TooObjekt(n).GetType() == typeof(LÕIKVALEM))
+                                else if (arrLõikelaud.TooObjekt(n).GetType() == typeof(LÕIKVALEM))
                                 {
                                     ELEMENT m_tempElement1 = m_tempParagraph1.m_arrELEMENT[nj];
 
@@ -4020,9 +4019,9 @@ namespace PDF_Builder.dokboks
                                     m_tempMath.m_nEsiletõst = m_tempElement1.m_nEsiletõst;
                                     m_tempMath.ArvutaSuurus(m_nSuum);
 
-                                    LÕIKVALEM m_Math =
-                                        ((LÕIKVALEM)(m_arrClipBoard.TooObjekt(n)));
-                                    m_tempMath.m_arrELEMENT1 = m_Math.TeeKoopia();
+                                    LÕIKVALEM cLõikValem =
+                                        ((LÕIKVALEM)(arrLõikelaud.TooObjekt(n)));
+                                    m_tempMath.m_arrELEMENT1 = cLõikValem.TeeKoopia();
                                     m_tempMath.m_bMurraRead = true;
                                     m_tempMath.ValmistaEtteValem();
 
@@ -4031,7 +4030,7 @@ namespace PDF_Builder.dokboks
                                     nj++;
                                     nKursor++;
                                 }
-                                else if (m_arrClipBoard.TooObjekt(n).GetType() == typeof(LÕIKTEKSTIBOKS))
+                                else if (arrLõikelaud.TooObjekt(n).GetType() == typeof(LÕIKTEKSTIBOKS))
                                 {
                                     ELEMENT m_tempElement1 = m_tempParagraph1.m_arrELEMENT[nj];
 
@@ -4040,9 +4039,9 @@ namespace PDF_Builder.dokboks
                                     m_tempTextbox.m_nEsiletõst = m_tempElement1.m_nEsiletõst;
                                     m_tempTextbox.ArvutaSuurus(m_nSuum);
 
-                                    LÕIKTEKSTIBOKS m_Textbox =
-                                        ((LÕIKTEKSTIBOKS)(m_arrClipBoard.TooObjekt(n)));
-                                    m_tempTextbox.m_arrPARAGRAAF = m_Textbox.TeeKoopia();
+                                    LÕIKTEKSTIBOKS cLõikTekstiboks =
+                                        ((LÕIKTEKSTIBOKS)(arrLõikelaud.TooObjekt(n)));
+                                    m_tempTextbox.m_arrPARAGRAAF = cLõikTekstiboks.TeeKoopia();
                                     m_tempTextbox.m_arrRIDA.Clear();
                                     m_tempTextbox.ValmistaBoksEtte();
 
@@ -4071,7 +4070,7 @@ namespace PDF_Builder.dokboks
 
                 int nKursor = m_nKursor;
 
-                string m_sText = Clipboard.GetText();
+                string strTekst = Clipboard.GetText();
                 int m_nKElement = 0;
                 for (int i = 0; i < m_arrLÕIK.Count; i++)
                 {
@@ -4087,9 +4086,9 @@ namespace PDF_Builder.dokboks
                             int ni = i;
                             LÕIK m_tempParagraph1 = m_tempParagraph;
 
-                            for (int n = 0; n < m_sText.Length; n++)
+                            for (int n = 0; n < strTekst.Length; n++)
                             {
-                                char cChar = m_sText[n];
+                                char cChar = strTekst[n];
                                 if (cChar == '\n')
                                 {
                                     ELEMENT m_tempElement1 = m_tempParagraph1.m_arrELEMENT[nj];
@@ -4156,7 +4155,7 @@ namespace PDF_Builder.dokboks
                                     m_tempSpace2.m_KIRI = (KIRI)m_tempElement1.m_KIRI.Clone();
                                     m_tempSpace2.m_nEsiletõst = m_tempElement1.m_nEsiletõst;
 
-                                    bool m_bFound = false;
+                                    bool bLeitud = false;
                                     for (int m = 0; m < m_arrTühik.Count; m++)
                                     {
                                         ELTÜHIK m_tempSpace = m_arrTühik[m];
@@ -4166,10 +4165,10 @@ namespace PDF_Builder.dokboks
                                             m_tempSpace2.m_cSuurus100 = m_tempSpace.m_cSuurus100;
                                             m_tempSpace2.m_fTõus = m_tempSpace.m_fTõus;
                                             m_tempSpace2.m_nLaius = m_tempSpace.m_nLaius;
-                                            m_bFound = true;
+                                            bLeitud = true;
                                         }
                                     }
-                                    if (m_bFound == false)
+                                    if (bLeitud == false)
                                     {
                                         m_tempSpace2.ArvutaSuurus(m_nSuum);
                                         m_arrTühik.Add(m_tempSpace2);
@@ -4189,7 +4188,7 @@ namespace PDF_Builder.dokboks
                                     m_tempMark.m_KIRI = (KIRI)m_tempElement1.m_KIRI.Clone();
                                     m_tempMark.m_nEsiletõst = m_tempElement1.m_nEsiletõst;
 
-                                    bool m_bFound = false;
+                                    bool bLeitud = false;
                                     for (int m = 0; m < m_arrMärk.Count; m++)
                                     {
                                         ELMÄRK m_tempMark1 = m_arrMärk[m];
@@ -4200,10 +4199,10 @@ namespace PDF_Builder.dokboks
                                             m_tempMark.m_cSuurus100 = m_tempMark1.m_cSuurus100;
                                             m_tempMark.m_fTõus = m_tempMark1.m_fTõus;
                                             m_tempMark.m_nIndeksKõrgus = m_tempMark1.m_nIndeksKõrgus;
-                                            m_bFound = true;
+                                            bLeitud = true;
                                         }
                                     }
-                                    if (m_bFound == false)
+                                    if (bLeitud == false)
                                     {
                                         m_tempMark.ArvutaSuurus(m_nSuum);
                                         m_arrMärk.Add(m_tempMark);

@@ -104,9 +104,9 @@ namespace PDF_Builder.dokboks
 
             Size sSuurus = this.ClientSize;
 
-            Color cRisu = Color.FromArgb(32, 32, 32);
-            Pen pRisu = new Pen(cRisu);
-            SolidBrush bRisu = new SolidBrush(cRisu);
+            Color clJoonlaud = Color.FromArgb(32, 32, 32);
+            Pen pJoonlaud = new Pen(clJoonlaud);
+            SolidBrush bJoonlaud = new SolidBrush(clJoonlaud);
 
             Font fFont = new Font("Arial", 8);
 
@@ -194,7 +194,7 @@ namespace PDF_Builder.dokboks
                     StringFormat sFormaat = new StringFormat();
                     sFormaat.FormatFlags = StringFormatFlags.DirectionVertical;
                     SizeF szTeksti = g.MeasureString(nVäärtus.ToString(), fFont);
-                    g.DrawString(nVäärtus.ToString(), fFont, bRisu, new PointF((sSuurus.Width - szTeksti.Height) / 2f - 2, nPiksel - szTeksti.Width / 2), sFormaat);
+                    g.DrawString(nVäärtus.ToString(), fFont, bJoonlaud, new PointF((sSuurus.Width - szTeksti.Height) / 2f - 2, nPiksel - szTeksti.Width / 2), sFormaat);
                     sFormaat.Dispose();
                 }
                 nVäärtus += nJupiKõrgusVal;
@@ -204,11 +204,11 @@ namespace PDF_Builder.dokboks
             for (int nPiksel = nAlaPiksel + m_mÜLA.TooMõõt(m_nSuum); nPiksel < nLoppPiksel; nPiksel += nJupiKõrgusPx)
             {
                 if (nPiksel + nJupiKõrgusPx / 4 < nLoppPiksel)
-                    g.DrawLine(pRisu, new Point(12, nPiksel + nJupiKõrgusPx / 4), new Point(16, nPiksel + nJupiKõrgusPx / 4));
+                    g.DrawLine(pJoonlaud, new Point(12, nPiksel + nJupiKõrgusPx / 4), new Point(16, nPiksel + nJupiKõrgusPx / 4));
                 if (nPiksel + nJupiKõrgusPx / 2 < nLoppPiksel)
-                    g.DrawLine(pRisu, new Point(10, nPiksel + nJupiKõrgusPx / 2), new Point(18, nPiksel + nJupiKõrgusPx / 2));
+                    g.DrawLine(pJoonlaud, new Point(10, nPiksel + nJupiKõrgusPx / 2), new Point(18, nPiksel + nJupiKõrgusPx / 2));
                 if (nPiksel + nJupiKõrgusPx - nJupiKõrgusPx / 4 < nLoppPiksel)
-                    g.DrawLine(pRisu, new Point(12, nPiksel + nJupiKõrgusPx - nJupiKõrgusPx / 4), new Point(16, nPiksel + nJupiKõrgusPx - nJupiKõrgusPx / 4));
+                    g.DrawLine(pJoonlaud, new Point(12, nPiksel + nJupiKõrgusPx - nJupiKõrgusPx / 4), new Point(16, nPiksel + nJupiKõrgusPx - nJupiKõrgusPx / 4));
                 nVäärtus += nJupiKõrgusVal;
             }
 
@@ -229,7 +229,7 @@ namespace PDF_Builder.dokboks
                         StringFormat sFormaat = new StringFormat();
                         sFormaat.FormatFlags = StringFormatFlags.DirectionVertical;
                         SizeF szTeksti = g.MeasureString(nVäärtus.ToString(), fFont);
-                        g.DrawString(nVäärtus.ToString(), fFont, bRisu, new PointF((sSuurus.Width - szTeksti.Height) / 2f - 2, nPiksel - szTeksti.Width / 2), sFormaat);
+                        g.DrawString(nVäärtus.ToString(), fFont, bJoonlaud, new PointF((sSuurus.Width - szTeksti.Height) / 2f - 2, nPiksel - szTeksti.Width / 2), sFormaat);
                         sFormaat.Dispose();
                     }
                     nVäärtus += nJupiKõrgusVal;
@@ -239,19 +239,19 @@ namespace PDF_Builder.dokboks
                 for (int nPiksel = nStartNihe; nPiksel >= nLoppPiksel; nPiksel -= nJupiKõrgusPx)
                 {
                     if (nPiksel + nJupiKõrgusPx / 4 > nLoppPiksel)
-                        g.DrawLine(pRisu, new Point(12, nPiksel - nJupiKõrgusPx / 4), new Point(16, nPiksel - nJupiKõrgusPx / 4));
+                        g.DrawLine(pJoonlaud, new Point(12, nPiksel - nJupiKõrgusPx / 4), new Point(16, nPiksel - nJupiKõrgusPx / 4));
                     if (nPiksel + nJupiKõrgusPx / 2 > nLoppPiksel)
-                        g.DrawLine(pRisu, new Point(10, nPiksel - nJupiKõrgusPx / 2), new Point(18, nPiksel - nJupiKõrgusPx / 2));
+                        g.DrawLine(pJoonlaud, new Point(10, nPiksel - nJupiKõrgusPx / 2), new Point(18, nPiksel - nJupiKõrgusPx / 2));
                     if (nPiksel + nJupiKõrgusPx - nJupiKõrgusPx / 4 > nLoppPiksel)
-                        g.DrawLine(pRisu, new Point(12, nPiksel - nJupiKõrgusPx + nJupiKõrgusPx / 4), new Point(16, nPiksel - nJupiKõrgusPx + nJupiKõrgusPx / 4));
+                        g.DrawLine(pJoonlaud, new Point(12, nPiksel - nJupiKõrgusPx + nJupiKõrgusPx / 4), new Point(16, nPiksel - nJupiKõrgusPx + nJupiKõrgusPx / 4));
                     nVäärtus += nJupiKõrgusVal;
                 }
             }
 
             g.ResetClip();
             fFont.Dispose();
-            pRisu.Dispose();
-            bRisu.Dispose();
+            pJoonlaud.Dispose();
+            bJoonlaud.Dispose();
         }
 
         protected override void Dispose(bool bDisposing)
