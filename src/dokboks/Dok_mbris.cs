@@ -362,17 +362,17 @@ namespace PDF_Builder.dokboks
             KIRI m_tempFontProps = m_arrRIDA[0].m_arrELEMENT[0].m_KIRI;
             Font m_tempFont = m_tempFontProps.TooFont(m_nSuum, true);
 
-            int m_nEsiletõst = m_arrRIDA[0].m_arrELEMENT[0].m_nEsiletõst;
+            int nEsiletõst = m_arrRIDA[0].m_arrELEMENT[0].m_nEsiletõst;
 
-            int m_nPosY = m_nLeheNiheÜlevalt + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
-            int m_nKõrgus = 0;
-            int m_nElement = 0;
+            int nPosY = m_nLeheNiheÜlevalt + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
+            int nKõrgus = 0;
+            int nElement = 0;
 
-            int m_nLoendur = 1;
+            int nLoendur = 1;
 
             int nLehepunkt = 1;
 
-            JoonistaTühiLeht(g, new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), m_nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum)));
+            JoonistaTühiLeht(g, new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum)));
 
             for (int i = 0; i < m_arrLÕIK.Count; i++)
             {
@@ -382,23 +382,23 @@ namespace PDF_Builder.dokboks
                 {
                     if (m_tempParagraph.m_LOEND.m_nAlgusNumber != -1)
                         if (i == 0 || (m_arrLÕIK[i - 1].m_LOEND.m_TÜÜP != PARLOEND.TÜÜP.NUMBER))
-                            m_nLoendur = m_tempParagraph.m_LOEND.m_nAlgusNumber;
+                            nLoendur = m_tempParagraph.m_LOEND.m_nAlgusNumber;
                 }
                 else
-                    m_nLoendur = 1;
+                    nLoendur = 1;
 
-                m_nKõrgus += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(100);
-                if (m_nKõrgus > m_LEHT.TooKõrgus(100))
+                nKõrgus += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(100);
+                if (nKõrgus > m_LEHT.TooKõrgus(100))
                 {                    
                     nLehepunkt++;
-                    m_nPosY = m_nLeheNiheÜlevalt + (nLehepunkt - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
-                    m_nKõrgus = 0;
-                    JoonistaTühiLeht(g, new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), m_nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum)));
+                    nPosY = m_nLeheNiheÜlevalt + (nLehepunkt - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
+                    nKõrgus = 0;
+                    JoonistaTühiLeht(g, new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum)));
                 }
                 else
-                    m_nPosY += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(m_nSuum);
+                    nPosY += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(m_nSuum);
 
-                Point m_tempPoint0 = new Point(m_nX0punkt - m_cHoriKerija.Value, m_nPosY - m_cVertKerija.Value);
+                Point m_tempPoint0 = new Point(m_nX0punkt - m_cHoriKerija.Value, nPosY - m_cVertKerija.Value);
                 Rectangle m_tempFirstLineRect = new Rectangle(m_tempPoint0, new Size(m_tempRect.Width, m_tempParagraph.m_arrRIDA[0].m_nKõrgus));
 
                 if ((m_tempFirstLineRect.Top <= m_tempRect.Top
@@ -428,7 +428,7 @@ namespace PDF_Builder.dokboks
                     else if (m_tempParagraph.m_LOEND.m_TÜÜP == PARLOEND.TÜÜP.NUMBER)
                     {
                         Font m_tempBullFont = m_tempParagraph.m_LOEND.m_KIRI.TooFont(m_nSuum, true);
-                        string sLoend = m_nLoendur.ToString() + ".";
+                        string sLoend = nLoendur.ToString() + ".";
                         m_tempParagraph.m_LOEND.Joonista(
                                                           sLoend,
                                                           new Point(
@@ -445,15 +445,15 @@ namespace PDF_Builder.dokboks
                 {
                     PARRIDA m_tempTextLine = m_tempParagraph.m_arrRIDA[j];
 
-                    if (m_nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100) > m_LEHT.TooKõrgus(100))
+                    if (nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100) > m_LEHT.TooKõrgus(100))
                     {
                         nLehepunkt++;
-                        m_nPosY = m_nLeheNiheÜlevalt + (nLehepunkt - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
-                        m_nKõrgus = 0;
-                        JoonistaTühiLeht(g, new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), m_nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum)));
+                        nPosY = m_nLeheNiheÜlevalt + (nLehepunkt - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
+                        nKõrgus = 0;
+                        JoonistaTühiLeht(g, new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum)));
                     }
 
-                    Point m_tempPoint = new Point(m_nX0punkt - m_cHoriKerija.Value, m_nPosY - m_cVertKerija.Value);
+                    Point m_tempPoint = new Point(m_nX0punkt - m_cHoriKerija.Value, nPosY - m_cVertKerija.Value);
                     Rectangle m_tempTextLineRect = new Rectangle(m_tempPoint, new Size(m_tempRect.Width, m_tempTextLine.m_nKõrgus));
 
                     if ((m_tempTextLineRect.Top <= m_tempRect.Top
@@ -477,13 +477,13 @@ namespace PDF_Builder.dokboks
                                 m_tempFont = m_tempFontProps.TooFont(m_nSuum, true);
                             }
 
-                            if (m_nEsiletõst != m_tempElement.m_nEsiletõst)
+                            if (nEsiletõst != m_tempElement.m_nEsiletõst)
                             {
-                                m_nEsiletõst = m_tempElement.m_nEsiletõst;
+                                nEsiletõst = m_tempElement.m_nEsiletõst;
                             }
 
                             bValitudElement = false;
-                            if ((m_nElement >= nKursor1 && m_nElement < nKursor2))
+                            if ((nElement >= nKursor1 && nElement < nKursor2))
                             {
                                 bValitudElement = true;
                             }
@@ -567,38 +567,38 @@ namespace PDF_Builder.dokboks
                                                                         m_nSuum,
                                                                         false);
                             }
-                            m_nElement++;
+                            nElement++;
                         }
                     }
                     else
                     {
-                        m_nElement += m_tempTextLine.m_arrELEMENT.Count;
+                        nElement += m_tempTextLine.m_arrELEMENT.Count;
                     }
-                    m_nPosY = m_nPosY + m_tempTextLine.m_nKõrgus + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus);
-                    m_nKõrgus = m_nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100);
+                    nPosY = nPosY + m_tempTextLine.m_nKõrgus + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus);
+                    nKõrgus = nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100);
                 }
 
-                m_nKõrgus += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(100);
-                if (m_nKõrgus > m_LEHT.TooKõrgus(100))
+                nKõrgus += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(100);
+                if (nKõrgus > m_LEHT.TooKõrgus(100))
                 {
                     nLehepunkt++;
-                    m_nPosY = m_nLeheNiheÜlevalt + (nLehepunkt - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
-                    m_nKõrgus = 0;
-                    JoonistaTühiLeht(g, new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), m_nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum)));
+                    nPosY = m_nLeheNiheÜlevalt + (nLehepunkt - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
+                    nKõrgus = 0;
+                    JoonistaTühiLeht(g, new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum)));
                 }
                 else
-                    m_nPosY += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(m_nSuum);
+                    nPosY += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(m_nSuum);
 
                 if (m_tempParagraph.m_LOEND.m_TÜÜP == PARLOEND.TÜÜP.NUMBER)
                 {
-                    m_nLoendur++;
+                    nLoendur++;
                 }
             }
 
-            m_nElement = 0;
+            nElement = 0;
 
-            m_nPosY = m_nLeheNiheÜlevalt + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
-            m_nKõrgus = 0;
+            nPosY = m_nLeheNiheÜlevalt + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
+            nKõrgus = 0;
 
             nLehepunkt = 1;
 
@@ -606,28 +606,28 @@ namespace PDF_Builder.dokboks
             {
                 LÕIK m_tempParagraph = m_arrLÕIK[i];
 
-                m_nKõrgus += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(100);
-                if (m_nKõrgus > m_LEHT.TooKõrgus(100))
+                nKõrgus += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(100);
+                if (nKõrgus > m_LEHT.TooKõrgus(100))
                 {
                     nLehepunkt++;
-                    m_nPosY = m_nLeheNiheÜlevalt + (nLehepunkt - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
-                    m_nKõrgus = 0;
+                    nPosY = m_nLeheNiheÜlevalt + (nLehepunkt - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
+                    nKõrgus = 0;
                 }
                 else
-                    m_nPosY += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(m_nSuum);
+                    nPosY += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(m_nSuum);
 
                 for (int j = 0; j < m_tempParagraph.m_arrRIDA.Count; j++)
                 {
                     PARRIDA m_tempTextLine = m_tempParagraph.m_arrRIDA[j];
 
-                    if (m_nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100) > m_LEHT.TooKõrgus(100))
+                    if (nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100) > m_LEHT.TooKõrgus(100))
                     {
                         nLehepunkt++;
-                        m_nPosY = m_nLeheNiheÜlevalt + (nLehepunkt - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
-                        m_nKõrgus = 0;
+                        nPosY = m_nLeheNiheÜlevalt + (nLehepunkt - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
+                        nKõrgus = 0;
                     }
 
-                    Point m_tempPoint = new Point(m_nX0punkt - m_cHoriKerija.Value, m_nPosY - m_cVertKerija.Value);
+                    Point m_tempPoint = new Point(m_nX0punkt - m_cHoriKerija.Value, nPosY - m_cVertKerija.Value);
                     Rectangle m_tempTextLineRect = new Rectangle(m_tempPoint, new Size(m_tempRect.Width, m_tempTextLine.m_nKõrgus));
 
                     if ((m_tempTextLineRect.Top <= m_tempRect.Top
@@ -643,7 +643,7 @@ namespace PDF_Builder.dokboks
                         {
                             ELEMENT m_tempElement = m_tempTextLine.m_arrELEMENT[k];
 
-                            if (this.Focused && m_nElement == m_nKursor)
+                            if (this.Focused && nElement == m_nKursor)
                             {
                                 if (m_tempElement.GetType() == typeof(ELPILT) ||
                                     m_tempElement.GetType() == typeof(ELDIAGRAMM) ||
@@ -732,26 +732,26 @@ namespace PDF_Builder.dokboks
                                                 new Point(m_tempMark.X + 1, m_tempMark.Y - m_tempTextLine.m_nTekstiKõrgus));
                                 }
                             }
-                            m_nElement++;
+                            nElement++;
                         }
                     }
                     else
                     {
-                        m_nElement += m_tempTextLine.m_arrELEMENT.Count;
+                        nElement += m_tempTextLine.m_arrELEMENT.Count;
                     }
-                    m_nPosY = m_nPosY + m_tempTextLine.m_nKõrgus + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus);
-                    m_nKõrgus = m_nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100);
+                    nPosY = nPosY + m_tempTextLine.m_nKõrgus + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus);
+                    nKõrgus = nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100);
                 }
 
-                m_nKõrgus += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(100);
-                if (m_nKõrgus > m_LEHT.TooKõrgus(100))
+                nKõrgus += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(100);
+                if (nKõrgus > m_LEHT.TooKõrgus(100))
                 {
                     nLehepunkt++;
-                    m_nPosY = m_nLeheNiheÜlevalt + (nLehepunkt - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
-                    m_nKõrgus = 0;
+                    nPosY = m_nLeheNiheÜlevalt + (nLehepunkt - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
+                    nKõrgus = 0;
                 }
                 else
-                    m_nPosY += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(m_nSuum);
+                    nPosY += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(m_nSuum);
             }
 
             if (m_nVedaja != 0)
@@ -780,13 +780,13 @@ namespace PDF_Builder.dokboks
             KIRI m_tempFontProps = m_arrRIDA[0].m_arrELEMENT[0].m_KIRI;
             Font m_tempFont = m_tempFontProps.TooFont(m_nSuum, true);
 
-            int m_nEsiletõst = m_arrRIDA[0].m_arrELEMENT[0].m_nEsiletõst;
+            int nEsiletõst = m_arrRIDA[0].m_arrELEMENT[0].m_nEsiletõst;
 
-            int m_nPosY = 0;
-            int m_nKõrgus = 0;
-            int m_nElement = 0;
+            int nPosY = 0;
+            int nKõrgus = 0;
+            int nElement = 0;
 
-            int m_nLoendur = 1;
+            int nLoendur = 1;
 
             for (int i = 0; i < m_arrLÕIK.Count; i++)
             {
@@ -796,14 +796,14 @@ namespace PDF_Builder.dokboks
                 {
                     if (m_tempParagraph.m_LOEND.m_nAlgusNumber != -1)
                         if (i == 0 || (m_arrLÕIK[i - 1].m_LOEND.m_TÜÜP != PARLOEND.TÜÜP.NUMBER))
-                            m_nLoendur = m_tempParagraph.m_LOEND.m_nAlgusNumber;
+                            nLoendur = m_tempParagraph.m_LOEND.m_nAlgusNumber;
                 }
                 else
-                    m_nLoendur = 1;
+                    nLoendur = 1;
 
-                m_nPosY += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(m_nSuum);
+                nPosY += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(m_nSuum);
 
-                Point m_tempPoint0 = new Point(-m_cHoriKerija.Value, m_nPosY - m_cVertKerija.Value);
+                Point m_tempPoint0 = new Point(-m_cHoriKerija.Value, nPosY - m_cVertKerija.Value);
                 m_tempPoint0.Offset(m_ptServ);
                 Rectangle m_tempFirstLineRect = new Rectangle(m_tempPoint0, new Size(m_tempRect.Width, m_tempParagraph.m_arrRIDA[0].m_nKõrgus));
                 if ((m_tempFirstLineRect.Top <= m_tempRect.Top
@@ -833,7 +833,7 @@ namespace PDF_Builder.dokboks
                     else if (m_tempParagraph.m_LOEND.m_TÜÜP == PARLOEND.TÜÜP.NUMBER)
                     {
                         Font m_tempBullFont = m_tempParagraph.m_LOEND.m_KIRI.TooFont(m_nSuum, true);
-                        string sLoend = m_nLoendur.ToString() + ".";
+                        string sLoend = nLoendur.ToString() + ".";
                         m_tempParagraph.m_LOEND.Joonista(
                                                           sLoend,
                                                           new Point(
@@ -850,7 +850,7 @@ namespace PDF_Builder.dokboks
                 {
                     PARRIDA m_tempTextLine = m_tempParagraph.m_arrRIDA[j];
 
-                    Point m_tempPoint = new Point(-m_cHoriKerija.Value, m_nPosY - m_cVertKerija.Value);
+                    Point m_tempPoint = new Point(-m_cHoriKerija.Value, nPosY - m_cVertKerija.Value);
                     m_tempPoint.Offset(m_ptServ);
                     Rectangle m_tempTextLineRect = new Rectangle(m_tempPoint, new Size(m_tempRect.Width, m_tempTextLine.m_nKõrgus));
 
@@ -875,13 +875,13 @@ namespace PDF_Builder.dokboks
                                 m_tempFont = m_tempFontProps.TooFont(m_nSuum, true);
                             }
 
-                            if (m_nEsiletõst != m_tempElement.m_nEsiletõst)
+                            if (nEsiletõst != m_tempElement.m_nEsiletõst)
                             {
-                                m_nEsiletõst = m_tempElement.m_nEsiletõst;
+                                nEsiletõst = m_tempElement.m_nEsiletõst;
                             }
 
                             bValitudElement = false;
-                            if ((m_nElement >= nKursor1 && m_nElement < nKursor2))
+                            if ((nElement >= nKursor1 && nElement < nKursor2))
                             {
                                 bValitudElement = true;
                             }
@@ -965,39 +965,39 @@ namespace PDF_Builder.dokboks
                                                                         m_nSuum,
                                                                         false);
                             }
-                            m_nElement++;
+                            nElement++;
                         }
                     }
                     else
                     {
-                        m_nElement += m_tempTextLine.m_arrELEMENT.Count;
+                        nElement += m_tempTextLine.m_arrELEMENT.Count;
                     }
-                    m_nPosY = m_nPosY + m_tempTextLine.m_nKõrgus + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus);
+                    nPosY = nPosY + m_tempTextLine.m_nKõrgus + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus);
                 }
 
-                m_nPosY += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(m_nSuum);
+                nPosY += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(m_nSuum);
                 if (m_tempParagraph.m_LOEND.m_TÜÜP == PARLOEND.TÜÜP.NUMBER)
                 {
-                    m_nLoendur++;
+                    nLoendur++;
                 }
             }
 
-            m_nElement = 0;
+            nElement = 0;
 
-            m_nPosY = 0;
-            m_nKõrgus = 0;
+            nPosY = 0;
+            nKõrgus = 0;
 
             for (int i = 0; i < m_arrLÕIK.Count; i++)
             {
                 LÕIK m_tempParagraph = m_arrLÕIK[i];
 
-                m_nPosY += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(m_nSuum);
+                nPosY += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(m_nSuum);
 
                 for (int j = 0; j < m_tempParagraph.m_arrRIDA.Count; j++)
                 {
                     PARRIDA m_tempTextLine = m_tempParagraph.m_arrRIDA[j];
 
-                    Point m_tempPoint = new Point(-m_cHoriKerija.Value, m_nPosY - m_cVertKerija.Value);
+                    Point m_tempPoint = new Point(-m_cHoriKerija.Value, nPosY - m_cVertKerija.Value);
                     m_tempPoint.Offset(m_ptServ);
                     Rectangle m_tempTextLineRect = new Rectangle(m_tempPoint, new Size(m_tempRect.Width, m_tempTextLine.m_nKõrgus));
 
@@ -1014,7 +1014,7 @@ namespace PDF_Builder.dokboks
                         {
                             ELEMENT m_tempElement = m_tempTextLine.m_arrELEMENT[k];
 
-                            if (this.Focused && m_nElement == m_nKursor)
+                            if (this.Focused && nElement == m_nKursor)
                             {
                                 if (m_tempElement.GetType() == typeof(ELPILT) ||
                                     m_tempElement.GetType() == typeof(ELDIAGRAMM) ||
@@ -1103,16 +1103,16 @@ namespace PDF_Builder.dokboks
                                                 new Point(m_tempMark.X + 1, m_tempMark.Y - m_tempTextLine.m_nTekstiKõrgus));
                                 }
                             }
-                            m_nElement++;
+                            nElement++;
                         }
                     }
                     else
                     {
-                        m_nElement += m_tempTextLine.m_arrELEMENT.Count;
+                        nElement += m_tempTextLine.m_arrELEMENT.Count;
                     }
-                    m_nPosY = m_nPosY + m_tempTextLine.m_nKõrgus + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus);
+                    nPosY = nPosY + m_tempTextLine.m_nKõrgus + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus);
                 }
-                m_nPosY += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(m_nSuum);
+                nPosY += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(m_nSuum);
             }
 
             if (m_nVedaja != 0)
@@ -1169,14 +1169,14 @@ namespace PDF_Builder.dokboks
             m_arrEPOSITSIOON.Clear();
             m_arrLEHTPOSITSIOON.Clear();
 
-            int m_nKElement = 0;
-            int m_nPosY = m_nLeheNiheÜlevalt + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
-            int m_nKõrgus = 0;
+            int nElementIndeks = 0;
+            int nPosY = m_nLeheNiheÜlevalt + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
+            int nKõrgus = 0;
             int nLõik = 0;
             int nRida = 0;
             int nLeht = 1;
 
-            Rectangle m_tempPage = new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), m_nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum));
+            Rectangle m_tempPage = new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum));
             m_arrLEHTPOSITSIOON.Add(m_tempPage);
 
             for (int i = 0; i < m_arrLÕIK.Count; i++)
@@ -1185,30 +1185,30 @@ namespace PDF_Builder.dokboks
 
                 m_tempParagraph.m_nLoendur = nLõik;
 
-                m_nKõrgus += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(100);
-                if (m_nKõrgus > m_LEHT.TooKõrgus(100))
+                nKõrgus += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(100);
+                if (nKõrgus > m_LEHT.TooKõrgus(100))
                 {
                     nLeht++;
-                    m_nPosY = m_nLeheNiheÜlevalt + (nLeht - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
-                    m_nKõrgus = 0;
+                    nPosY = m_nLeheNiheÜlevalt + (nLeht - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
+                    nKõrgus = 0;
 
-                    m_tempPage = new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), m_nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum));
+                    m_tempPage = new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum));
                     m_arrLEHTPOSITSIOON.Add(m_tempPage);
                 }
                 else
-                    m_nPosY += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(m_nSuum);
+                    nPosY += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(m_nSuum);
 
                 for (int j = 0; j < m_tempParagraph.m_arrRIDA.Count; j++)
                 {
                     PARRIDA m_tempTextLine = m_tempParagraph.m_arrRIDA[j];
 
-                    if (m_nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100) > m_LEHT.TooKõrgus(100))
+                    if (nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100) > m_LEHT.TooKõrgus(100))
                     {
                         nLeht++;
-                        m_nPosY = m_nLeheNiheÜlevalt + (nLeht - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
-                        m_nKõrgus = 0;
+                        nPosY = m_nLeheNiheÜlevalt + (nLeht - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
+                        nKõrgus = 0;
 
-                        m_tempPage = new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), m_nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum));
+                        m_tempPage = new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum));
                         m_arrLEHTPOSITSIOON.Add(m_tempPage);
                     }
 
@@ -1218,19 +1218,19 @@ namespace PDF_Builder.dokboks
 
                         Rectangle m_tempElementRect = new Rectangle(
                                     m_nX0punkt + m_tempElement.m_ptPositsioon.X,
-                                    m_nPosY,
+                                    nPosY,
                                     m_tempElement.m_cSuurus.Width,
                                     m_tempTextLine.m_nKõrgus);
 
                         Rectangle m_tempPositionRect = new Rectangle(
                                     m_nX0punkt + m_tempElement.m_ptPositsioon.X,
-                                    m_nPosY,
+                                    nPosY,
                                     m_tempElement.m_cSuurus.Width,
                                     m_tempTextLine.m_nKõrgus + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus));
 
                         Rectangle m_tempSelectionRect = new Rectangle(
                                     m_nX0punkt + m_tempElement.m_ptPositsioon.X,
-                                    m_nPosY + (m_tempTextLine.m_nKõrgus - m_tempElement.m_cSuurus.Height),
+                                    nPosY + (m_tempTextLine.m_nKõrgus - m_tempElement.m_cSuurus.Height),
                                     m_tempElement.m_cSuurus.Width,
                                     m_tempElement.m_cSuurus.Height);
 
@@ -1246,27 +1246,27 @@ namespace PDF_Builder.dokboks
 
                         m_arrEPOSITSIOON.Add(m_tempElementPosition);
 
-                        m_nKElement++;
+                        nElementIndeks++;
                     }
 
-                    m_nPosY = m_nPosY + m_tempTextLine.m_nKõrgus + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus);
-                    m_nKõrgus = m_nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100);
+                    nPosY = nPosY + m_tempTextLine.m_nKõrgus + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus);
+                    nKõrgus = nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100);
 
                     nRida++;
                 }
 
-                m_nKõrgus += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(100);
-                if (m_nKõrgus > m_LEHT.TooKõrgus(100))
+                nKõrgus += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(100);
+                if (nKõrgus > m_LEHT.TooKõrgus(100))
                 {
                     nLeht++;
-                    m_nPosY = m_nLeheNiheÜlevalt + (nLeht - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
-                    m_nKõrgus = 0;
+                    nPosY = m_nLeheNiheÜlevalt + (nLeht - 1) * (m_LEHT.m_mKõrgus.TooMõõt(m_nSuum) + m_nLehtedeVahe) + m_LEHT.m_mÜla.TooMõõt(m_nSuum);
+                    nKõrgus = 0;
 
-                    m_tempPage = new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), m_nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum));
+                    m_tempPage = new Rectangle(m_nX0punkt - m_LEHT.m_mVasak.TooMõõt(m_nSuum), nPosY - m_LEHT.m_mÜla.TooMõõt(m_nSuum), m_LEHT.m_mLaius.TooMõõt(m_nSuum), m_LEHT.m_mKõrgus.TooMõõt(m_nSuum));
                     m_arrLEHTPOSITSIOON.Add(m_tempPage);
                 }
                 else
-                    m_nPosY += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(m_nSuum);
+                    nPosY += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(m_nSuum);
 
                 nLõik++;
             }
@@ -1401,9 +1401,9 @@ namespace PDF_Builder.dokboks
             Size m_tempViimane = new Size(m_LEHT.m_mLaius.TooMõõt(m_nSuum) + m_LEHT.m_mParem.TooMõõt(m_nSuum)
                                  + 30 * m_nSuum / 100, 0);
 
-            int m_nKElement = 0;
-            int m_nPosY = 0;
-            int m_nKõrgus = 0;
+            int nElementIndeks = 0;
+            int nPosY = 0;
+            int nKõrgus = 0;
             int nLõik = 0;
             int nRida = 0;
             int nLeht = 1;
@@ -1414,23 +1414,23 @@ namespace PDF_Builder.dokboks
 
                 m_tempParagraph.m_nLoendur = nLõik;
 
-                m_nPosY += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(m_nSuum);
-                m_nKõrgus += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(100);
+                nPosY += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(m_nSuum);
+                nKõrgus += m_tempParagraph.m_LÕIK.m_mEnne.TooMõõt(100);
 
-                if (m_nKõrgus > m_LEHT.TooKõrgus(100))
+                if (nKõrgus > m_LEHT.TooKõrgus(100))
                 {
                     nLeht++;
-                    m_nKõrgus = 0;
+                    nKõrgus = 0;
                 }
 
                 for (int j = 0; j < m_tempParagraph.m_arrRIDA.Count; j++)
                 {
                     PARRIDA m_tempTextLine = m_tempParagraph.m_arrRIDA[j];
 
-                    if (m_nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100) > m_LEHT.TooKõrgus(100))
+                    if (nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100) > m_LEHT.TooKõrgus(100))
                     {
                         nLeht++;
-                        m_nKõrgus = 0;
+                        nKõrgus = 0;
                     }
 
                     for (int k = 0; k < m_tempTextLine.m_arrELEMENT.Count; k++)
@@ -1439,21 +1439,21 @@ namespace PDF_Builder.dokboks
 
                         Rectangle m_tempElementRect = new Rectangle(
                                 m_tempElement.m_ptPositsioon.X,
-                                m_nPosY,
+                                nPosY,
                                 m_tempElement.m_cSuurus.Width,
                                 m_tempTextLine.m_nKõrgus);
                         m_tempElementRect.Offset(m_ptServ);
 
                         Rectangle m_tempPositionRect = new Rectangle(
                                     m_tempElement.m_ptPositsioon.X,
-                                    m_nPosY,
+                                    nPosY,
                                     m_tempElement.m_cSuurus.Width,
                                     m_tempTextLine.m_nKõrgus + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus));
                         m_tempPositionRect.Offset(m_ptServ);
 
                         Rectangle m_tempSelectionRect = new Rectangle(
                                     m_tempElement.m_ptPositsioon.X,
-                                    m_nPosY + (m_tempTextLine.m_nKõrgus - m_tempElement.m_cSuurus.Height),
+                                    nPosY + (m_tempTextLine.m_nKõrgus - m_tempElement.m_cSuurus.Height),
                                     m_tempElement.m_cSuurus.Width,
                                     m_tempElement.m_cSuurus.Height);
                         m_tempSelectionRect.Offset(m_ptServ);
@@ -1469,22 +1469,22 @@ namespace PDF_Builder.dokboks
 
                         m_arrEPOSITSIOON.Add(m_tempElementPosition);
 
-                        m_nKElement++;
+                        nElementIndeks++;
                     }
 
-                    m_nPosY = m_nPosY + m_tempTextLine.m_nKõrgus + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus);
-                    m_nKõrgus = m_nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100);
+                    nPosY = nPosY + m_tempTextLine.m_nKõrgus + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus);
+                    nKõrgus = nKõrgus + m_tempTextLine.m_nKõrgus100 + m_tempParagraph.TooReavahe(m_tempTextLine.m_nTekstiKõrgus100);
 
                     nRida++;
                 }
 
-                m_nPosY += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(m_nSuum);
-                m_nKõrgus += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(100);
+                nPosY += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(m_nSuum);
+                nKõrgus += m_tempParagraph.m_LÕIK.m_mPärast.TooMõõt(100);
 
-                if (m_nKõrgus > m_LEHT.TooKõrgus(100))
+                if (nKõrgus > m_LEHT.TooKõrgus(100))
                 {
                     nLeht++;
-                    m_nKõrgus = 0;
+                    nKõrgus = 0;
                 }
 
                 nLõik++;
@@ -1717,7 +1717,7 @@ namespace PDF_Builder.dokboks
 
         private bool KustutaElement(int nIndeks)
         {
-            int m_nKElement = 0;
+            int nElementIndeks = 0;
 
             for (int i = 0; i < m_arrLÕIK.Count; i++)
             {
@@ -1726,7 +1726,7 @@ namespace PDF_Builder.dokboks
                 for (int j = 0; j < m_tempParagraph.m_arrELEMENT.Count; j++)
                 {
                     ELEMENT m_tempElement = m_tempParagraph.m_arrELEMENT[j];
-                    if (m_nKElement == nIndeks)
+                    if (nElementIndeks == nIndeks)
                     {
                         if (m_tempElement.GetType() == typeof(ELENTER))
                         {
@@ -1767,7 +1767,7 @@ namespace PDF_Builder.dokboks
                             }
                         }
                     }
-                    m_nKElement++;
+                    nElementIndeks++;
                 }
             }
 
@@ -1859,22 +1859,22 @@ namespace PDF_Builder.dokboks
                         }
                         else
                         {
-                            int m_nKElement = 0;
+                            int nElementIndeks = 0;
                             int nEsimeneIndeks;
                             for (int i = 0; i < m_arrRIDA.Count; i++)
                             {
                                 PARRIDA m_tempTextLine = m_arrRIDA[i];
-                                nEsimeneIndeks = m_nKElement;
+                                nEsimeneIndeks = nElementIndeks;
                                 for (int j = 0; j < m_tempTextLine.m_arrELEMENT.Count; j++)
                                 {
                                     ELEMENT m_tempElement = m_tempTextLine.m_arrELEMENT[j];
-                                    if (m_nKElement == m_nKursor)
+                                    if (nElementIndeks == m_nKursor)
                                     {
                                         m_nKursor = nEsimeneIndeks;
                                         this.Värskenda(true, false, bShiftAll, false);
                                         return;
                                     }
-                                    m_nKElement++;
+                                    nElementIndeks++;
                                 }
                             }
                         }
@@ -1889,22 +1889,22 @@ namespace PDF_Builder.dokboks
                         }
                         else
                         {
-                            int m_nKElement = 0;
+                            int nElementIndeks = 0;
                             int nEsimeneIndeks;
                             for (int i = 0; i < m_arrRIDA.Count; i++)
                             {
                                 PARRIDA m_tempTextLine = m_arrRIDA[i];
-                                nEsimeneIndeks = m_nKElement;
+                                nEsimeneIndeks = nElementIndeks;
                                 for (int j = 0; j < m_tempTextLine.m_arrELEMENT.Count; j++)
                                 {
                                     ELEMENT m_tempElement = m_tempTextLine.m_arrELEMENT[j];
-                                    if (m_nKElement == m_nKursor)
+                                    if (nElementIndeks == m_nKursor)
                                     {
                                         m_nKursor = nEsimeneIndeks + (m_tempTextLine.m_arrELEMENT.Count - 1);
                                         this.Värskenda(true, false, bShiftAll, false);
                                         return;
                                     }
-                                    m_nKElement++;
+                                    nElementIndeks++;
                                 }
                             }
                         }
@@ -1917,7 +1917,7 @@ namespace PDF_Builder.dokboks
                         EPOSITSIOON pElementPosition = m_arrEPOSITSIOON[m_nKursor];
                         ELEMENT pElement = pElementPosition.m_ELEMENT;
 
-                        int m_nKElement = 0;
+                        int nElementIndeks = 0;
 
                         for (int i = 0; i < m_arrLÕIK.Count; i++)
                         {
@@ -1926,7 +1926,7 @@ namespace PDF_Builder.dokboks
                             for (int j = 0; j < m_tempParagraph.m_arrELEMENT.Count; j++)
                             {
                                 ELEMENT m_tempElement = m_tempParagraph.m_arrELEMENT[j];
-                                if (m_nKElement == m_nKursor)
+                                if (nElementIndeks == m_nKursor)
                                 {
                                     LÕIK m_tempParagraph2 = m_tempParagraph.Klooni();
                                     m_tempParagraph2.m_arrELEMENT.AddRange(m_tempParagraph.m_arrELEMENT.GetRange(
@@ -1969,7 +1969,7 @@ namespace PDF_Builder.dokboks
 
                                     return;
                                 }
-                                m_nKElement++;
+                                nElementIndeks++;
                             }
                         }
                         break;
@@ -2474,15 +2474,15 @@ namespace PDF_Builder.dokboks
 
             n1 = 0;
             n2 = 0;
-            int m_nKElement = 0;
+            int nElementIndeks = 0;
             for (int i = 0; i < m_arrRIDA.Count; i++)
             {
                 PARRIDA m_tempTextLine = m_arrRIDA[i];
-                int nFirstElementIndex = m_nKElement;
+                int nFirstElementIndex = nElementIndeks;
                 for (int j = 0; j < m_tempTextLine.m_arrELEMENT.Count; j++)
                 {
                     ELEMENT m_tempElement = m_tempTextLine.m_arrELEMENT[j];
-                    if (m_nKursor == m_nKElement)
+                    if (m_nKursor == nElementIndeks)
                     {
                         n1 = nFirstElementIndex;
                         for (int k = j - 1; k >= 0; k--)
@@ -2510,7 +2510,7 @@ namespace PDF_Builder.dokboks
 
                         return;
                     }
-                    m_nKElement++;
+                    nElementIndeks++;
                 }
             }
 
@@ -2753,7 +2753,7 @@ namespace PDF_Builder.dokboks
                              m_nKursor : m_nShiftKursor;
             int nKursor2 = (m_nKursor > m_nShiftKursor) ?
                              m_nKursor : m_nShiftKursor;
-            int m_nKElement = 0;
+            int nElementIndeks = 0;
 
             for (int i = 0; i < m_arrLÕIK.Count; i++)
             {
@@ -2763,7 +2763,7 @@ namespace PDF_Builder.dokboks
                 {
                     ELEMENT m_tempElement = m_tempParagraph.m_arrELEMENT[j];
 
-                    if (nKursor1 <= m_nKElement && nKursor2 >= m_nKElement)
+                    if (nKursor1 <= nElementIndeks && nKursor2 >= nElementIndeks)
                     {
                         switch (vorminda.m_TÜÜP)
                         {
@@ -2806,10 +2806,10 @@ namespace PDF_Builder.dokboks
                                 break;
                             default: break;
                         }
-                        m_nKElement = m_nKElement + (m_tempParagraph.m_arrELEMENT.Count - j);
+                        nElementIndeks = nElementIndeks + (m_tempParagraph.m_arrELEMENT.Count - j);
                         break;
                     }
-                    m_nKElement++;
+                    nElementIndeks++;
                 }
             }
             this.Focus();
@@ -2879,7 +2879,7 @@ namespace PDF_Builder.dokboks
             int nKursor2;
             TooValitudIndeksid(out nKursor1, out nKursor2);
 
-            int m_nKElement = 0;
+            int nElementIndeks = 0;
 
             for (int i = 0; i < m_arrLÕIK.Count; i++)
             {
@@ -2889,7 +2889,7 @@ namespace PDF_Builder.dokboks
                 {
                     ELEMENT m_tempElement = m_tempParagraph.m_arrELEMENT[j];
 
-                    if (nKursor1 <= m_nKElement && nKursor2 > m_nKElement)
+                    if (nKursor1 <= nElementIndeks && nKursor2 > nElementIndeks)
                     {
                         switch (vorminda.m_TÜÜP)
                         {
@@ -2927,7 +2927,7 @@ namespace PDF_Builder.dokboks
                         else if (m_tempElement.GetType() == typeof(ELTAB))
                             (m_tempElement as ELTAB).ArvutaSuurus(m_nSuum);
                     }
-                    m_nKElement++;
+                    nElementIndeks++;
                 }
             }
 
@@ -3805,7 +3805,7 @@ namespace PDF_Builder.dokboks
 
                 int nKursor = m_nKursor;
 
-                int m_nKElement = 0;
+                int nElementIndeks = 0;
 
                 for (int i = 0; i < m_arrLÕIK.Count; i++)
                 {
@@ -3815,7 +3815,7 @@ namespace PDF_Builder.dokboks
                     {
                         ELEMENT m_tempElement = m_tempParagraph.m_arrELEMENT[j];
 
-                        if (m_nKElement == nKursor)
+                        if (nElementIndeks == nKursor)
                         {
                             int nj = j;
                             int ni = i;
@@ -4060,7 +4060,7 @@ namespace PDF_Builder.dokboks
 
                             return;
                         }
-                        m_nKElement++;
+                        nElementIndeks++;
                     }
                 }
             }
@@ -4071,7 +4071,7 @@ namespace PDF_Builder.dokboks
                 int nKursor = m_nKursor;
 
                 string strTekst = Clipboard.GetText();
-                int m_nKElement = 0;
+                int nElementIndeks = 0;
                 for (int i = 0; i < m_arrLÕIK.Count; i++)
                 {
                     LÕIK m_tempParagraph = m_arrLÕIK[i];
@@ -4080,7 +4080,7 @@ namespace PDF_Builder.dokboks
                     {
                         ELEMENT m_tempElement = m_tempParagraph.m_arrELEMENT[j];
 
-                        if (m_nKElement == nKursor)
+                        if (nElementIndeks == nKursor)
                         {
                             int nj = j;
                             int ni = i;
@@ -4223,7 +4223,7 @@ namespace PDF_Builder.dokboks
 
                             return;
                         }
-                        m_nKElement++;
+                        nElementIndeks++;
                     }
                 }
             }
@@ -4233,7 +4233,7 @@ namespace PDF_Builder.dokboks
 
                 int nKursor = m_nKursor;
 
-                int m_nKElement = 0;
+                int nElementIndeks = 0;
 
                 for (int i = 0; i < m_arrLÕIK.Count; i++)
                 {
@@ -4243,7 +4243,7 @@ namespace PDF_Builder.dokboks
                     {
                         ELEMENT m_tempElement = m_tempParagraph.m_arrELEMENT[j];
 
-                        if (m_nKElement == nKursor)
+                        if (nElementIndeks == nKursor)
                         {
                             Bitmap tempBitmap = (Bitmap)(object)Clipboard.GetImage();
                             RectangleF recBm = new RectangleF(0, 0, tempBitmap.Width, tempBitmap.Height);
@@ -4269,7 +4269,7 @@ namespace PDF_Builder.dokboks
 
                             return;
                         }
-                        m_nKElement++;
+                        nElementIndeks++;
                     }
                 }
             }
