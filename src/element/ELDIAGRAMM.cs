@@ -316,15 +316,15 @@ namespace PDF_Builder.element
 
                             // Joonistame ühe annuse tulbad
 
-                            int nAlaX = nSiltX;
+                            int annuseX = nSiltX;
                             for (int j = 0; j < m_arrSARI.Count; j++) {
-                                int nAlaKõrgus = nY0 - nY1;
-                                int nVäärtusPikkus = (int)(((100.0 * m_arrSARI[j].m_arrVäärtus[i]) / nJärg) * nAlaKõrgus / 100.0);
+                                int annuseH = nY0 - nY1;
+                                int annuseV = (int)(((100.0 * m_arrSARI[j].m_arrVäärtus[i]) / nJärg) * annuseH / 100.0);
 
-                                Rectangle rc2 = new Rectangle(nAlaX, nY0 - nVäärtusPikkus, nTulbaLaius, nVäärtusPikkus);
+                                Rectangle rc2 = new Rectangle(annuseX, nY0 - annuseV, nTulbaLaius, annuseV);
                                 g.FillRectangle(new SolidBrush(m_arrVÄRVID[j]), rc2);
 
-                                nAlaX += nTulbaLaius + nTulbaVahe;
+                                annuseX += nTulbaLaius + nTulbaVahe;
                             }
 
                             // Silt alla
@@ -453,29 +453,29 @@ namespace PDF_Builder.element
                         for (int i = 0; i < m_arrSARI.Count; i++) {
                             int nEelmineX = 0;
                             int nEelmineY = 0;
-                            int nAlaX = nSiltX;
+                            int annuseX = nSiltX;
                             for (int j = 0; j < m_arrSILDID.Count; j++) {
-                                int nAlaKõrgus = nY0 - nY1;
-                                int nVäärtusPikkus = (int)(((100.0 * m_arrSARI[i].m_arrVäärtus[j]) / nJärg) * nAlaKõrgus / 100.0);
+                                int annuseH = nY0 - nY1;
+                                int annuseV = (int)(((100.0 * m_arrSARI[i].m_arrVäärtus[j]) / nJärg) * annuseH / 100.0);
 
                                 // Joonistame ühe annuse tulbad
 
                                 if (nEelmineX != 0) {
-                                    g.DrawLine(new Pen(m_arrVÄRVID[i]), new Point(nEelmineX + nSilt / 2, nEelmineY), new Point(nAlaX + nSilt / 2, nY0 - nVäärtusPikkus));
+                                    g.DrawLine(new Pen(m_arrVÄRVID[i]), new Point(nEelmineX + nSilt / 2, nEelmineY), new Point(annuseX + nSilt / 2, nY0 - annuseV));
                                 }
 
                                 // Silt alla
 
                                 SizeF sSizeV = g.MeasureString(m_arrSILDID[j].m_strSilt, fontL);
-                                g.DrawString(m_arrSILDID[j].m_strSilt, fontL, new SolidBrush(colTekst), new Point(nAlaX + (nSilt - (int)sSizeV.Width) / 2, nY0 + nZoom1));
+                                g.DrawString(m_arrSILDID[j].m_strSilt, fontL, new SolidBrush(colTekst), new Point(annuseX + (nSilt - (int)sSizeV.Width) / 2, nY0 + nZoom1));
 
                                 // Liigutame järegmisele annusele
                                 // aga vaja panna ka vahe
 
-                                nEelmineX = nAlaX;
-                                nEelmineY = nY0 - nVäärtusPikkus;
+                                nEelmineX = annuseX;
+                                nEelmineY = nY0 - annuseV;
 
-                                nAlaX += nSilt + nTühi;
+                                annuseX += nSilt + nTühi;
 
                             }
                         }
@@ -593,15 +593,15 @@ namespace PDF_Builder.element
                         int nLintY = rc.Top + nZoomV;
                         for (int i = 0; i < m_arrSILDID.Count; i++) {
                             g.DrawString(m_arrSILDID[i].m_strSilt, fontL, new SolidBrush(colTekst), new Point(rc.Left, nSiltY));
-                            int nAlaX = rc.Left + nLintide;
-                            int nAlaY = nLintY;
+                            int annuseX = rc.Left + nLintide;
+                            int annuseY = nLintY;
                             for (int j = 0; j < m_arrSARI.Count; j++) {
-                                int nAlaLaius = nX1 - nX0;
-                                int nVäärtusPikkus = (int)(((100.0 * m_arrSARI[j].m_arrVäärtus[i]) / nJärg) * nAlaLaius / 100.0);
+                                int annuseL = nX1 - nX0;
+                                int annuseV = (int)(((100.0 * m_arrSARI[j].m_arrVäärtus[i]) / nJärg) * annuseL / 100.0);
 
-                                Rectangle rc2 = new Rectangle(nAlaX, nAlaY, nVäärtusPikkus, nLindiLaius);
+                                Rectangle rc2 = new Rectangle(annuseX, annuseY, annuseV, nLindiLaius);
                                 g.FillRectangle(new SolidBrush(m_arrVÄRVID[j]), rc2);
-                                nAlaY += nLindiLaius;
+                                annuseY += nLindiLaius;
                             }
                            // Liigutame järegmisele annusele
                            // aga vaja panna ka vahe
