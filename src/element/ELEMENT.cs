@@ -19,7 +19,7 @@ namespace PDF_Builder.element
             this.m_ptPositsioon = new System.Drawing.Point();
             this.m_fTõus = 0f;
             this.m_KIRI = new PDF_Builder.element.KIRI();
-            this.m_nEsiletõst = 268435455;
+            this.m_nEsiletõst = 0x0FFFFFFF;
             this.m_PARRIDA = new PDF_Builder.element.PARRIDA();
         }
     }  

@@ -25,7 +25,7 @@ namespace PDF_Builder.tekstiboks
             m_ptPositsioon = new Point();             // Elemendi positsioon
             m_nTõus = 0;                    // Tõus
             m_KIRI = new BKIRI();               // Kirja atr.
-            m_nEsiletõst = 268435455;      // Esiletõsta värv (puudub)
+            m_nEsiletõst = 0x0FFFFFFF;      // Esiletõsta värv (puudub)
             m_RIDA = null;                  // Kes rida kuulub
         }
     }

@@ -59,7 +59,7 @@ namespace PDF_Builder.tekstiboks
             }
             else                          // Tuleb mitte valitud element
             {
-                if (m_nEsiletõst != 268435455)  // Esiletõst on määratud
+                if (m_nEsiletõst != 0x0FFFFFFF)  // Esiletõst on määratud
                 {
                     using (SolidBrush br = new SolidBrush(ColorTranslator.FromWin32(m_nEsiletõst)))
                         g.FillRectangle(br, rec); // Tuleb taustaks

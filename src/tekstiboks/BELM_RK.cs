@@ -88,7 +88,7 @@ namespace PDF_Builder.tekstiboks {
             if (bValitud) {
                 g.FillRectangle(SystemBrushes.Highlight, recMärk);
                 cColor = SystemColors.HighlightText;
-            } else if (m_nEsiletõst != 268435455) {
+            } else if (m_nEsiletõst != 0x0FFFFFFF) {
                 using (SolidBrush brTaust = new SolidBrush(ColorTranslator.FromWin32(m_nEsiletõst)))
                     g.FillRectangle(brTaust, recMärk);
                 cColor = m_KIRI.TooKirjavärv();

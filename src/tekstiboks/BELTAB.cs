@@ -56,7 +56,7 @@ namespace PDF_Builder.tekstiboks {
             Rectangle recRas = new Rectangle(ptAlgus.X, ptAlgus.Y, m_cSuurus.Width, nKõrgus);
             if (bValitud) {
                 g.FillRectangle(SystemBrushes.Highlight, recRas);
-            } else if (m_nEsiletõst != 268435455) {
+            } else if (m_nEsiletõst != 0x0FFFFFFF) {
                 using (SolidBrush brTaust = new SolidBrush(ColorTranslator.FromWin32(m_nEsiletõst)))
                     g.FillRectangle(brTaust, recRas);
             }

@@ -61,7 +61,7 @@ namespace PDF_Builder.tekstiboks {
             m_bLäbikriipsutatud = false;
             m_bÜlaindeks = false;
             m_bAlaindeks = false;
-            m_nKirjavärv = 268435455;
+            m_nKirjavärv = 0x0FFFFFFF;
         }
 
 
@@ -149,7 +149,7 @@ namespace PDF_Builder.tekstiboks {
         /// </summary>
         /// <returns>Kirja värv.</returns>
         public Color TooKirjavärv() {
-            if (m_nKirjavärv == 268435455)
+            if (m_nKirjavärv == 0x0FFFFFFF)
                 return Color.FromArgb(0, 0, 0);
             else
                 return ColorTranslator.FromWin32(m_nKirjavärv);

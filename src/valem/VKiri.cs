@@ -28,7 +28,7 @@ namespace PDF_Builder.valem
             m_bAllaJoonitud = false;       // Teksti all joonimine
             m_bLäbiJoonitud = false;       // Teksti läbitõmbamine
 
-            m_nKirjavärv = 268435455;           // Kirjavärv (vaikimisi must)
+            m_nKirjavärv = 0x0FFFFFFF;           // Kirjavärv (vaikimisi must)
         }
 
         // ----------------------------------------------------------------------
@@ -111,7 +111,7 @@ namespace PDF_Builder.valem
 
         public Color TooKirjavärv()         // Värv
         {
-            if (m_nKirjavärv == 268435455)  // on must
+            if (m_nKirjavärv == 0x0FFFFFFF)  // on must
             {
                 return Color.FromArgb(0, 0, 0);    // Must
             }
